@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[RequireComponent(typeof(csTutorialBox))]
+public class TU0000035 : MonoBehaviour {
+
+    private csTutorialBox _tutorial;
+
+	// Use this for initialization
+	private void Awake () {
+        this._tutorial = base.gameObject.GetComponent<csTutorialBox>();
+    }
+	
+    private void Start()
+    {
+    }
+
+    private void OnNext()
+    {
+        // Records the step first, then fades this box and hands over to the next step.
+        C.SetTutorialFinishedToIndex("TU0000035");
+        this._tutorial.fadeOut();
+        this._tutorial.nextProc();
+    }
+}

@@ -1,0 +1,92 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// FAQ list screen. The help button and coin button are hidden, and top-bar back returns to the
+/// help top screen.
+/// </summary>
+public class csHelpFAQ : csFullSCComponentBase  
+{
+	[SerializeField]
+	private csTableItemManager	_tableManager;
+
+	static public GameObject getObjectFromPrefab(GameObject parent)
+	{
+		string path = "Prefabs/Help/HelpFAQ";
+		
+		GameObject prefab = Instantiate(Resources.Load(path), new Vector3(0,0,0), Quaternion.identity) as GameObject;
+		
+		if (prefab == null)
+		{	//assert!!
+			Debug.Log("ERROR !!!! createInstance !!!!!!!!! item is null");
+		}
+		prefab.transform.parent = parent.transform;
+		prefab.transform.localScale = new Vector3(1, 1, 1);
+		
+		// The z of -200 keeps the screen in front of its parent panel.
+		csAssistFunc.LocalTransformSetZ(prefab.transform, -200);
+		return prefab;
+	}
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		setEnableHelpBtn(false);
+		setRemoveCoinBtn();
+
+		TOPBAR.evBack += evBack;
+	}
+
+	protected override void Start()
+	{
+		base.Start();
+		_tableManager.StartUpdate();
+		StartCoroutine(delayStart());
+	}
+	/// <summary>
+	/// Waits 0.15 seconds after StartUpdate before adding rows. Each FAQ entry adds one manual list
+	/// item row, but the entry's fields are only logged, not shown.
+	/// </summary>
+	IEnumerator delayStart()
+	{
+		yield return new WaitForSeconds(0.15f);
+
+		List<Dictionary<string, string>> list = GM.StringManager.getFAQDicList();
+		foreach(Dictionary<string, string> dic in list)
+		{
+			addItem(dic);
+		}
+	}
+
+	/// <summary>
+	/// Rows are removed here because the table manager holds them.
+	/// </summary>
+	void OnDestroy()
+	{
+		_tableManager.removeAllItem();
+	}
+
+
+	void evBack()
+	{
+		OnBack();
+		csHelpTop.getObjectFromPrefab(GameObject.FindGameObjectWithTag("MainPanel"));
+
+	}
+
+	private void addItem(Dictionary<string, string> dic)
+	{
+		foreach(string value in dic.Keys)
+		{
+			Debug.Log (value);
+		}
+
+		GameObject obj = _tableManager.addItemFromPrefab("Prefabs/Help/HelpManualListItem", -1);
+
+		if(obj != null)
+		{
+		}
+	}
+}
