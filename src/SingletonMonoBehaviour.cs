@@ -35,6 +35,9 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour {
 		Destroy(this.gameObject);
 		return false;
 	}
+	public static T ShareInstance() {
+		return getInstance;
+	}
 	public static TP ShareInstance<TP>() where TP : class {
 		// Returns null when the game manager instance is not a TP.
 		return csGameManager.getInstance as TP;

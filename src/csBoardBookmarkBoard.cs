@@ -177,7 +177,7 @@ public class csBoardBookmarkBoard : csPopupComponentBase
     {
         switch (type)
         {
-            case csNetManager.Url_Type.TryServerConnection:
+            case csNetManager.Url_Type.Error:
                 {
                     csPopup.showPopup(ePOPUP_TYPE.OK, string.Empty, errorMessage);
                 }

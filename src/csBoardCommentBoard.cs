@@ -217,7 +217,7 @@ public class csBoardCommentBoard : csPopupComponentBase
     {
         switch (type)
         {
-            case csNetManager.Url_Type.TryServerConnection:
+            case csNetManager.Url_Type.Error:
                 {
                     csPopup.showPopup(ePOPUP_TYPE.OK, string.Empty, errorMessage);
                 }

@@ -8,6 +8,7 @@ using csPacket;
 /// </summary>
 public class csBoardInfo {
 	public enum ListType {New = 0, RecruitFriend = 1, RecruitMember = 2, Information = 3, Free = 4, None = 5};
+	public enum BoardType {Write = 0, Edit = 1};
     private byte _type;
     private int _user_id;
     /// <summary>

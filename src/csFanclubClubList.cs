@@ -87,13 +87,13 @@ public class csFanclubClubList : csFullSCComponentBase
 												
 			string strSearchType = "[ea68a2]@s1[3d2007] / [ea68a2]@s2";
 			
-			if (_acceptType == csFanclubCreateNSearch.BtnAcceptType.acceptTypeAuto)
+			if (_acceptType == csFanclubCreateNSearch.BtnAcceptType.Auto)
 				strSearchType = strSearchType.Replace("@s1", csGameManager.GetString("FA000011"));
 			else 
 				strSearchType = strSearchType.Replace("@s1", csGameManager.GetString("FA000012"));
 			
 			
-			if (_activityType == csFanclubCreateNSearch.BtnActivityType.actviityTypeAll)
+			if (_activityType == csFanclubCreateNSearch.BtnActivityType.Activity)
 				strSearchType = strSearchType.Replace("@s2", csGameManager.GetString("FA000013"));
 			else 
 				strSearchType = strSearchType.Replace("@s2", csGameManager.GetString("FA000014"));				
@@ -266,8 +266,8 @@ public class csFanclubClubList : csFullSCComponentBase
 		// The search always sends 1 or 2 for the filters, never 0 (all).
 		string[] objParams = { "page", page.ToString(),
 			                     "max_list", maxList.ToString(),   // 10개씩 보여준다.
-			                     "join_type", acceptType == csFanclubCreateNSearch.BtnAcceptType.acceptTypeAuto ? "1" : "2",  // join_type : 0-All,1-Auto,2-Manual 
-			                     "club_type", activityType == csFanclubCreateNSearch.BtnActivityType.actviityTypeAll ? "1" : "2",  // club_type : 0-All,1-Normal,2-Volunteer	 
+			                     "join_type", acceptType == csFanclubCreateNSearch.BtnAcceptType.Auto ? "1" : "2",  // join_type : 0-All,1-Auto,2-Manual 
+			                     "club_type", activityType == csFanclubCreateNSearch.BtnActivityType.Activity ? "1" : "2",  // club_type : 0-All,1-Normal,2-Volunteer	 
 			                     "search_str", searchWord,
 			                     "evt_id", eventId
 		};

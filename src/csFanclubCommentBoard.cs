@@ -199,8 +199,8 @@ public class csFanclubCommentBoard : csPopupComponentBase
 		                       (String key) => 
 		                       {
 									csSwapFriendUserData data = new csSwapFriendUserData (csGameManager.SceneState.RANKING, 
-																							(byte)csFriendRoom.UserType.Rival, 
-																							(byte)csFriendRoom.UpdateType.Info, 
+																							(byte)csFriendRoom.InitType.UserID, 
+																							(byte)csRanking.InitType.None, 
 																							info.UserId);
 									GM.MoveScene(csGameManager.SceneState.FRIEND_ROOM, data);
 		                       },

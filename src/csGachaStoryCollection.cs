@@ -53,7 +53,7 @@ public class csGachaStoryCollection : csFullSCComponentBase
 
         // The nine-slot item sheet is created here so it exists before the collection response
         // arrives and fills it.
-        _itemSheet = csCollectionItems.getObjectFromPrefab(this.gameObject, csCollectionItems.ItemMaxType.MAX_9).GetComponent<csCollectionItems>();
+        _itemSheet = csCollectionItems.getObjectFromPrefab(this.gameObject, csCollectionItems.ItemMaxType.MAX_9, null).GetComponent<csCollectionItems>();
     }
 
 	protected override void Start ()

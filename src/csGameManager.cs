@@ -63,6 +63,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
         COLLECT,        //38 コレクション
         LOVEDATA_FOR_NEW_CHAR,//初期衣装キャラクター用ラブデータ
         EVENT_INTRO,//イベントシーンIntro
+        HOME,       //マイルームへ戻る前のホーム(シーン名なし)
     };
 
     //板管理
@@ -1184,6 +1185,14 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
             return SwapData as T;
         }
         return null;
+    }
+
+    /// <summary>
+    /// Hands back an object of type T that already exists (one kept from an earlier screen), or null,
+    /// so a screen can reuse it instead of building a new one.
+    /// </summary>
+    public T ResetData<T>() where T : Component {
+        return FindObjectOfType(typeof(T)) as T;
     }
     #endregion
 

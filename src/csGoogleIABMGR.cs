@@ -33,7 +33,7 @@ public class csGoogleIABMGR : MonoBehaviour {
 	void OnDestroy() {
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if(_gm.GameInfo.marketType == csGlobalToNativeCallBack.MarketType.Google) 
+			if(_gm.GameInfo.marketType == MaketType.ANDROID) 
 			{
 				GoogleIAB.unbindService();
 			}
@@ -44,7 +44,7 @@ public class csGoogleIABMGR : MonoBehaviour {
 		GameObject o = GameObject.FindGameObjectWithTag("GameManager");
 		_gm = o.GetComponent<csGameManager> ();
 
-		if (_gm.GameInfo.marketType == csGlobalToNativeCallBack.MarketType.Google) {
+		if (_gm.GameInfo.marketType == MaketType.ANDROID) {
 			_boolIsQueryInventory = false;
 			GoogleIABInit ();
 		}
@@ -53,7 +53,7 @@ public class csGoogleIABMGR : MonoBehaviour {
 	void	OnApplicationPause( bool pause )
 	{
 		if (_boolIsQueryInventory == true) {
-			if (_gm.GameInfo.marketType == csGlobalToNativeCallBack.MarketType.Google) {
+			if (_gm.GameInfo.marketType == MaketType.ANDROID) {
 				_boolIsQueryInventory = false;
 			}
 		}
@@ -87,7 +87,7 @@ public class csGoogleIABMGR : MonoBehaviour {
 		GameObject o = GameObject.FindGameObjectWithTag("GameManager");
 		csGameManager gm = o.GetComponent<csGameManager> ();
 
-		if (gm.GameInfo.marketType == csGlobalToNativeCallBack.MarketType.Google) {
+		if (gm.GameInfo.marketType == MaketType.ANDROID) {
 			string base64EncodedPublicKey = "";
 
 			if (C.IsKatokMode == true) {

@@ -108,7 +108,7 @@ public class csInviteList : csFriendListContentBase
 
         switch (type)
         {
-            case csNetManager.Url_Type.Friend2DeleteFriend:
+            case csNetManager.Url_Type.Friend2DelFriend:
                 break;
         }
 

@@ -762,7 +762,7 @@ public class csLogin : csSceneBase
 			break;
 		default:
 			GameObject obj = GameObject.FindGameObjectWithTag("MainPanel");
-			csLoginCreateName loginName = csLoginCreateName.getObjectFromPrefab(obj);
+			csLoginCreateName loginName = csLoginCreateName.getObjectFromPrefab(obj).GetComponent<csLoginCreateName>();
 			break;
 		}
 		return true;
@@ -854,7 +854,7 @@ public class csLogin : csSceneBase
 	{
 		csGameManager.isLogIn = true;
 
-		csGameManager InGameManager = csGameManager.ShareInstance;
+		csGameManager InGameManager = csGameManager.ShareInstance<csGameManager>();
 		string userid = jsoUtil.jsoStringRead(jso,
 		                                      "res_data", 
 		                                      "user_id");

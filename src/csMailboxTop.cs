@@ -481,7 +481,7 @@ public class csMailboxTop : csFullSCComponentBase
 					break;
 				case csNetManager.Url_Type.TutorialGetPresent:
 					_isTutorial = false;
-					GameObject talkBoxObj = csTutorialBox.getComponentFromPrefab( GameObject.FindGameObjectWithTag("MainPanel"), "TU0000022" );
+					csTutorialBox talkBoxObj = csTutorialBox.getComponentFromPrefab( GameObject.FindGameObjectWithTag("MainPanel"), "TU0000022" );
 
 					GM.GameInfo.UserInfo.Tutorial.setFinishedMailBox();
 

@@ -220,7 +220,7 @@ public class csMyRoom : csSceneBase
 			// tutorial where values below 2 mean it is unfinished.
 			if( GM.CheckTutorial( csGameManager.eTutorialType.MyRoom ) <= 0 )
 			{
-				GameObject prefab = csFullSCComponentBase.getComponentFromPrefab( C.getPrefabPath() + "Tutorial/TutorialMyRoom", MAINPANEL, -550f );
+				GameObject prefab = csFullSCComponentBase.getComponentFromPrefab( C.getPrefabPath() + "Tutorial/TutorialMyRoom", MAINPANEL, -550f ).gameObject;
 
 				csTutorial tutorial = prefab.GetComponent<csTutorial>();
 				// The MoveStory tutorial and event pops wait until the first-room tutorial closes,

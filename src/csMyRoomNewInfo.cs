@@ -169,7 +169,7 @@ public class csMyRoomNewInfo : csPopupComponentBase
 	/// </summary>
 	private bool receiveError(csNetManager.Url_Type type, string errorMessage)
 	{
-		if(type == csNetManager.Url_Type.None)
+		if(type == csNetManager.Url_Type.Error)
 		{
 			csPopup.showPopup(ePOPUP_TYPE.OK, string.Empty, errorMessage);
 		}

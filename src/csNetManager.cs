@@ -226,7 +226,11 @@ public class csNetManager : MonoBehaviour
         CouponUseCoupon,
         EventCSGold,
         NewCharEndStage,
-        NewCharEndScene
+        NewCharEndScene,
+        // Named by the friend request screens' reply handlers; they are never sent, so no path maps them.
+        Friend2AcceptRequest,
+        Friend2RejectRequest,
+        Friend2CencelRequestingFriend
     }
 	
 	/// <summary>

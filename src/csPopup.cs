@@ -133,7 +133,7 @@ public class csPopup : MonoBehaviour {
 	/// <param name='actionOk'>
 	/// Action ok.
 	/// </param>
-	public static GameObject showPopupOK(string	key, string title, string message, PopupActionOk actionOk)
+	public static GameObject showPopupOK(string	key, string title, string message, PopupActionOk actionOk = null)
 	{
 		return showPopupOK(key, title, message, actionOk, null, null);
 	}
@@ -221,7 +221,7 @@ public class csPopup : MonoBehaviour {
 	/// <param name='actionNO'>
 	/// Action no.
 	/// </param>
-	public static GameObject showPopupYESNO(string	key, string title, string message, PopupActionYes actionYes, PopupActionNo actionNO)
+	public static GameObject showPopupYESNO(string	key, string title, string message, PopupActionYes actionYes, PopupActionNo actionNO = null)
 	{
 		return showPopupYESNO(key, title, message, actionYes, actionNO, null, null);
 	}

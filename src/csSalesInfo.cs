@@ -5,6 +5,18 @@ using UnityEngine;
 /// </summary>
 public class csSalesInfo {
 
+    /// <summary>
+    /// Layout of the sale popup by how many entries it shows, one to three fixed slots or the
+    /// table; free passes use the same table layout.
+    /// </summary>
+    public enum IndexType { JewelStore = 0, Coin = 1, SuperSale = 2, BigSale = 3, FreePass = 3 };
+
+    /// <summary>
+    /// Positions of the free-pass rows in the coin table list, which runs in coin_id order from
+    /// 900000: happy and normal pass for characters 1 (A), 2 (B) and 3 (C).
+    /// </summary>
+    public enum IndexFreePass { FooterA1 = 32, FooterA2 = 33, FooterB1 = 34, FooterB2 = 35, FooterC1 = 36, FooterC2 = 37 };
+
     public csSalesInfo()
     {
         this._saleId = string.Empty;

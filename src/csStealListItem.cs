@@ -10,7 +10,7 @@ public class csStealListItem : csTableItemBase
     /// <summary>
     /// Single image per row, so only the TEXTURE entry of ObjList is used.
     /// </summary>
-    public csStealInfo 			StealInfo   = null;
+    public csAlbumStealInfo 			StealInfo   = null;
 	
 	public delegate void 		StealListItemTouch(int index);
 	public event StealListItemTouch evTouch;
@@ -48,16 +48,16 @@ public class csStealListItem : csTableItemBase
 	
 	/// <summary>
 	/// Only even indexes return StealInfo; odd indexes, or a null StealInfo, get a new all-empty
-	/// csStealInfo.
+	/// csAlbumStealInfo.
 	/// </summary>
-	public csStealInfo stealInfo(int index)
+	public csAlbumStealInfo stealInfo(int index)
 	{
 		if(index % 2 == 0) 
 	    {
 	    	if (StealInfo != null) return StealInfo;
 	    }
 		
-		return new csStealInfo(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+		return new csAlbumStealInfo(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 	}
 	
 	/// <summary>

@@ -415,7 +415,7 @@ public class csTableItemManager : MonoBehaviour {
 	}
 	
 	// 프리팹으로 아이템을 추가한다.
-	public GameObject addItemFromPrefab(string path, float depth ){
+	public GameObject addItemFromPrefab(string path, float depth = -1f ){
 		
 		GameObject item = Instantiate( Resources.Load( path ) ,  new Vector3( 0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;	
 		

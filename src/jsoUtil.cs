@@ -19,6 +19,25 @@ public class jsoUtil
     public static byte sw = 4;
     public static byte sh = 5;
     /// <summary>
+    /// The readers below with the path as one list, as csLoginSelectChar calls them:
+    /// (resData, filed1) or (resData, filed1, index, filed2).
+    /// </summary>
+    public static string jsoStringRead(JSONObject jso, params object[] path)
+    {
+        return path.Length == 4 ? jsoStringRead(jso, (string)path[0], (string)path[1], (int)path[2], (string)path[3]) : jsoStringRead(jso, (string)path[0], (string)path[1]);
+    }
+
+    public static int jsoIntRead(JSONObject jso, params object[] path)
+    {
+        return path.Length == 4 ? jsoIntRead(jso, (string)path[0], (string)path[1], (int)path[2], (string)path[3]) : jsoIntRead(jso, (string)path[0], (string)path[1]);
+    }
+
+    public static byte jsoByteRead(JSONObject jso, params object[] path)
+    {
+        return path.Length == 4 ? jsoByteRead(jso, (string)path[0], (string)path[1], (int)path[2], (string)path[3]) : jsoByteRead(jso, (string)path[0], (string)path[1]);
+    }
+
+    /// <summary>
     /// JSON데이터의 Getter 
     /// </summary>
     /// <param name="jso">파싱된JSON데이터</param>

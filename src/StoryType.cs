@@ -1,0 +1,21 @@
+/// <summary>
+/// The kind of story a story scene plays.
+/// </summary>
+public enum StoryType
+{
+	PROLOG,
+	MAIN,
+	REPLAY,
+	CHAR_CALL,
+	FASHION_CHECK,
+	GACHA_SINGLE,
+	GACHA_ALL,
+	EVENT_STORY,
+	EVENT_NEW_STORY,
+	FANCLUB,
+	SUBSTORY_PROLOG,
+	SUBSTORY_MAIN,
+	SUBSTORY_REPLAY,
+	MINI_GAME_STORY,
+	MINI_GAME_RESULT,
+}

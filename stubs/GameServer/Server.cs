@@ -1,0 +1,239 @@
+// Stand-in for the game's server, which is not rebuilt: it answers on 127.0.0.1 every path that a job calls,
+// from one plain data file per path (data/<path>.json, the reply with its res_code, res_message and res_data).
+// The form is read, and the reply written, with the protocol's own encoding (csFileManager). A string value
+// "{{name}}" in a data file is replaced by the request's field of that name, so values the client sent come
+// back where the reply carries them. The only state kept is what requests sent, in named tables:
+//   "$": [ { "table": "accounts", "key": "{{login_id}}",      the record this request works on
+//            "expect": "new" | "known",                       it must not / must exist already
+//            "match": [ "password" ],                         these fields must equal the record's
+//            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields (and these) in it
+//            "fail": { "res_code": ..., "res_message": ... } } ]   the reply when expect or match fails
+// A known record's fields fill "{{name}}" where the request has no such field; "{{$id}}" is a new number.
+//   { "$each": "closet:{{_user_id}}", "item": { ... } }  becomes an array, one item per record of that table.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Unicode;
+using System.Threading;
+
+public sealed class GameServer : IDisposable
+{
+    public const int DefaultPort = 18080;
+
+    readonly HttpListener listener = new HttpListener();
+    readonly Dictionary<string, Dictionary<string, Dictionary<string, string>>> tables = new Dictionary<string, Dictionary<string, Dictionary<string, string>>>();
+    int lastId = 100000;
+    readonly string dataDir;
+    Thread thread;
+    public int Port { get; private set; }
+    public string Url { get { return "http://127.0.0.1:" + Port; } }
+
+    public GameServer(int port, string dataDir)
+    {
+        Port = port;
+        this.dataDir = dataDir;
+        listener.Prefixes.Add(Url + "/");
+    }
+
+    /// <summary>A server on a free loopback port, answering from the data files beside the program.</summary>
+    public static GameServer StartOnFreePort()
+    {
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = new GameServer(port, Path.Combine(AppContext.BaseDirectory, "data"));
+        server.Start();
+        return server;
+    }
+
+    public void Start()
+    {
+        listener.Start();
+        thread = new Thread(Serve) { IsBackground = true };
+        thread.Start();
+    }
+
+    public void Dispose()
+    {
+        try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
+    }
+
+    void Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext ctx;
+            try { ctx = listener.GetContext(); }
+            catch (HttpListenerException) { return; }
+            catch (ObjectDisposedException) { return; }
+            catch (InvalidOperationException) { return; }
+            try { Answer(ctx); }
+            catch (Exception e) { Console.WriteLine("[server] " + e.Message); }
+        }
+    }
+
+    void Answer(HttpListenerContext ctx)
+    {
+        string path = ctx.Request.Url.AbsolutePath.Trim('/');
+        Dictionary<string, string> form = ReadForm(ctx.Request);
+        string reply = Reply(path, form);
+        if (reply == null)
+        {
+            Console.WriteLine("[server] /" + path + " -> 404 (no data file)");
+            ctx.Response.StatusCode = 404;
+            ctx.Response.Close();
+            return;
+        }
+        byte[] body = Encoding.ASCII.GetBytes(csFileManager.EncriptString(reply));
+        ctx.Response.StatusCode = 200;
+        ctx.Response.ContentType = "text/plain";
+        ctx.Response.OutputStream.Write(body, 0, body.Length);
+        ctx.Response.Close();
+    }
+
+    /// <summary>The request's fields, each name and value decoded as the client encoded them.</summary>
+    static Dictionary<string, string> ReadForm(HttpListenerRequest req)
+    {
+        Dictionary<string, string> form = new Dictionary<string, string>();
+        string body;
+        using (StreamReader r = new StreamReader(req.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
+        foreach (string pair in body.Split('&'))
+        {
+            if (pair.Length == 0) continue;
+            int eq = pair.IndexOf('=');
+            string key = Unescape(eq < 0 ? pair : pair.Substring(0, eq));
+            string value = eq < 0 ? string.Empty : Unescape(pair.Substring(eq + 1));
+            if (key == "_enc_type") { form[key] = value; continue; }
+            form[Decode(key)] = Decode(value);
+        }
+        return form;
+    }
+
+    static string Unescape(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
+
+    // csFileManager.DecriptString gives one char per byte; the client's text is UTF-8
+    static string Decode(string s)
+    {
+        string chars = csFileManager.DecriptString(s);
+        byte[] bytes = new byte[chars.Length];
+        for (int i = 0; i < chars.Length; i++) bytes[i] = (byte)chars[i];
+        return Encoding.UTF8.GetString(bytes);
+    }
+
+    static readonly JsonSerializerOptions ascii = new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.BasicLatin) };
+
+    /// <summary>The reply text for a path, or null when no data file answers it.</summary>
+    public string Reply(string path, Dictionary<string, string> form)
+    {
+        string file = Path.Combine(dataDir, path + ".json");
+        if (!File.Exists(file)) return null;
+        JsonObject reply = (JsonObject)JsonNode.Parse(File.ReadAllText(file));
+        Dictionary<string, string> values = new Dictionary<string, string>(form);
+        JsonArray rules = reply["$"] as JsonArray;
+        reply.Remove("$");
+        lock (tables)
+        {
+            if (rules != null)
+                foreach (JsonNode rule in rules)
+                {
+                    JsonObject failed = Apply((JsonObject)rule, form, values);
+                    if (failed != null) { reply = failed; break; }
+                }
+            reply = (JsonObject)Fill(reply, values);
+        }
+        Console.WriteLine("[server] /" + path + " -> res_code " + reply["res_code"]);
+        return reply.ToJsonString(ascii);
+    }
+
+    // one "$" rule: null when it passes, else the reply to send instead
+    JsonObject Apply(JsonObject rule, Dictionary<string, string> form, Dictionary<string, string> values)
+    {
+        Dictionary<string, Dictionary<string, string>> table = Table(Resolve((string)rule["table"], values));
+        string key = Resolve((string)rule["key"], values);
+        Dictionary<string, string> record;
+        bool exists = table.TryGetValue(key, out record);
+        string expect = (string)rule["expect"];
+        bool ok = expect == null || (expect == "new") != exists;
+        JsonArray match = rule["match"] as JsonArray;
+        if (ok && match != null)
+            foreach (JsonNode f in match)
+            {
+                string name = (string)f, sent;
+                ok &= exists && form.TryGetValue(name, out sent) && record.ContainsKey(name) && record[name] == sent;
+            }
+        if (!ok)
+        {
+            JsonObject fail = rule["fail"] as JsonObject;
+            return fail == null ? new JsonObject { ["res_code"] = 400, ["res_message"] = "" } : (JsonObject)Fill(fail, values);
+        }
+        if (exists)
+            foreach (KeyValuePair<string, string> kv in record) if (!values.ContainsKey(kv.Key)) values[kv.Key] = kv.Value;
+        if ((bool?)rule["save"] == true)
+        {
+            if (record == null) table[key] = record = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, string> kv in form) if (!kv.Key.StartsWith("_")) record[kv.Key] = values[kv.Key] = kv.Value;
+            JsonObject set = rule["set"] as JsonObject;
+            if (set != null)
+                foreach (KeyValuePair<string, JsonNode> kv in set) record[kv.Key] = values[kv.Key] = Resolve((string)kv.Value, values);
+        }
+        return null;
+    }
+
+    Dictionary<string, Dictionary<string, string>> Table(string name)
+    {
+        Dictionary<string, Dictionary<string, string>> t;
+        if (!tables.TryGetValue(name, out t)) tables[name] = t = new Dictionary<string, Dictionary<string, string>>();
+        return t;
+    }
+
+    string Resolve(string text, Dictionary<string, string> values)
+    {
+        if (text == null || !text.Contains("{{")) return text;
+        while (text.Contains("{{$id}}"))
+        {
+            int at = text.IndexOf("{{$id}}");
+            text = text.Substring(0, at) + (++lastId) + text.Substring(at + 7);
+        }
+        foreach (KeyValuePair<string, string> kv in values) text = text.Replace("{{" + kv.Key + "}}", kv.Value);
+        return text;
+    }
+
+    JsonNode Fill(JsonNode node, Dictionary<string, string> values)
+    {
+        JsonObject obj = node as JsonObject;
+        if (obj != null)
+        {
+            if (obj["$each"] != null)
+            {
+                JsonArray items = new JsonArray();
+                foreach (Dictionary<string, string> record in Table(Resolve((string)obj["$each"], values)).Values)
+                {
+                    Dictionary<string, string> itemValues = new Dictionary<string, string>(values);
+                    foreach (KeyValuePair<string, string> kv in record) itemValues[kv.Key] = kv.Value;
+                    items.Add(Fill(obj["item"], itemValues));
+                }
+                return items;
+            }
+            JsonObject copy = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> kv in obj) copy[kv.Key] = Fill(kv.Value, values);
+            return copy;
+        }
+        JsonArray arr = node as JsonArray;
+        if (arr != null)
+        {
+            JsonArray copy = new JsonArray();
+            foreach (JsonNode item in arr) copy.Add(Fill(item, values));
+            return copy;
+        }
+        string text;
+        if (node is JsonValue && ((JsonValue)node).TryGetValue(out text) && text.Contains("{{"))
+            return JsonValue.Create(Resolve(text, values));
+        return node == null ? null : node.DeepClone();
+    }
+}

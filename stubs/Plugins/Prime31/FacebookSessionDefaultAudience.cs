@@ -1,0 +1,5 @@
+// Stand-in for Prime31's FacebookSessionDefaultAudience: who a publish permission lets posts reach.
+public enum FacebookSessionDefaultAudience
+{
+    Everyone
+}

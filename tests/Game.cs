@@ -1,0 +1,194 @@
+// Test helper: starts the program as a person does — the server stand-in on a free loopback port (or none),
+// and the player as its own process — then types the player's commands and reads what it prints.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Game : IDisposable
+{
+    public readonly GameServer Server;
+    public readonly string DataDir;
+    /// <summary>The scenes loaded, in order.</summary>
+    public readonly List<string> Scenes = new List<string>();
+    /// <summary>Everything the player printed.</summary>
+    public readonly StringBuilder Log = new StringBuilder();
+    readonly Process player;
+
+    public Game() : this(true) { }
+
+    public Game(bool withServer)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        if (withServer) Server = GameServer.StartOnFreePort();
+        ProcessStartInfo start = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+            StandardOutputEncoding = Encoding.UTF8,
+        };
+        foreach (string arg in new[] { "exec", Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", DataDir, "--quiet", "--test" })
+            start.ArgumentList.Add(arg);
+        start.Environment["GAME_SERVER_URL"] = withServer ? Server.Url : "http://127.0.0.1:" + FreePort();
+        player = Process.Start(start);
+        Do("wait 0");
+    }
+
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    public string Scene { get { return Scenes.Count == 0 ? string.Empty : Scenes[Scenes.Count - 1]; } }
+
+    /// <summary>The game's exceptions the player logged.</summary>
+    public List<string> Exceptions
+    {
+        get
+        {
+            List<string> found = new List<string>();
+            foreach (string line in Log.ToString().Split('\n')) if (line.StartsWith("Exception: ")) found.Add(line);
+            return found;
+        }
+    }
+
+    /// <summary>Types one command and returns what the player printed for it.</summary>
+    public string Do(string command)
+    {
+        player.StandardInput.WriteLine(command);
+        player.StandardInput.Flush();
+        StringBuilder output = new StringBuilder();
+        string line;
+        while ((line = player.StandardOutput.ReadLine()) != null && line != "@@end")
+        {
+            output.Append(line).Append('\n');
+            Log.Append(line).Append('\n');
+            if (line.StartsWith("[scene] ")) Scenes.Add(line.Substring(8));
+        }
+        return output.ToString();
+    }
+
+    /// <summary>Runs the game until what `show` prints passes the check, failing after the simulated seconds.</summary>
+    public Screen RunUntil(Func<Screen, bool> condition, float seconds, string what)
+    {
+        Screen screen = Show();
+        for (float t = 0; t < seconds && !condition(screen); t += 0.25f)
+        {
+            Do("wait 0.25");
+            screen = Show();
+        }
+        Assert.True(condition(screen), "timed out waiting for " + what + " in scene " + Scene
+            + (Exceptions.Count > 0 ? "; " + Exceptions[0] : string.Empty) + "\n" + screen.Text);
+        return screen;
+    }
+
+    public Screen RunUntilScene(string scene, float seconds)
+    {
+        return RunUntil(s => Scene == scene, seconds, "scene " + scene);
+    }
+
+    public Screen Show() { return new Screen(Do("show")); }
+
+    public void Dispose()
+    {
+        try
+        {
+            player.StandardInput.WriteLine("quit");
+            player.StandardInput.Close();
+            if (!player.WaitForExit(10000)) player.Kill(true);
+        }
+        catch (InvalidOperationException) { }
+        if (Server != null) Server.Dispose();
+        try { Directory.Delete(DataDir, true); } catch (IOException) { }
+    }
+}
+
+/// <summary>What `show` printed: the live objects, indented under their parents, with their texts.</summary>
+public sealed class Screen
+{
+    public readonly string Text;
+    readonly List<Entry> entries = new List<Entry>();
+
+    class Entry { public int Depth; public string Name; public string Label; public string Line; }
+
+    public Screen(string text)
+    {
+        Text = text;
+        foreach (string line in text.Split('\n'))
+        {
+            if (line.Trim().Length == 0) continue;
+            int depth = (line.Length - line.TrimStart(' ').Length) / 2;
+            string rest = line.Trim();
+            int cut = rest.IndexOf(' ');
+            Entry e = new Entry { Depth = depth, Name = cut < 0 ? rest : rest.Substring(0, cut), Line = rest };
+            int q = rest.IndexOf(" \"");
+            if (q >= 0)
+            {
+                int end = rest.IndexOf("\" [", q + 2);
+                if (end < 0) end = rest.LastIndexOf('"');
+                e.Label = rest.Substring(q + 2, end - q - 2);
+            }
+            entries.Add(e);
+        }
+    }
+
+    /// <summary>True when an object of that path ("A/B": B under A, at any depth below it) is shown.</summary>
+    public bool Has(string path) { return Find(path) != null; }
+
+    /// <summary>The text shown on the object at that path, or null.</summary>
+    public string Label(string path)
+    {
+        Entry e = Find(path);
+        return e == null ? null : e.Label;
+    }
+
+    Entry Find(string path)
+    {
+        string[] parts = path.Split('/');
+        for (int i = 0; i < entries.Count; i++)
+        {
+            if (entries[i].Name != parts[0]) continue;
+            Entry found = Match(i, parts, 1);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    Entry Match(int at, string[] parts, int next)
+    {
+        if (next == parts.Length) return entries[at];
+        int depth = entries[at].Depth;
+        for (int i = at + 1; i < entries.Count && entries[i].Depth > depth; i++)
+        {
+            if (entries[i].Name != parts[next]) continue;
+            Entry found = Match(i, parts, next + 1);
+            if (found != null) return found;
+        }
+        return null;
+    }
+}
+
+/// <summary>Texts of the game's own tables (Resources/Xml), read as the tables hold them.</summary>
+public static class Tables
+{
+    public static string LoadingText(string key) { return Row("t_loading_text", key, "text"); }
+
+    public static string Row(string table, string key, string column)
+    {
+        System.Xml.Linq.XDocument doc = System.Xml.Linq.XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xml", table + ".xml"));
+        foreach (System.Xml.Linq.XElement row in doc.Descendants())
+            if ((string)row.Element("key") == key) return (string)row.Element(column);
+        return null;
+    }
+}
