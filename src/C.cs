@@ -10,8 +10,9 @@ public class C
 {
 	#region Build flags
 
-	// Tables and images come from Resources/ instead of downloaded asset bundles.
-	public static bool IsLoadResource = true;
+	// Tables and images come from Resources/ instead of downloaded asset bundles; the
+	// GAME_LOAD_RESOURCE setting "0" makes the game download them instead.
+	public static bool IsLoadResource = Environment.GetEnvironmentVariable("GAME_LOAD_RESOURCE") != "0";
 
 	// A scene started without a game manager creates one from the prefab instead of going back to
 	// the first scene.

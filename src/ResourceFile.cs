@@ -166,8 +166,9 @@ public class ResourceFile : MonoBehaviour {
 
 				if(evFinishUnzip != null) { evFinishUnzip(); }
 
-				outFileName = outPath + theEntry.Name;
+				outFileName = Path.Combine(outPath, theEntry.Name);
 				if (!IsWithinFolder(outPath, outFileName)) { continue; }
+				Directory.CreateDirectory(Path.GetDirectoryName(outFileName));
 
 				FileStream str = File.Open(outFileName, FileMode.Create, FileAccess.ReadWrite);		  //파일이나 폴더를 압축을 푸는 위치에 생성
 				int size = 2048;

@@ -34,23 +34,27 @@ public class csAvatarItemParser : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns null for an unknown key.
+	/// Returns null for an unknown key or none.
 	/// </summary>
 	public Dictionary<string, string> getDic(string key)
 	{
-		if( _dic.ContainsKey(key) )
+		if( key != null && _dic.ContainsKey(key) )
 			return _dic[key];
 		return null;
 	}
 
 	/// <summary>
-	/// The item as a list entry with no holder; null for an unknown item id.
+	/// The item as a list entry with no holder. An id the table lacks, or none (an avatar slot nothing was put on
+	/// yet, which csAvatarBase.setAvatarImage and csAvatarW's default parts look up), gives an entry with every
+	/// field empty.
 	/// </summary>
 	public csAvatarItemInfo getAvatarItemInfo(string itemid)
 	{
 		Dictionary<string, string> dic = getDic(itemid);
 		if( null == dic )
-			return null;
+			return new csAvatarItemInfo(string.Empty, itemid, string.Empty, string.Empty, string.Empty, string.Empty,
+				string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty,
+				string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, false, "0");
 		return new csAvatarItemInfo(string.Empty, itemid, dic["category"], dic["kind"], string.Empty, dic["status"],
 			dic["name"], dic["style"], dic["foot_up"], dic["ski"], dic["ability"], dic["mix_item"], dic["bangs"],
 			dic["body"], dic["eyebrow"], dic["content"], dic["coin"], dic["sale_coin"], false, "0");

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The texts shown before the main tables are loaded (Xml/t_loading_text): loading, sign-in and
-/// network error texts, key to text. It is filled after Awake, so callers should test checkDic
+/// network error texts, key to text. They are shown before and during the resource download, so
+/// they always come from Resources/. It is filled in Awake, so callers should test checkDic
 /// before using getString.
 /// </summary>
 public class csLoadingTextParser : MonoBehaviour {
@@ -13,7 +14,7 @@ public class csLoadingTextParser : MonoBehaviour {
 	void Awake()
 	{
 		XMLManager xmlManager = gameObject.AddComponent<XMLManager>();
-		xmlManager.XMLDeserializeAsync("Xml/t_loading_text", new XMLManager.FinishedLoad(evFinishedLoad));
+		xmlManager.XMLDeserialize("Xml/t_loading_text", out _dic, true);
 	}
 	
 	void OnDestroy()
@@ -29,11 +30,6 @@ public class csLoadingTextParser : MonoBehaviour {
 		return true;
 	}
 	
-	void evFinishedLoad(Dictionary<string, string> dic)
-	{
-		_dic = dic;
-	}
-
 	/// <summary>
 	/// Returns the empty string for an unknown key.
 	/// </summary>

@@ -8,8 +8,11 @@
 //            "match": [ "password" ],                         these fields must equal the record's
 //            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields (and these) in it
 //            "fail": { "res_code": ..., "res_message": ... } } ]   the reply when expect or match fails
-// A known record's fields fill "{{name}}" where the request has no such field; "{{$id}}" is a new number.
+// A known record's fields fill "{{name}}" where the request has no such field ("{{name|x}}": x when neither
+// has it); "{{$id}}" is a new number and "{{$count:TABLE}}" the number of records in a table.
 //   { "$each": "closet:{{_user_id}}", "item": { ... } }  becomes an array, one item per record of that table.
+// A path that names a file in the data folder itself (data/files/Xml.zip) is sent as it is, for downloads;
+// "{{$url}}" is the server's own address, for the download addresses a reply names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +21,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Text.Unicode;
 using System.Threading;
 
@@ -81,6 +85,17 @@ public sealed class GameServer : IDisposable
     void Answer(HttpListenerContext ctx)
     {
         string path = ctx.Request.Url.AbsolutePath.Trim('/');
+        string file = Path.Combine(dataDir, path);
+        if (path.Length > 0 && File.Exists(file))
+        {
+            byte[] bytes = File.ReadAllBytes(file);
+            Console.WriteLine("[server] /" + path + " -> file of " + bytes.Length + " bytes");
+            ctx.Response.StatusCode = 200;
+            ctx.Response.ContentType = "application/octet-stream";
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+            return;
+        }
         Dictionary<string, string> form = ReadForm(ctx.Request);
         string reply = Reply(path, form);
         if (reply == null)
@@ -192,17 +207,29 @@ public sealed class GameServer : IDisposable
         return t;
     }
 
+    // replaces the innermost {{token}} first, so a token may hold another: {{$count:parts:{{_user_id}}}}
     string Resolve(string text, Dictionary<string, string> values)
     {
-        if (text == null || !text.Contains("{{")) return text;
-        while (text.Contains("{{$id}}"))
+        if (text == null) return null;
+        Match m;
+        while ((m = token.Match(text)).Success)
         {
-            int at = text.IndexOf("{{$id}}");
-            text = text.Substring(0, at) + (++lastId) + text.Substring(at + 7);
+            string name = m.Groups[1].Value, value;
+            if (name == "$id") value = (++lastId).ToString();
+            else if (name == "$url") value = Url;
+            else if (name.StartsWith("$count:")) value = Table(name.Substring(7)).Count.ToString();
+            else
+            {
+                int bar = name.IndexOf('|');
+                string key = bar < 0 ? name : name.Substring(0, bar);
+                if (!values.TryGetValue(key, out value)) value = bar < 0 ? string.Empty : name.Substring(bar + 1);
+            }
+            text = text.Substring(0, m.Index) + value + text.Substring(m.Index + m.Length);
         }
-        foreach (KeyValuePair<string, string> kv in values) text = text.Replace("{{" + kv.Key + "}}", kv.Value);
         return text;
     }
+
+    static readonly Regex token = new Regex("\\{\\{([^{}]*)\\}\\}");
 
     JsonNode Fill(JsonNode node, Dictionary<string, string> values)
     {

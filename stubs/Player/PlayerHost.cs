@@ -15,16 +15,36 @@ public static class PlayerHost
     /// <summary>Sets the engine up as the player does and loads the first scene.</summary>
     public static void Boot(string dataDir)
     {
+        // Mono, which the Unity player ran on, held the code-page encodings (csLogin counts "euc-kr" bytes)
+        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         Engine.Reset();
         Application.isQuitting = false;
         Application.DataRoot = Path.GetFullPath(dataDir);
         Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
         Resources.PrefabTags.Clear();
         foreach (KeyValuePair<string, string> kv in SceneTable.PrefabTags) Resources.PrefabTags[kv.Key] = kv.Value;
+        Resources.PrefabScripts.Clear();
+        foreach (KeyValuePair<string, string[]> kv in SceneTable.PrefabScripts) Resources.PrefabScripts[kv.Key] = kv.Value;
+        Placeholders.ArrayLengths.Clear();
+        foreach (KeyValuePair<string, int> kv in SceneTable.ArrayLengths) Placeholders.ArrayLengths[kv.Key] = kv.Value;
+        Placeholders.Elements.Clear();
+        foreach (KeyValuePair<string, string[]> kv in SceneTable.Elements) Placeholders.Elements[kv.Key] = kv.Value;
+        Placeholders.Unset.Clear();
+        foreach (string field in SceneTable.Unset) Placeholders.Unset.Add(field);
+        Placeholders.Children.Clear();
+        foreach (KeyValuePair<string, string[]> kv in SceneTable.Children) Placeholders.Children[kv.Key] = kv.Value;
         Engine.SceneBuilder = SceneTable.Build;
         Engine.SceneLoaded = name => Console.WriteLine("[scene] " + name);
-        WWW.Completed = (w, status) => Console.WriteLine("[net] " + new Uri(w.url).AbsolutePath + " -> HTTP " + status + ReplyCode(w));
+        Application.URLOpened = url => Console.WriteLine("[open] " + url);
+        WWW.Completed = (w, status) => Console.WriteLine("[net] " + UrlPath(w.url) + " -> HTTP " + status + ReplyCode(w));
         Engine.LoadScene(FirstScene);
+    }
+
+    // the path of an address; an address that is none (an image the reply left empty) as it is
+    static string UrlPath(string url)
+    {
+        Uri uri;
+        return Uri.TryCreate(url, UriKind.Absolute, out uri) ? uri.AbsolutePath : "\"" + url + "\"";
     }
 
     // the reply's res_code, read with the protocol's own decoding
@@ -59,16 +79,17 @@ public static class PlayerHost
                 // tap OBJECT [METHOD [VALUE]]: a button sends its method; a checkbox or slider also its value
                 string[] words = line.Trim().Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length < 2) return "usage: tap OBJECT [METHOD [VALUE]]";
-                GameObject go = GameObject.Find(words[1]);
+                GameObject go = Find(words[1]);
                 if (go == null) return "no object " + words[1];
-                go.SendMessage(words.Length > 2 ? words[2] : "OnClick", words.Length > 3 ? Value(words[3]) : null, SendMessageOptions.DontRequireReceiver);
+                string method = words.Length > 2 ? words[2] : "OnClick";
+                go.SendMessage(method, words.Length > 3 ? Value(go, method, words[3]) : null, SendMessageOptions.DontRequireReceiver);
                 Engine.Step();
                 return string.Empty;
             }
             case "type":
             {
                 if (parts.Length < 2) return "usage: type OBJECT TEXT";
-                GameObject go = GameObject.Find(parts[1]);
+                GameObject go = Find(parts[1]);
                 if (go == null) return "no object " + parts[1];
                 Component input = go.GetComponent("UIInput");
                 if (input == null) return parts[1] + " has no input";
@@ -80,15 +101,43 @@ public static class PlayerHost
                 Application.Quit();
                 return string.Empty;
         }
-        return "commands: show | type OBJECT TEXT | tap OBJECT [METHOD [VALUE]] | wait SECONDS | quit";
+        return "commands: show | type OBJECT TEXT | tap OBJECT [METHOD [VALUE]] | wait SECONDS | quit (OBJECT#N: the Nth of that name)";
     }
 
-    static object Value(string word)
+    // an object as GameObject.Find finds it; "NAME#N" is the Nth active object of that name (or path), in the order
+    // they were made, which is the order `show` lists the rows of a list
+    static GameObject Find(string name)
     {
-        bool b; int i; float f;
-        if (bool.TryParse(word, out b)) return b;
-        if (int.TryParse(word, out i)) return i;
-        if (float.TryParse(word, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f)) return f;
+        int hash = name.LastIndexOf('#'), n;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) return GameObject.Find(name);
+        string[] path = name.Substring(0, hash).TrimStart('/').Split('/');
+        foreach (GameObject go in Engine.LiveObjects())
+        {
+            if (!go.activeInHierarchy || go.name != path[path.Length - 1]) continue;
+            Transform t = go.transform;
+            bool ok = true;
+            for (int i = path.Length - 2; i >= 0 && ok; i--)
+            {
+                t = t.parent;
+                ok = t != null && t.name == path[i];
+            }
+            if (ok && --n == 0) return go;
+        }
+        return null;
+    }
+
+    // the word as the type of the method's one parameter (a bool, a number, an enum name, a string)
+    static object Value(GameObject go, string method, string word)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (m.Name != method || ps.Length != 1) continue;
+                    Type type = ps[0].ParameterType;
+                    return type.IsEnum ? Enum.Parse(type, word) : Convert.ChangeType(word, type, System.Globalization.CultureInfo.InvariantCulture);
+                }
         return word;
     }
 

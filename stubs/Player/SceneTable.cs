@@ -46,6 +46,23 @@ public static class SceneTable
         { "ResourcesDownload", "csResourcesDownload" },
         { "Collect", "csCollect" },
         { "EventLoveData", "csEventLoveData" },
+        { "EventIntro", "csSceneBase" },
+    };
+
+    /// <summary>Other root objects a scene holds, built before its main object: the object's name, then the
+    /// classes it holds. The code finds them by name and keeps them across loads.</summary>
+    static readonly Dictionary<string, string[][]> otherRoots = new Dictionary<string, string[][]>
+    {
+        { "Store", new[] { new[] { "StoreMain", "csStoreMain" } } },
+        { "LoadStory", new[] { new[] { "LoadStoryManager", "csLoadStoryManager" }, new[] { "StoryDatas", "csStoryDatas", "csStoryDataManager" } } },
+        // the album's fashion record puts its avatar under the object named AvatarW
+        { "Album", new[] { new[] { "AvatarW" } } },
+    };
+
+    /// <summary>The name of a scene's main object where the code finds it by another name than the scene's.</summary>
+    static readonly Dictionary<string, string> rootNames = new Dictionary<string, string>
+    {
+        { "Friend", "csFriend" },
     };
 
     /// <summary>Tag of every scene's root object: the code finds the scene's panel by it.</summary>
@@ -57,13 +74,188 @@ public static class SceneTable
         { "Prefabs/Util/GameManager", "GameManager" },
     };
 
+    /// <summary>The scripts of prefabs whose copies the code asks for one by a class it derives from, or only copies.</summary>
+    public static readonly Dictionary<string, string[]> PrefabScripts = new Dictionary<string, string[]>
+    {
+        { "Prefabs/Store/StoreListItem", new[] { "csStoreListItem" } },
+        { "Prefabs/Friend/FriendListItem", new[] { "csFriendListItem" } },
+        { "Prefabs/Friend/FriendInviteListItem", new[] { "csFriendListItem" } },
+        { "Prefabs/FanClub/FanclubCommentListItem", new[] { "csFanclubCommentListItem" } },
+        { "Prefabs/Common/CoinListItem", new[] { "csBuyCoinListItem" } },
+        { "Prefabs/Common/BuySaleListItem", new[] { "csBuySaleListItem" } },
+        // the log-in screens (csLogin and its panels open them without asking for their script)
+        { "Prefabs/Login/LoginInitialAvatar", new[] { "csLoginInitialAvatar" } },
+        { "Prefabs/Login/LoginLogin", new[] { "csLoginLogin" } },
+        { "Prefabs/Login/LoginAccountInfoSearch", new[] { "csLoginAccountInfoSearch" } },
+        { "Prefabs/Login/LoginSignIDNICK", new[] { "csLoginSignIDNICK" } },
+        { "Prefabs/Login/LoginSignComplete", new[] { "csLoginSignComplete" } },
+        { "Prefabs/Login/LoginSignEMail", new[] { "csLoginSignEMail" } },
+        { "Prefabs/Login/LoginSelectChar", new[] { "csLoginSelectChar" } },
+        { "Prefabs/Login/LoginCharInfoChangeMode", new[] { "csLoginCharInfo" } },
+        { "Prefabs/TopPage/LoginBonus", new[] { "csLoginBonus" } },
+        { "Prefabs/MyRoom/PanelAvatarW", new[] { "csAvatarW" } },
+        { "Prefabs/MyRoom/PanelAvatarM", new[] { "csAvatarM" } },
+        { "Prefabs/MyClothes/ClothesListItem", new[] { "csClothesListItem" } },
+        { "Prefabs/MyClothes/SnapListItem", new[] { "csSnapListItem" } },
+        { "Prefabs/Remake/RemakeListItem", new[] { "csRemakeListItem" } },
+    };
+
+    /// <summary>Lengths of the arrays a scene's or prefab's script held, where a job cannot run without elements.</summary>
+    public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>
+    {
+        { "csLoveData+LoveDataManager.pendant", 13 },
+        { "csLoveData+LoveDataManager.pendant14", 2 },
+        { "csLoveData+LoveDataManager.pendant15", 2 },
+        { "csLoveData+LoveDataManager.pendant16", 4 },
+        { "csLoveTicket.spriteHearts", 5 },
+        { "csBuySaleListManager.num2items", 2 },
+        { "csBuySaleListManager.num3items", 3 },
+        { "csBuySaleListManager.itemObjs", 4 },
+        { "csStoryStatusManager.spriteHearts", 5 },
+    };
+
+    /// <summary>Elements of the lists and arrays a scene's or prefab's script held, where the code tells them apart:
+    /// by "path.field" (the holding object's path from its root), a child's name, "name:Class" for one holding that
+    /// script, "-name" for one held inactive; for strings the text.</summary>
+    public static readonly Dictionary<string, string[]> Elements = new Dictionary<string, string[]>
+    {
+        // the first avatar: four hair styles, four faces and three skin colours (items of t_avatar_item), one
+        // panel and one selection frame for each of the three
+        { "LoginInitialAvatar._hearList", new[] { "Hair01:csInitAvatarItem _itemId=100101", "Hair02:csInitAvatarItem _itemId=100102",
+            "Hair03:csInitAvatarItem _itemId=100103", "Hair04:csInitAvatarItem _itemId=100104" } },
+        { "LoginInitialAvatar._faceList", new[] { "Face01:csInitAvatarItem _itemId=100201", "Face02:csInitAvatarItem _itemId=100202",
+            "Face03:csInitAvatarItem _itemId=100203", "Face04:csInitAvatarItem _itemId=100204" } },
+        { "LoginInitialAvatar._colorList", new[] { "Skin01:csInitAvatarItem _itemId=100301", "Skin02:csInitAvatarItem _itemId=100302",
+            "Skin03:csInitAvatarItem _itemId=100303" } },
+        { "LoginInitialAvatar._panels", new[] { "PanelHair", "PanelFace", "PanelSkin" } },
+        { "LoginInitialAvatar._frame", new[] { "FrameHair", "FrameFace", "FrameSkin" } },
+        // the three characters to choose, and their pictures in the info popup (then the new characters' ones)
+        { "LoginSelectChar._charList", new[] { "SelectChar01:csSelectCharTexture _charNo=1", "SelectChar02:csSelectCharTexture _charNo=2",
+            "SelectChar03:csSelectCharTexture _charNo=3" } },
+        { "LoginCharInfoChangeMode._charList", new[] { "CharInfo01", "CharInfo02", "CharInfo03", "CharInfoNew01", "CharInfoNew02", "CharInfoNew03" } },
+        // the login bonus board: 28 day slots
+        { "LoginBonus._items", new[] { "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot",
+            "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot" } },
+        // the friend screen's tabs: friends, Kakao friends, followers, recommended users, invite, Kakao invite
+        { "csFriend/_tab._contentList", new[] { "FriendList:csFriendList", "KatokFriendList:csFriendKatokList", "FollowerList:csFollowerList",
+            "RecommandList:csRecommandList", "InviteList:csFriendInvite", "KatokInviteList:csFriendInvite" } },
+        { "csFriend/_tab._btnList", new[] { "btnFriend", "btnKatokFriend", "btnFollower", "btnRecommand", "btnInvite", "btnKatokInvite" } },
+        { "csFriend/_tab._normalImageName", new[] { "tab_friend", "tab_katok_friend", "tab_follower", "tab_recommand", "tab_invite", "tab_katok_invite" } },
+        { "csFriend/_tab._highlightImageName", new[] { "tab_friend_on", "tab_katok_friend_on", "tab_follower_on", "tab_recommand_on", "tab_invite_on", "tab_katok_invite_on" } },
+        // a friend row's parts, by csFriendListItem's index
+        { "FriendListItem._changeActiveList", new[] { "-btn_addFriend", "-btn_delFriend", "-btn_sendCandy", "-sprite_noActive",
+            "label_name", "label_info", "label_date", "texture_pic", "-sprite_noCandy", "-btn_invite" } },
+        { "FriendInviteListItem._changeActiveList", new[] { "-btn_addFriend", "-btn_delFriend", "-btn_sendCandy", "-sprite_noActive",
+            "label_name", "label_info", "label_date", "texture_pic", "-sprite_noCandy", "btn_invite" } },
+        // the message board's tabs: visits, messages
+        { "MessageBoard/_tab._contentList", new[] { "VisitList:csMessageboardVisit", "MessageList:csMessageboardMessage" } },
+        { "MessageBoard/_tab._btnList", new[] { "btnVisit", "btnMessage" } },
+        { "MessageBoard/_tab._normalImageName", new[] { "tab_visit", "tab_message" } },
+        { "MessageBoard/_tab._highlightImageName", new[] { "tab_visit_on", "tab_message_on" } },
+        // the store's kind tabs; its swap panels: "1" the items screen, "2" the sets
+        { "Store/_women/_category._items", new[] { "tabHM _kind=HM", "tabFA _kind=FA", "tabDR _kind=DR", "tabSH _kind=SH",
+            "tabMO _kind=MO", "tabAC _kind=AC", "tabMA _kind=MA", "tabITEM _kind=ITEM", "tabSET _kind=SET" } },
+        { "Store/_women/_category/_swapPanelManager.objPanels", new[] { "FashionPanel", "MyItemsTop:csMyItemsTop", "SetPanel" } },
+        // a store row's parts, by csStoreListItem's index; the bought item's cell
+        { "Store/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
+        { "StoreListItem._changeActiveList", new[] { "-checkBox", "label_info", "-sprite_frameOn", "-sprite_new", "texture_item",
+            "label_name", "label_type", "label_price", "-obj_Discount", "label_Discount", "label_SaleCoin" } },
+        // the items screen's rows: candy, love ticket, miracle ticket, love scope, closet space, recommended package
+        { "Store/_women/_category/_swapPanelManager/MyItemsTop._list", new[] { "Candy _type=FullHeal", "LoveTicket _type=LoveTicket",
+            "MiracleTicket _type=MiracleLoveTicket", "LoveScope _type=LoveScope", "ClosetSpace _type=AddCloset", "Recommand _type=Recommand" } },
+        // the parts of a recommended package row and of a sale row, by their indexes; the sale popup's layouts
+        { "Store/MyItemRecommandList/_item._changeActiveList", new[] { "obj_normal", "label_nowNormalPrice", "-obj_sale", "label_nowSalePrice",
+            "label_price", "-sprite_frameOn", "texture_item" } },
+        { "BuySaleListItem._changeActiveList", new[] { "obj_normal", "label_nowNormalPrice", "-obj_sale", "label_nowSalePrice",
+            "label_price", "-sprite_frameOn", "texture_item", "sprite_coin", "label_cnt" } },
+        // a comment row's parts, by csFanclubCommentListItem's index
+        { "FanclubCommentListItem._changeActiveList", new[] { "obj_TypeMy", "obj_TypeOther", "btn_remove01", "btn_remove02",
+            "label_comment01", "label_comment02", "label_date01", "label_date02", "label_nick01", "label_nick02",
+            "texture_pic01", "texture_pic02", "sprite_bg01", "btn_nice" } },
+        // the avatars' part slots, one per kind (csAvatarW's and csAvatarM's slot lists; the man also wears MA)
+        { "PanelAvatarW._arrayParts", new[] { "BO _kind=BO", "HU _kind=HU", "FA _kind=FA", "HM _kind=HM", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "GR _kind=GR", "NG _kind=NG", "ER _kind=ER", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
+        { "PanelAvatarM._arrayParts", new[] { "BO _kind=BO", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "MA _kind=MA", "GR _kind=GR", "NG _kind=NG", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
+        // the closet's and the remake screen's kind tabs
+        { "MyClothes/_women/_category._items", new[] { "tabHM _kind=HM", "tabFA _kind=FA", "tabDR _kind=DR", "tabSH _kind=SH",
+            "tabMO _kind=MO", "tabAC _kind=AC", "tabMA _kind=MA" } },
+        { "Remake/_category._items", new[] { "tabHM _kind=HM", "tabFA _kind=FA", "tabDR _kind=DR", "tabSH _kind=SH", "tabMO _kind=MO", "tabAC _kind=AC" } },
+        // a closet row's, a remake row's and a snap slot's parts, by their indexes
+        { "ClothesListItem._changeActiveList", new[] { "-checkBox", "label_info", "-sprite_frameOn", "-sprite_new", "texture_item",
+            "label_name", "label_type" } },
+        { "RemakeListItem._changeActiveList", new[] { "-sprite_frameOn", "texture_item", "-texture_tutorial" } },
+        { "SnapListItem._changeActiveList", new[] { "btn_action", "sprite_btn", "sprite_BG", "texture_frame", "texture_pic",
+            "sprite_heart", "label_cnt" } },
+        // the album's tabs: steal images, fashion history
+        { "Album/_tabController._contentList", new[] { "Steal:csAlbumSteal", "History:csAlbumFathionHistory" } },
+        { "Album/_tabController._btnList", new[] { "btnSteal", "btnHistory" } },
+        { "Album/_tabController._normalImageName", new[] { "tab_steal", "tab_history" } },
+        { "Album/_tabController._highlightImageName", new[] { "tab_steal_on", "tab_history_on" } },
+        // the steal images' character tabs and pages, and each character's image slots (seven, the fourth one)
+        { "Album/_tabController/Steal._buttons", new[] { "btnChar01", "btnChar02", "btnChar03", "btnChar04" } },
+        { "Album/_tabController/Steal._contents", new[] { "-char01", "-char02", "-char03", "-char04" } },
+        { "Album/_tabController/Steal._char01stealBtns", new[] { "steal01_00", "steal01_01", "steal01_02", "steal01_03", "steal01_04", "steal01_05", "steal01_06" } },
+        { "Album/_tabController/Steal._char02stealBtns", new[] { "steal02_00", "steal02_01", "steal02_02", "steal02_03", "steal02_04", "steal02_05", "steal02_06" } },
+        { "Album/_tabController/Steal._char03stealBtns", new[] { "steal03_00", "steal03_01", "steal03_02", "steal03_03", "steal03_04", "steal03_05", "steal03_06" } },
+        { "Album/_tabController/Steal._char04stealBtns", new[] { "steal04_00" } },
+        // the fashion history page's outfit slots, one per stage
+        { "Album/_tabController/History/AlbumFashionFirstStory._activeBtns", new[] { "stage01", "stage02", "stage03", "stage04", "stage05",
+            "stage06", "stage07", "stage08", "stage09", "stage10" } },
+        { "Album/_tabController/History/AlbumFashionFirstStory._textureList", new[] { "thumb01", "thumb02", "thumb03", "thumb04", "thumb05",
+            "thumb06", "thumb07", "thumb08", "thumb09", "thumb10" } },
+    };
+
+    /// <summary>Children a scene's or prefab's object held where the code finds them under it, by the object's path.</summary>
+    public static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]>
+    {
+        // a login bonus slot: the day, the item's name and its count (csLoginBonus finds them by name)
+        { "LoginBonus/Slot", new[] { "Title:UILabel", "Name:UILabel", "Count:UILabel" } },
+    };
+
+    /// <summary>Fields a scene's script left unset, by "path.field" as for Elements, where the code makes the object
+    /// itself when it finds none.</summary>
+    public static readonly List<string> Unset = new List<string>
+    {
+        // the closet makes its avatars from their prefab unless MyRoom's come along
+        "MyClothes/_women._avatarW",
+        "MyClothes/_women._avatarM",
+    };
+
+    /// <summary>The "star" path of the scenes whose avatars play the saved-outfit stars (csAvatarBase.StartAnimation
+    /// in the closet and the store; an avatar reads the path at its Start, and MyRoom's avatars go on to the closet),
+    /// which the scene's data held; its nodes are placeholders (the art's positions are not known): up the avatar's
+    /// left side, over its head and down its right side.</summary>
+    static readonly Dictionary<string, Vector3[]> paths = new Dictionary<string, Vector3[]>
+    {
+        { "MyRoom", new[] { new Vector3(-150f, -250f, 0f), new Vector3(-150f, 250f, 0f), new Vector3(150f, 250f, 0f), new Vector3(150f, -250f, 0f) } },
+        { "MyClothes", new[] { new Vector3(-150f, -250f, 0f), new Vector3(-150f, 250f, 0f), new Vector3(150f, 250f, 0f), new Vector3(150f, -250f, 0f) } },
+        { "Store", new[] { new Vector3(-150f, -250f, 0f), new Vector3(-150f, 250f, 0f), new Vector3(150f, 250f, 0f), new Vector3(150f, -250f, 0f) } },
+    };
+
     public static bool Build(string name)
     {
         string className;
         if (!scenes.TryGetValue(name, out className)) return false;
         Type type = typeof(csSceneBase).Assembly.GetType(className);
         if (type == null) return false;
-        Engine.CreateSceneObject(name, type, RootTag);
+        string[][] others;
+        if (otherRoots.TryGetValue(name, out others))
+            foreach (string[] other in others)
+            {
+                GameObject go = Engine.CreateSceneObject(other[0], null, null);
+                for (int i = 1; i < other.Length; i++) go.AddComponent(typeof(csSceneBase).Assembly.GetType(other[i]));
+            }
+        Vector3[] nodes;
+        if (paths.TryGetValue(name, out nodes))
+        {
+            GameObject go = new GameObject("star");
+            go.SetActive(false);
+            iTweenPath path = go.AddComponent<iTweenPath>();
+            path.pathName = "star";
+            path.nodes.AddRange(nodes);
+            go.SetActive(true);
+        }
+        string rootName;
+        Engine.CreateSceneObject(rootNames.TryGetValue(name, out rootName) ? rootName : name, type, RootTag);
         return true;
     }
 }

@@ -46,8 +46,14 @@ namespace UnityEngine
             PlayerPrefs.Save();
             Debug.Log("Application.Quit");
         }
-        /// <summary>Nothing is opened; the address is logged.</summary>
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+        /// <summary>Called with each address the game asks to open; set by the player.</summary>
+        public static Action<string> URLOpened;
+        /// <summary>Nothing is opened; the address is handed to URLOpened, or logged.</summary>
+        public static void OpenURL(string url)
+        {
+            if (URLOpened != null) URLOpened(url);
+            else Debug.Log("OpenURL: " + url);
+        }
         /// <summary>Writes a blank PNG under the persistent folder, as the screen is not drawn.</summary>
         public static void CaptureScreenshot(string filename)
         {

@@ -337,7 +337,33 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(Remap(e, map));
                 return copy;
             }
+            // a serialized plain class (and a list or array of them) is the copy's own, as Unity's clone makes it
+            if (arr != null && Plain(arr.GetType().GetElementType()))
+            {
+                Array copy = (Array)arr.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (list != null && v.GetType().IsGenericType && Plain(v.GetType().GetGenericArguments()[0]))
+            {
+                IList copy = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object e in list) copy.Add(Remap(e, map));
+                return copy;
+            }
+            if (Plain(v.GetType()))
+            {
+                object copy = Activator.CreateInstance(v.GetType(), true);
+                CopyFields(v, copy, v.GetType(), typeof(object), map);
+                return copy;
+            }
             return v;
+        }
+
+        static bool Plain(Type t)
+        {
+            string asm = t.Assembly.GetName().Name;
+            return (asm == "Assembly-CSharp" || asm == "Assembly-CSharp-firstpass") && t.IsClass && !t.IsAbstract
+                && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         // ---------- coroutines ----------

@@ -14,6 +14,9 @@ namespace UnityEngine
         public static string Root = "Resources";
         /// <summary>Tags of prefabs by their path, as the prefabs would have held them; set by the player.</summary>
         public static readonly Dictionary<string, string> PrefabTags = new Dictionary<string, string>();
+        /// <summary>The scripts prefabs held, by their path, where the code asks a prefab's copy for one by a
+        /// class it derives from (a list row by csTableItemBase); set by the player.</summary>
+        public static readonly Dictionary<string, string[]> PrefabScripts = new Dictionary<string, string[]>();
 
         static readonly string[] textExtensions = { ".txt", ".xml", ".bytes", ".json", ".csv", ".html", ".htm" };
         static readonly string[] soundFolders = { "BGM", "SE", "Sound", "Sounds", "Voice", "Audio" };

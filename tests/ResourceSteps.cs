@@ -1,0 +1,84 @@
+// Steps for job 6: the game set to download its resources (GAME_LOAD_RESOURCE=0), the resource file the server
+// stand-in serves for it, and a guest log-in, which passes through ResourcesDownload.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
+
+public static class ResourceSteps
+{
+    /// <summary>The file the server's lastFiles reply names ({{$url}}/files/Xml.zip), in its data folder.</summary>
+    public static readonly string ServedZip = Path.Combine(AppContext.BaseDirectory, "data", "files", "Xml.zip");
+
+    /// <summary>A game that downloads its tables instead of loading them from Resources/.</summary>
+    public static Game StartDownloading()
+    {
+        Environment.SetEnvironmentVariable("GAME_LOAD_RESOURCE", "0");
+        try { return new Game(); }
+        finally { Environment.SetEnvironmentVariable("GAME_LOAD_RESOURCE", null); }
+    }
+
+    /// <summary>Serves the resource file "Xml": each table of Resources/Xml as the bundle Xml/NAME.unity3d holding NAME.xml.</summary>
+    public static void ServeTables()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(ServedZip));
+        using (ZipOutputStream zip = new ZipOutputStream(File.Create(ServedZip)))
+            foreach (string table in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Xml"), "*.xml"))
+            {
+                byte[] bundle = Zip(Path.GetFileName(table), File.ReadAllBytes(table));
+                zip.PutNextEntry(new ZipEntry("Xml/" + Path.GetFileNameWithoutExtension(table) + ".unity3d"));
+                zip.Write(bundle, 0, bundle.Length);
+            }
+    }
+
+    public static void StopServing()
+    {
+        if (File.Exists(ServedZip)) File.Delete(ServedZip);
+    }
+
+    static byte[] Zip(string name, byte[] content)
+    {
+        using (MemoryStream m = new MemoryStream())
+        {
+            using (ZipOutputStream zip = new ZipOutputStream(m))
+            {
+                zip.IsStreamOwner = false;
+                zip.PutNextEntry(new ZipEntry(name));
+                zip.Write(content, 0, content.Length);
+            }
+            return m.ToArray();
+        }
+    }
+
+    /// <summary>From the start, accepts the terms and logs in as a guest; the game then moves to ResourcesDownload.</summary>
+    public static void GuestLogIn(Game game)
+    {
+        game.RunUntil(s => s.Has("CheckTermPop(Clone)"), 30f, "the terms popup");
+        game.Do("tap CheckTermPop(Clone) OnActivateTerm true");
+        game.Do("tap CheckTermPop(Clone) OnActivatePrivacy true");
+        game.Do("tap CheckTermPop(Clone) OnOk");
+        game.Do("tap Login OnGuestLogin");
+        game.Do("tap Popup(Clone) OnYes");
+    }
+
+    /// <summary>Runs a frame at a time until the game is back on Login (or the seconds run out), and returns
+    /// each progress text that ResourcesDownload showed on the way.</summary>
+    public static List<string> ProgressShown(Game game, float seconds)
+    {
+        List<string> shown = new List<string>();
+        for (float t = 0; t < seconds && !(game.Scene == "Login" && game.Scenes.Contains("ResourcesDownload")); t += 0.05f)
+        {
+            game.Do("wait 0.05");
+            string text = game.Show().Label("ResourcesDownload/_labelDownloadProg");
+            if (text != null && (shown.Count == 0 || shown[shown.Count - 1] != text)) shown.Add(text);
+        }
+        return shown;
+    }
+
+    public static int Requests(Game game, string line)
+    {
+        int n = 0;
+        foreach (string l in game.Log.ToString().Split('\n')) if (l.StartsWith("[net] " + line)) n++;
+        return n;
+    }
+}
