@@ -25,16 +25,14 @@ public class csCollectItem : MonoBehaviour
 	private int _position;
 	private csGameManager _gm;
 
-	void Start()
+	void Awake()
 	{
-		// Needs a GameObject named "GameManager" in the scene; _gm is used by Init for story
-		// items.
-		_gm = GameObject.Find("GameManager").GetComponent<csGameManager>();
+		// _gm is used by Init for story items, which the list calls as soon as it shows the slot.
+		_gm = GameObject.FindGameObjectWithTag("GameManager").GetComponent<csGameManager>();
 	}
 
 	/// <summary>
-	/// Called from the list after activation; _gm comes from Start, so story items depend on Start
-	/// having run first.
+	/// Called from the list after activation.
 	/// </summary>
 	public void Init( CollectItemInfo info, int position )
 	{

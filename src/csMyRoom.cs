@@ -435,6 +435,13 @@ public class csMyRoom : csSceneBase
 		csMessageBoard.getObjectFromPrefab(MAINPANEL).GetComponent<csMessageBoard>().Init(GM.GameInfo.UserInfo.UserID);
 	}
 
+	private void OnNewInfo()
+	{
+		csMyRoomNewInfo newInfo = csMyRoomNewInfo.getObjectFromPrefab(MAINPANEL).GetComponent<csMyRoomNewInfo>();
+		newInfo.evMessageBoard += PopMessageBoard;
+		newInfo.evLoveData += OnMoveStory;
+	}
+
 	private void OnVisit()
 	{
 		csGameManager gameManager = SingletonMonoBehaviour<csGameManager>.ShareInstance<csGameManager>();

@@ -1,5 +1,7 @@
 // Test helper: starts the program as a person does — the server stand-in on a free loopback port (or none),
-// and the player as its own process — then types the player's commands and reads what it prints.
+// and the player as its own process — then types the player's commands and reads what it prints. Game.InProcess()
+// runs the player inside the test's process instead, for the one test that must itself answer in the place of
+// an outside service no command reaches (the billing service's answer that a purchase was paid).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,14 +21,45 @@ public sealed class Game : IDisposable
     public readonly List<string> Scenes = new List<string>();
     /// <summary>Everything the player printed.</summary>
     public readonly StringBuilder Log = new StringBuilder();
-    readonly Process player;
+    Process player;
+    readonly string serverUrl;
+    readonly bool inProcess;
 
     public Game() : this(true) { }
 
-    public Game(bool withServer)
+    public Game(bool withServer) : this(withServer, false) { }
+
+    /// <summary>The player booted in this process (PlayerHost), on a server of its own; one at a time.</summary>
+    public static Game InProcess() { return new Game(true, true); }
+
+    Game(bool withServer, bool inProcess)
     {
+        this.inProcess = inProcess;
         DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         if (withServer) Server = GameServer.StartOnFreePort();
+        serverUrl = withServer ? Server.Url : "http://127.0.0.1:" + FreePort();
+        StartPlayer();
+    }
+
+    /// <summary>Quits the player and starts it again on the same server, as a person relaunches the app: on the
+    /// same data folder, or on an emptied one (a fresh install, as on another phone).</summary>
+    public void Restart(bool freshInstall = false)
+    {
+        Quit();
+        if (freshInstall) try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        Scenes.Clear();
+        StartPlayer();
+    }
+
+    void StartPlayer()
+    {
+        if (inProcess)
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
+            UnityEngine.Debug.Verbose = false;
+            Take(Captured(() => { PlayerHost.Boot(DataDir); return string.Empty; }));
+            return;
+        }
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
         {
             RedirectStandardInput = true,
@@ -36,7 +69,7 @@ public sealed class Game : IDisposable
         };
         foreach (string arg in new[] { "exec", Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", DataDir, "--quiet", "--test" })
             start.ArgumentList.Add(arg);
-        start.Environment["GAME_SERVER_URL"] = withServer ? Server.Url : "http://127.0.0.1:" + FreePort();
+        start.Environment["GAME_SERVER_URL"] = serverUrl;
         player = Process.Start(start);
         Do("wait 0");
     }
@@ -66,6 +99,7 @@ public sealed class Game : IDisposable
     /// <summary>Types one command and returns what the player printed for it.</summary>
     public string Do(string command)
     {
+        if (inProcess) return Take(Captured(() => PlayerHost.Execute(command)));
         player.StandardInput.WriteLine(command);
         player.StandardInput.Flush();
         StringBuilder output = new StringBuilder();
@@ -77,6 +111,29 @@ public sealed class Game : IDisposable
             if (line.StartsWith("[scene] ")) Scenes.Add(line.Substring(8));
         }
         return output.ToString();
+    }
+
+    // what the in-process player printed while running one command, and what the command returned
+    static string Captured(Func<string> run)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        string returned;
+        try { returned = run(); }
+        finally { Console.SetOut(console); }
+        return printed.ToString() + (returned.Length == 0 || returned.EndsWith("\n") ? returned : returned + "\n");
+    }
+
+    string Take(string output)
+    {
+        foreach (string line in output.Split('\n'))
+        {
+            if (line.Length == 0) continue;
+            Log.Append(line).Append('\n');
+            if (line.StartsWith("[scene] ")) Scenes.Add(line.Substring(8));
+        }
+        return output;
     }
 
     /// <summary>Runs the game until what `show` prints passes the check, failing after the simulated seconds.</summary>
@@ -100,8 +157,14 @@ public sealed class Game : IDisposable
 
     public Screen Show() { return new Screen(Do("show")); }
 
-    public void Dispose()
+    void Quit()
     {
+        if (inProcess)
+        {
+            PlayerHost.Execute("quit");
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            return;
+        }
         try
         {
             player.StandardInput.WriteLine("quit");
@@ -109,6 +172,11 @@ public sealed class Game : IDisposable
             if (!player.WaitForExit(10000)) player.Kill(true);
         }
         catch (InvalidOperationException) { }
+    }
+
+    public void Dispose()
+    {
+        Quit();
         if (Server != null) Server.Dispose();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }

@@ -7,6 +7,7 @@
 //            "expect": "new" | "known",                       it must not / must exist already
 //            "match": [ "password" ],                         these fields must equal the record's
 //            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields (and these) in it
+//            "remove": true,                                  or drop the record
 //            "fail": { "res_code": ..., "res_message": ... } } ]   the reply when expect or match fails
 // A known record's fields fill "{{name}}" where the request has no such field ("{{name|x}}": x when neither
 // has it); "{{$id}}" is a new number and "{{$count:TABLE}}" the number of records in a table.
@@ -189,6 +190,7 @@ public sealed class GameServer : IDisposable
         }
         if (exists)
             foreach (KeyValuePair<string, string> kv in record) if (!values.ContainsKey(kv.Key)) values[kv.Key] = kv.Value;
+        if ((bool?)rule["remove"] == true) { table.Remove(key); return null; }
         if ((bool?)rule["save"] == true)
         {
             if (record == null) table[key] = record = new Dictionary<string, string>();

@@ -29,6 +29,8 @@ public static class PlayerHost
         foreach (KeyValuePair<string, int> kv in SceneTable.ArrayLengths) Placeholders.ArrayLengths[kv.Key] = kv.Value;
         Placeholders.Elements.Clear();
         foreach (KeyValuePair<string, string[]> kv in SceneTable.Elements) Placeholders.Elements[kv.Key] = kv.Value;
+        Placeholders.Refs.Clear();
+        foreach (KeyValuePair<string, string> kv in SceneTable.Refs) Placeholders.Refs[kv.Key] = kv.Value;
         Placeholders.Unset.Clear();
         foreach (string field in SceneTable.Unset) Placeholders.Unset.Add(field);
         Placeholders.Children.Clear();

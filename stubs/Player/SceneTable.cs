@@ -15,7 +15,7 @@ public static class SceneTable
         { "Login", "csLogin" },
         { "Animation", "csAnimation" },
         { "TopPage", "csTopPage" },
-        { "MyRoom", "csMyRoom" },
+        { "MyRoom", "csInitMyRoom" },
         { "MyClothes", "csMyClothes" },
         { "Remake", "csRemake" },
         { "Store", "csStore" },
@@ -49,14 +49,19 @@ public static class SceneTable
         { "EventIntro", "csSceneBase" },
     };
 
-    /// <summary>Other root objects a scene holds, built before its main object: the object's name, then the
-    /// classes it holds. The code finds them by name and keeps them across loads.</summary>
+    /// <summary>Other root objects a scene holds, built before its main object: the object's name (with "#Tag" where
+    /// the code finds it by its tag), then the classes it holds. The code finds them by name and keeps them across loads.</summary>
     static readonly Dictionary<string, string[][]> otherRoots = new Dictionary<string, string[][]>
     {
         { "Store", new[] { new[] { "StoreMain", "csStoreMain" } } },
         { "LoadStory", new[] { new[] { "LoadStoryManager", "csLoadStoryManager" }, new[] { "StoryDatas", "csStoryDatas", "csStoryDataManager" } } },
         // the album's fashion record puts its avatar under the object named AvatarW
         { "Album", new[] { new[] { "AvatarW" } } },
+        // the collection exchange panel of the Collect scene
+        { "Collect", new[] { new[] { "CollectMain", "csCollectMain" } } },
+        // my room: the places of its two avatars, the panel dragged between the room and the love data, and the
+        // room the move tutorials open on
+        { "MyRoom", new[] { new[] { "AvatarW" }, new[] { "AvatarM" }, new[] { "DragPanel#DragPanel" }, new[] { "Room#Room" } } },
     };
 
     /// <summary>The name of a scene's main object where the code finds it by another name than the scene's.</summary>
@@ -74,30 +79,49 @@ public static class SceneTable
         { "Prefabs/Util/GameManager", "GameManager" },
     };
 
-    /// <summary>The scripts of prefabs whose copies the code asks for one by a class it derives from, or only copies.</summary>
+    /// <summary>The scripts of prefabs whose copies the code asks for one by a class it derives from, or only copies
+    /// ("name:Class": on a child of that name).</summary>
     public static readonly Dictionary<string, string[]> PrefabScripts = new Dictionary<string, string[]>
     {
         { "Prefabs/Store/StoreListItem", new[] { "csStoreListItem" } },
         { "Prefabs/Friend/FriendListItem", new[] { "csFriendListItem" } },
         { "Prefabs/Friend/FriendInviteListItem", new[] { "csFriendListItem" } },
         { "Prefabs/FanClub/FanclubCommentListItem", new[] { "csFanclubCommentListItem" } },
+        { "Prefabs/MyRoom/MessageBoard", new[] { "csMessageBoard" } },
+        { "Prefabs/Friend/FriendInvitePopup", new[] { "csFriendInvitePopup" } },
+        { "Prefabs/Friend/SelectSNSPop", new[] { "csSelectSNS" } },
         { "Prefabs/Common/CoinListItem", new[] { "csBuyCoinListItem" } },
+        { "Prefabs/Common/BuyCoin_Google", new[] { "csBuyCoin", "CoinList:csCoinManager" } },
         { "Prefabs/Common/BuySaleListItem", new[] { "csBuySaleListItem" } },
         // the log-in screens (csLogin and its panels open them without asking for their script)
         { "Prefabs/Login/LoginInitialAvatar", new[] { "csLoginInitialAvatar" } },
-        { "Prefabs/Login/LoginLogin", new[] { "csLoginLogin" } },
+        // the e-mail log-in screen: both csLoginSignName's and csLoginLogin's loaders open it
+        { "Prefabs/Login/LoginLogin", new[] { "csLoginSignName", "csLoginLogin" } },
         { "Prefabs/Login/LoginAccountInfoSearch", new[] { "csLoginAccountInfoSearch" } },
+        { "Prefabs/Login/LoginCreateName", new[] { "csLoginCreateName" } },
         { "Prefabs/Login/LoginSignIDNICK", new[] { "csLoginSignIDNICK" } },
         { "Prefabs/Login/LoginSignComplete", new[] { "csLoginSignComplete" } },
         { "Prefabs/Login/LoginSignEMail", new[] { "csLoginSignEMail" } },
         { "Prefabs/Login/LoginSelectChar", new[] { "csLoginSelectChar" } },
         { "Prefabs/Login/LoginCharInfoChangeMode", new[] { "csLoginCharInfo" } },
         { "Prefabs/TopPage/LoginBonus", new[] { "csLoginBonus" } },
+        { "Prefabs/MyRoom/MyRoom", new[] { "csMyRoom" } },
+        { "Prefabs/MyRoom/MyRoomLove", new[] { "csMyRoom" } },
+        { "Prefabs/Tutorial/TutorialMyRoom", new[] { "csTutorial" } },
+        { "Prefabs/MyRoom/MyRoomNewInfoListItem", new[] { "csMyRoomNewInfoListItem" } },
+        { "Prefabs/Setting/CouponPopup", new[] { "csCouponPopup" } },
         { "Prefabs/MyRoom/PanelAvatarW", new[] { "csAvatarW" } },
         { "Prefabs/MyRoom/PanelAvatarM", new[] { "csAvatarM" } },
         { "Prefabs/MyClothes/ClothesListItem", new[] { "csClothesListItem" } },
         { "Prefabs/MyClothes/SnapListItem", new[] { "csSnapListItem" } },
         { "Prefabs/Remake/RemakeListItem", new[] { "csRemakeListItem" } },
+        // the gacha's views, which the views opening one another instantiate without asking for their script
+        { "Prefabs/Gacha/GachaTop", new[] { "csGachaTop" } },
+        { "Prefabs/Gacha/GachaStoryList", new[] { "csGachaStoryList" } },
+        { "Prefabs/Gacha/GachaCollectionList", new[] { "csGachaCollectionList" } },
+        { "Prefabs/Gacha/GachaGetListItem", new[] { "csGachaGetListItem" } },
+        { "Prefabs/Gacha/GachaStoryListItem", new[] { "csGachaStoryListItem" } },
+        { "Prefabs/Gacha/GachaCollectionListItem", new[] { "csGachaCollectionListItem" } },
     };
 
     /// <summary>Lengths of the arrays a scene's or prefab's script held, where a job cannot run without elements.</summary>
@@ -108,6 +132,7 @@ public static class SceneTable
         { "csLoveData+LoveDataManager.pendant15", 2 },
         { "csLoveData+LoveDataManager.pendant16", 4 },
         { "csLoveTicket.spriteHearts", 5 },
+        { "csEventLoveData+LoveDataManager.pendant", 5 },
         { "csBuySaleListManager.num2items", 2 },
         { "csBuySaleListManager.num3items", 3 },
         { "csBuySaleListManager.itemObjs", 4 },
@@ -133,6 +158,8 @@ public static class SceneTable
         { "LoginSelectChar._charList", new[] { "SelectChar01:csSelectCharTexture _charNo=1", "SelectChar02:csSelectCharTexture _charNo=2",
             "SelectChar03:csSelectCharTexture _charNo=3" } },
         { "LoginCharInfoChangeMode._charList", new[] { "CharInfo01", "CharInfo02", "CharInfo03", "CharInfoNew01", "CharInfoNew02", "CharInfoNew03" } },
+        // a row of my room's new-info list, by csMyRoomNewInfoListItem's index
+        { "MyRoomNewInfoListItem._changeActiveList", new[] { "label_content", "sprite_icon", "obj_button" } },
         // the login bonus board: 28 day slots
         { "LoginBonus._items", new[] { "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot",
             "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot", "Slot" } },
@@ -147,6 +174,11 @@ public static class SceneTable
             "label_name", "label_info", "label_date", "texture_pic", "-sprite_noCandy", "-btn_invite" } },
         { "FriendInviteListItem._changeActiveList", new[] { "-btn_addFriend", "-btn_delFriend", "-btn_sendCandy", "-sprite_noActive",
             "label_name", "label_info", "label_date", "texture_pic", "-sprite_noCandy", "btn_invite" } },
+        // a visited room: the nice button's states (csFriendRoom.DiaType), the friend button's (FriendType), both avatars' parts
+        { "FriendRoom._objDias", new[] { "btnNice", "spriteNiceUsed", "spriteNiceDisable" } },
+        { "FriendRoom._objFriendBtns", new[] { "btnAddFriend", "spriteFriend", "spriteRequested", "spriteWait" } },
+        { "FriendRoom/objAvatarW._arrayParts", new[] { "BO _kind=BO", "HU _kind=HU", "FA _kind=FA", "HM _kind=HM", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "GR _kind=GR", "NG _kind=NG", "ER _kind=ER", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
+        { "FriendRoom/objAvatarM._arrayParts", new[] { "BO _kind=BO", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "MA _kind=MA", "GR _kind=GR", "NG _kind=NG", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
         // the message board's tabs: visits, messages
         { "MessageBoard/_tab._contentList", new[] { "VisitList:csMessageboardVisit", "MessageList:csMessageboardMessage" } },
         { "MessageBoard/_tab._btnList", new[] { "btnVisit", "btnMessage" } },
@@ -158,6 +190,15 @@ public static class SceneTable
         { "Store/_women/_category/_swapPanelManager.objPanels", new[] { "FashionPanel", "MyItemsTop:csMyItemsTop", "SetPanel" } },
         // a store row's parts, by csStoreListItem's index; the bought item's cell
         { "Store/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
+        // the gacha's drawn-item cells and list rows, by their indexes; the collection screen's item slots
+        { "Gacha/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
+        { "GachaGetListItem._changeActiveList", new[] { "texture_item" } },
+        { "GachaStoryListItem._changeActiveList", new[] { "button_collectionSheet", "button_gacha", "button_read", "sprite_bg_btn",
+            "sprite_bg_frame", "-texture_complete", "texture_storyImage" } },
+        { "GachaCollectionListItem._changeActiveList", new[] { "button_collectionSheet", "button_gacha", "sprite_bg_btn", "sprite_bg_frame",
+            "texture_storyImage" } },
+        { "CollectMain._objItems", new[] { "Item01:csCollectItem", "Item02:csCollectItem", "Item03:csCollectItem", "Item04:csCollectItem",
+            "Item05:csCollectItem", "Item06:csCollectItem" } },
         { "StoreListItem._changeActiveList", new[] { "-checkBox", "label_info", "-sprite_frameOn", "-sprite_new", "texture_item",
             "label_name", "label_type", "label_price", "-obj_Discount", "label_Discount", "label_SaleCoin" } },
         // the items screen's rows: candy, love ticket, miracle ticket, love scope, closet space, recommended package
@@ -166,7 +207,7 @@ public static class SceneTable
         // the parts of a recommended package row and of a sale row, by their indexes; the sale popup's layouts
         { "Store/MyItemRecommandList/_item._changeActiveList", new[] { "obj_normal", "label_nowNormalPrice", "-obj_sale", "label_nowSalePrice",
             "label_price", "-sprite_frameOn", "texture_item" } },
-        { "BuySaleListItem._changeActiveList", new[] { "obj_normal", "label_nowNormalPrice", "-obj_sale", "label_nowSalePrice",
+        { "csBuySaleListItem._changeActiveList", new[] { "obj_normal", "label_nowNormalPrice", "-obj_sale", "label_nowSalePrice",
             "label_price", "-sprite_frameOn", "texture_item", "sprite_coin", "label_cnt" } },
         // a comment row's parts, by csFanclubCommentListItem's index
         { "FanclubCommentListItem._changeActiveList", new[] { "obj_TypeMy", "obj_TypeOther", "btn_remove01", "btn_remove02",
@@ -209,6 +250,30 @@ public static class SceneTable
     {
         // a login bonus slot: the day, the item's name and its count (csLoginBonus finds them by name)
         { "LoginBonus/Slot", new[] { "Title:UILabel", "Name:UILabel", "Count:UILabel" } },
+        // the gacha's collection sheets: the item slots csCollectionItems finds by name
+        { "PanelCollectionItems_9", new[] { "CollectionItem01:csCollectionItem", "CollectionItem02:csCollectionItem", "CollectionItem03:csCollectionItem",
+            "CollectionItem04:csCollectionItem", "CollectionItem05:csCollectionItem", "CollectionItem06:csCollectionItem",
+            "CollectionItem07:csCollectionItem", "CollectionItem08:csCollectionItem", "CollectionItem09:csCollectionItem" } },
+        { "PanelCollectionItems_12", new[] { "CollectionItem01:csCollectionItem", "CollectionItem02:csCollectionItem", "CollectionItem03:csCollectionItem",
+            "CollectionItem04:csCollectionItem", "CollectionItem05:csCollectionItem", "CollectionItem06:csCollectionItem",
+            "CollectionItem07:csCollectionItem", "CollectionItem08:csCollectionItem", "CollectionItem09:csCollectionItem",
+            "CollectionItem10:csCollectionItem", "CollectionItem11:csCollectionItem", "CollectionItem12:csCollectionItem" } },
+        // the gacha draw overlays: their pictures (the overlay holds time still until each has its art)
+        { "AniGacha1-3", new[] { "picture:UITexture mTexture=gacha_ani" } },
+        { "AniGacha2-1", new[] { "picture:UITexture mTexture=gacha_ani" } },
+        { "AniGacha2-2", new[] { "picture:UITexture mTexture=gacha_ani" } },
+        { "AniGacha3", new[] { "picture:UITexture mTexture=gacha_ani" } },
+        { "AniGachaChair1", new[] { "picture:UITexture mTexture=gacha_chair" } },
+        // the mission overlays, one per character (the same rule: time stands still until their pictures show)
+        { "AniMission01", new[] { "picture:UITexture mTexture=mission_ani" } },
+        { "AniMission02", new[] { "picture:UITexture mTexture=mission_ani" } },
+        { "AniMission03", new[] { "picture:UITexture mTexture=mission_ani" } },
+        { "AniMissionClear01", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
+        { "AniMissionClear02", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
+        { "AniMissionClear03", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
+        // my room (both layouts): the banner panel sliding in from the left and the circle menu
+        { "MyRoom", new[] { "BannerPanel:csBannerPanel", "CircleMenu:csButtonManager" } },
+        { "MyRoomLove", new[] { "BannerPanel:csBannerPanel", "CircleMenu:csButtonManager" } },
     };
 
     /// <summary>Fields a scene's script left unset, by "path.field" as for Elements, where the code makes the object
@@ -231,6 +296,15 @@ public static class SceneTable
         { "Store", new[] { new Vector3(-150f, -250f, 0f), new Vector3(-150f, 250f, 0f), new Vector3(150f, 250f, 0f), new Vector3(150f, -250f, 0f) } },
     };
 
+    /// <summary>Fields the data pointed at the object holding them (".") or at its parent (".."), by "path.field".</summary>
+    public static readonly Dictionary<string, string> Refs = new Dictionary<string, string>
+    {
+        // the coin list sends each row's purchase to the coin popup it sits on; the billing helper answers the
+        // purchase manager that holds it
+        { "BuyCoin_Google/CoinList.target", ".." },
+        { "GameManager/_purchaseManager._target", ".." },
+    };
+
     public static bool Build(string name)
     {
         string className;
@@ -241,7 +315,8 @@ public static class SceneTable
         if (otherRoots.TryGetValue(name, out others))
             foreach (string[] other in others)
             {
-                GameObject go = Engine.CreateSceneObject(other[0], null, null);
+                string[] nameTag = other[0].Split('#');
+                GameObject go = Engine.CreateSceneObject(nameTag[0], null, nameTag.Length > 1 ? nameTag[1] : null);
                 for (int i = 1; i < other.Length; i++) go.AddComponent(typeof(csSceneBase).Assembly.GetType(other[i]));
             }
         Vector3[] nodes;

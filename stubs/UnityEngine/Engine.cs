@@ -313,7 +313,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                    if (Copied(f)) f.SetValue(dst, Remap(f.GetValue(src), map));
             Behaviour sb = src as Behaviour;
             if (sb != null) ((Behaviour)dst).enabled = sb.enabled;
         }
@@ -357,6 +357,24 @@ namespace UnityEngine
                 return copy;
             }
             return v;
+        }
+
+        // of the game's own scripts a clone gets what Unity serializes; their other fields keep the values a new
+        // object starts with (a script's dictionary or event subscribers are its own, not the original's)
+        static bool Copied(FieldInfo f)
+        {
+            if (f.DeclaringType.Assembly.GetName().Name != "Assembly-CSharp") return true;
+            if (f.IsStatic || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
+            if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return false;
+            return SerializedType(f.FieldType);
+        }
+
+        static bool SerializedType(Type t)
+        {
+            if (t.IsArray) return SerializedType(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return SerializedType(t.GetGenericArguments()[0]);
+            if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            return Plain(t);
         }
 
         static bool Plain(Type t)

@@ -15,7 +15,8 @@ namespace UnityEngine
         /// <summary>Tags of prefabs by their path, as the prefabs would have held them; set by the player.</summary>
         public static readonly Dictionary<string, string> PrefabTags = new Dictionary<string, string>();
         /// <summary>The scripts prefabs held, by their path, where the code asks a prefab's copy for one by a
-        /// class it derives from (a list row by csTableItemBase); set by the player.</summary>
+        /// class it derives from (a list row by csTableItemBase), "name:Class" for one on a child of that name; set
+        /// by the player.</summary>
         public static readonly Dictionary<string, string[]> PrefabScripts = new Dictionary<string, string[]>();
 
         static readonly string[] textExtensions = { ".txt", ".xml", ".bytes", ".json", ".csv", ".html", ".htm" };

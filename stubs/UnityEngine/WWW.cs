@@ -1,5 +1,5 @@
 // Stand-in for Unity's WWW and WWWForm over real HTTP (and file://). The request is made when the WWW is
-// created and is done before the next frame, so network time costs no simulated time.
+// created; it reports done after Latency of game time, so a reply never lands in the frame that sent it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,8 +67,11 @@ namespace UnityEngine
         }
 
         public string url { get { return _url; } }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
+        /// <summary>A reply takes this much game time to arrive, as on a phone's network.</summary>
+        public const float Latency = 0.1f;
+        readonly float _doneAt = Time.realtimeSinceStartup + Latency;
+        public bool isDone { get { return Time.realtimeSinceStartup >= _doneAt; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
         public float uploadProgress { get { return 1f; } }
         public int bytesDownloaded { get { return _bytes.Length; } }
         public string error { get { return _error; } }

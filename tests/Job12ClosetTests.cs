@@ -1,0 +1,98 @@
+// Job 12: the closet — the user's items by kind, a chosen item on the avatar, sorting, saving the outfit, snaps.
+using Xunit;
+
+public class Job12ClosetTests
+{
+    static bool Chosen(Screen screen, int row) { return ClosetSteps.RowShows(screen, "_table", row, "sprite_frameOn"); }
+
+    [Fact]
+    public void ADressChosenByCharmIsWornSavedAndKeptAsASnap()
+    {
+        using (Game game = new Game())
+        {
+            Screen screen = ClosetSteps.ToCloset(game);
+            Assert.Equal(new[] { "Long waves", "Short bob" }, ClosetSteps.Names(screen, "_table"));
+
+            game.Do("tap tabDR");
+            screen = game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 3, 5f, "the dresses");
+            Assert.Equal(new[] { "Office suit", "Red party dress", "Blue dress" }, ClosetSteps.Names(screen, "_table"));
+            game.Do("tap _table OnSort");
+            game.Do("tap ClosetSort(Clone) OnChange 2");
+            screen = game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 3, 5f, "the dresses by charm");
+            Assert.Equal(new[] { "Red party dress", "Blue dress", "Office suit" }, ClosetSteps.Names(screen, "_table"));
+            Assert.Equal(Tables.Row("t_string", "CM00014", "text"), screen.Label("MyClothes/_avatar/_labelStyle"));
+
+            game.Do("tap " + ClosetSteps.ClosetRow + "1");
+            screen = game.RunUntil(s => Chosen(s, 1), 5f, "the dress chosen");
+            Assert.True(screen.Has("MyClothes/_avatar/PanelAvatarW(Clone)/DR/_texture"));
+            Assert.Equal(Tables.Row("t_string", "CM00020", "text"), screen.Label("MyClothes/_avatar/_labelStyle"));
+
+            game.Do("tap MyClothes OnSave");
+            screen = game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000003", "text"), 5f, "the saved outfit");
+            Assert.Contains("[net] /apiCloset/useAvatarItem -> HTTP 200, res_code 200", game.Log.ToString());
+            game.Do("tap Popup(Clone) OnYes");
+            screen = game.RunUntil(s => s.Has("SnapList(Clone)/_labelSnapCnt"), 5f, "the snap list");
+            Assert.Equal("Snaps 1/5", screen.Label("SnapList(Clone)/_labelSnapCnt"));
+            Assert.Equal("0", screen.Label("SnapList(Clone)/SnapListItem(Clone)/label_cnt"));
+            Assert.Empty(game.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void ARequiredKindStaysChosenWhileAnAccessoryComesOffAgain()
+    {
+        using (Game game = new Game())
+        {
+            ClosetSteps.ToCloset(game);
+            game.Do("tap " + ClosetSteps.ClosetRow + "2");
+            game.Do("tap " + ClosetSteps.ClosetRow + "2");
+            Assert.True(Chosen(game.Show(), 2));
+
+            game.Do("tap tabAC");
+            game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 2, 5f, "the accessories");
+            game.Do("tap " + ClosetSteps.ClosetRow + "1");
+            Assert.True(Chosen(game.Show(), 1));
+            game.Do("tap " + ClosetSteps.ClosetRow + "1");
+            Assert.False(Chosen(game.Show(), 1));
+        }
+    }
+
+    [Fact]
+    public void LeavingWithAnUnsavedOutfitAsksToSaveFirst()
+    {
+        using (Game game = new Game())
+        {
+            ClosetSteps.ToCloset(game);
+            game.Do("tap " + ClosetSteps.ClosetRow + "2");
+            game.Do("tap MyClothes OnRemake");
+            Screen screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the save question");
+            Assert.Equal(Tables.Row("t_string", "C000002", "text"), screen.Label("Popup(Clone)/lbMessage"));
+            Assert.Equal("MyClothes", game.Scene);
+        }
+    }
+
+    [Fact]
+    public void WithEverySnapSlotUsedSavingOffersTheListInstead()
+    {
+        using (Game game = new Game())
+        {
+            ClosetSteps.ToCloset(game);
+            game.Do("tap MyClothes OnSnap");
+            for (int used = 1; used <= 5; used++)
+            {
+                // the first empty slot is the one after the used ones
+                game.Do("tap SnapListItem(Clone)#" + used + " OnButtonAction");
+                game.RunUntil(s => s.Label("SnapList(Clone)/_labelSnapCnt") == "Snaps " + used + "/5", 5f, used + " snaps");
+                game.Do("tap Popup(Clone) OnOk");
+            }
+            game.Do("tap SnapList(Clone) OnClose");
+            game.Do("wait 1");
+            game.Do("tap MyClothes OnSave");
+            game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000003", "text"), 5f, "the saved outfit");
+            game.Do("tap Popup(Clone) OnYes");
+            Screen screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the full-slots question");
+            Assert.Equal(Tables.Row("t_string", "C000006", "text"), screen.Label("Popup(Clone)/lbMessage"));
+            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(game.Log.ToString(), "/apiCloset/saveSnap ").Count);
+        }
+    }
+}
