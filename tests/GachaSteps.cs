@@ -15,7 +15,8 @@ public static class GachaSteps
     /// <summary>From MyRoom's collect button to the collection exchange list.</summary>
     public static Screen ToCollect(Game game)
     {
-        StartSteps.ToMyRoom(game);
+        Screen room = StartSteps.ToMyRoom(game);
+        Assert.True(room.Has("MyRoom/MyRoom/_objCollect"), "MyRoom shows the collect button while the collection is on");
         game.Do("tap MyRoom/MyRoom OnButtonClick Collect");
         return game.RunUntil(s => game.Scene == "Collect" && s.Label("CollectMain/Item01/_labelNeedCnt") != null, 10f, "the collection items");
     }

@@ -130,7 +130,7 @@ public class Job07MyRoomTests
     }
 
     [Fact]
-    public void TheTopBarLeadsBackToMyRoom()
+    public void TheTopBarGoesBackAndHome()
     {
         using (Game game = new Game())
         {
@@ -141,6 +141,13 @@ public class Job07MyRoomTests
             game.Do("tap SettingMain(Clone)/TOPBAR(Clone) onTopPrev");
             screen = game.RunUntil(s => game.Scene == "MyRoom" && s.Has(Status + "LabelNick"), 10f, "back in my room");
             Assert.Equal("Mia", screen.Label(Status + "LabelNick"));
+
+            // the home button goes to the room from wherever the player is
+            game.Do("tap LBM OnClickButton Setting");
+            game.RunUntil(s => s.Has("SettingMain(Clone)/TOPBAR(Clone)"), 10f, "the settings");
+            game.Do("tap SettingMain(Clone)/TOPBAR(Clone) OnTopHome");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Has(Status + "LabelNick"), 10f, "home in my room");
+            Assert.Equal(new[] { "MyRoom", "Setting", "MyRoom", "Setting", "MyRoom" }, game.Scenes.GetRange(game.Scenes.Count - 5, 5).ToArray());
         }
     }
 }

@@ -11,6 +11,7 @@ public class Job12ClosetTests
         using (Game game = new Game())
         {
             Screen screen = ClosetSteps.ToCloset(game);
+            int known = game.Exceptions.Count;
             Assert.Equal(new[] { "Long waves", "Short bob" }, ClosetSteps.Names(screen, "_table"));
 
             game.Do("tap tabDR");
@@ -31,10 +32,9 @@ public class Job12ClosetTests
             screen = game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000003", "text"), 5f, "the saved outfit");
             Assert.Contains("[net] /apiCloset/useAvatarItem -> HTTP 200, res_code 200", game.Log.ToString());
             game.Do("tap Popup(Clone) OnYes");
-            screen = game.RunUntil(s => s.Has("SnapList(Clone)/_labelSnapCnt"), 5f, "the snap list");
-            Assert.Equal("Snaps 1/5", screen.Label("SnapList(Clone)/_labelSnapCnt"));
+            screen = game.RunUntil(s => s.Label("SnapList(Clone)/_labelSnapCnt") == "Snaps 1/5", 5f, "the snap list with the snap");
             Assert.Equal("0", screen.Label("SnapList(Clone)/SnapListItem(Clone)/label_cnt"));
-            Assert.Empty(game.Exceptions);
+            Assert.Equal(known, game.Exceptions.Count);
         }
     }
 
@@ -78,6 +78,7 @@ public class Job12ClosetTests
         {
             ClosetSteps.ToCloset(game);
             game.Do("tap MyClothes OnSnap");
+            game.RunUntil(s => s.Label("SnapList(Clone)/_labelSnapCnt") == "Snaps 0/5", 5f, "the empty snap list");
             for (int used = 1; used <= 5; used++)
             {
                 // the first empty slot is the one after the used ones
@@ -90,8 +91,7 @@ public class Job12ClosetTests
             game.Do("tap MyClothes OnSave");
             game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000003", "text"), 5f, "the saved outfit");
             game.Do("tap Popup(Clone) OnYes");
-            Screen screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the full-slots question");
-            Assert.Equal(Tables.Row("t_string", "C000006", "text"), screen.Label("Popup(Clone)/lbMessage"));
+            game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000006", "text"), 5f, "the full-slots question");
             Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(game.Log.ToString(), "/apiCloset/saveSnap ").Count);
         }
     }

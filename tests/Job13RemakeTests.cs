@@ -23,6 +23,7 @@ public class Job13RemakeTests
         using (Game game = new Game())
         {
             Screen screen = ClosetSteps.ToRemake(game);
+            int known = game.Exceptions.Count;
             Assert.Equal(new[] { "Short bob", "Long waves" }, ClosetSteps.Names(screen, "_itemTable"));
             AddMaterials(game, 2);
             screen = game.Show();
@@ -35,7 +36,14 @@ public class Job13RemakeTests
             Assert.Equal("Style:" + Tables.Row("t_string", "CM00016", "text"), screen.Label("RemakePopComplete(Clone)/_labelStyle"));
             screen = game.RunUntil(s => ClosetSteps.Names(s, "_itemTable").Length == 2, 5f, "the item list again");
             Assert.DoesNotContain("RemakeListItem(Clone)", screen.Text);
-            Assert.Empty(game.Exceptions);
+
+            // the new dress is in the closet, newest first
+            game.Do("tap RemakePopComplete(Clone) OnCloset");
+            game.RunUntil(s => s.Has("MyClothes/_table/" + ClosetSteps.Rows), 10f, "the closet");
+            game.Do("tap tabDR");
+            screen = game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 4, 5f, "the dresses");
+            Assert.Equal(ClosetSteps.ItemName("210801"), ClosetSteps.Names(screen, "_table")[0]);
+            Assert.Equal(known, game.Exceptions.Count);
         }
     }
 

@@ -6,12 +6,14 @@
 //   "$": [ { "table": "accounts", "key": "{{login_id}}",      the record this request works on
 //            "expect": "new" | "known",                       it must not / must exist already
 //            "match": [ "password" ],                         these fields must equal the record's
-//            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields (and these) in it
+//            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields, and set these, in it
 //            "remove": true,                                  or drop the record
 //            "fail": { "res_code": ..., "res_message": ... } } ]   the reply when expect or match fails
 // A known record's fields fill "{{name}}" where the request has no such field ("{{name|x}}": x when neither
-// has it); "{{$id}}" is a new number and "{{$count:TABLE}}" the number of records in a table.
-//   { "$each": "closet:{{_user_id}}", "item": { ... } }  becomes an array, one item per record of that table.
+// has it); "{{$id}}" is a new number, "{{$count:TABLE}}" the number of records in a table and "{{$add:A:B}}" a sum.
+//   { "$each": "closet:{{_user_id}}", "item": { ... } }  becomes an array, one item per record of that table
+//   ("$each" may name several tables; "in": { "idx": "{{list}}" } keeps the records whose field is in the list);
+//   { "$count": { "$each": ... } }  becomes the number of items that array holds.
 // A path that names a file in the data folder itself (data/files/Xml.zip) is sent as it is, for downloads;
 // "{{$url}}" is the server's own address, for the download addresses a reply names.
 using System;
@@ -191,11 +193,12 @@ public sealed class GameServer : IDisposable
         if (exists)
             foreach (KeyValuePair<string, string> kv in record) if (!values.ContainsKey(kv.Key)) values[kv.Key] = kv.Value;
         if ((bool?)rule["remove"] == true) { table.Remove(key); return null; }
-        if ((bool?)rule["save"] == true)
+        JsonObject set = rule["set"] as JsonObject;
+        if ((bool?)rule["save"] == true || set != null)
         {
             if (record == null) table[key] = record = new Dictionary<string, string>();
-            foreach (KeyValuePair<string, string> kv in form) if (!kv.Key.StartsWith("_")) record[kv.Key] = values[kv.Key] = kv.Value;
-            JsonObject set = rule["set"] as JsonObject;
+            if ((bool?)rule["save"] == true)
+                foreach (KeyValuePair<string, string> kv in form) if (!kv.Key.StartsWith("_")) record[kv.Key] = values[kv.Key] = kv.Value;
             if (set != null)
                 foreach (KeyValuePair<string, JsonNode> kv in set) record[kv.Key] = values[kv.Key] = Resolve((string)kv.Value, values);
         }
@@ -220,6 +223,12 @@ public sealed class GameServer : IDisposable
             if (name == "$id") value = (++lastId).ToString();
             else if (name == "$url") value = Url;
             else if (name.StartsWith("$count:")) value = Table(name.Substring(7)).Count.ToString();
+            else if (name.StartsWith("$add:"))
+            {
+                long sum = 0, n;
+                foreach (string term in name.Substring(5).Split(':')) if (long.TryParse(term, out n)) sum += n;
+                value = sum.ToString();
+            }
             else
             {
                 int bar = name.IndexOf('|');
@@ -231,6 +240,18 @@ public sealed class GameServer : IDisposable
         return text;
     }
 
+    // "in": { "idx": "{{list}}" }: the record's field is one of the list's ':'- or ','-separated values
+    bool In(Dictionary<string, string> record, JsonObject only, Dictionary<string, string> values)
+    {
+        foreach (KeyValuePair<string, JsonNode> kv in only)
+        {
+            string have;
+            if (!record.TryGetValue(kv.Key, out have)) return false;
+            if (Array.IndexOf(Resolve((string)kv.Value, values).Split(':', ','), have) < 0) return false;
+        }
+        return true;
+    }
+
     static readonly Regex token = new Regex("\\{\\{([^{}]*)\\}\\}");
 
     JsonNode Fill(JsonNode node, Dictionary<string, string> values)
@@ -238,15 +259,20 @@ public sealed class GameServer : IDisposable
         JsonObject obj = node as JsonObject;
         if (obj != null)
         {
+            if (obj["$count"] != null) return JsonValue.Create(((JsonArray)Fill(obj["$count"], values)).Count.ToString());
             if (obj["$each"] != null)
             {
                 JsonArray items = new JsonArray();
-                foreach (Dictionary<string, string> record in Table(Resolve((string)obj["$each"], values)).Values)
-                {
-                    Dictionary<string, string> itemValues = new Dictionary<string, string>(values);
-                    foreach (KeyValuePair<string, string> kv in record) itemValues[kv.Key] = kv.Value;
-                    items.Add(Fill(obj["item"], itemValues));
-                }
+                JsonArray names = obj["$each"] as JsonArray ?? new JsonArray(obj["$each"].DeepClone());
+                JsonObject only = obj["in"] as JsonObject;
+                foreach (JsonNode name in names)
+                    foreach (Dictionary<string, string> record in Table(Resolve((string)name, values)).Values)
+                    {
+                        if (only != null && !In(record, only, values)) continue;
+                        Dictionary<string, string> itemValues = new Dictionary<string, string>(values);
+                        foreach (KeyValuePair<string, string> kv in record) itemValues[kv.Key] = kv.Value;
+                        items.Add(Fill(obj["item"], itemValues));
+                    }
                 return items;
             }
             JsonObject copy = new JsonObject();

@@ -87,6 +87,8 @@ public static class SceneTable
         { "Prefabs/Friend/FriendListItem", new[] { "csFriendListItem" } },
         { "Prefabs/Friend/FriendInviteListItem", new[] { "csFriendListItem" } },
         { "Prefabs/FanClub/FanclubCommentListItem", new[] { "csFanclubCommentListItem" } },
+        { "Prefabs/FanClub/FanclubClubListItem", new[] { "csFanclubClubListItem" } },
+        { "Prefabs/FanClub/FanclubMemListItem", new[] { "csFanclubMemListItem" } },
         { "Prefabs/MyRoom/MessageBoard", new[] { "csMessageBoard" } },
         { "Prefabs/Friend/FriendInvitePopup", new[] { "csFriendInvitePopup" } },
         { "Prefabs/Friend/SelectSNSPop", new[] { "csSelectSNS" } },
@@ -122,6 +124,9 @@ public static class SceneTable
         { "Prefabs/Gacha/GachaGetListItem", new[] { "csGachaGetListItem" } },
         { "Prefabs/Gacha/GachaStoryListItem", new[] { "csGachaStoryListItem" } },
         { "Prefabs/Gacha/GachaCollectionListItem", new[] { "csGachaCollectionListItem" } },
+        // the ranking screen and its tabs (the controller on its child Tab); a ranking row
+        { "Prefabs/Ranking/RankingMain", new[] { "csRankingMain", "Tab:csTabControllerA" } },
+        { "Prefabs/Ranking/RankingListItem", new[] { "csRankingListItem" } },
     };
 
     /// <summary>Lengths of the arrays a scene's or prefab's script held, where a job cannot run without elements.</summary>
@@ -137,6 +142,10 @@ public static class SceneTable
         { "csBuySaleListManager.num3items", 3 },
         { "csBuySaleListManager.itemObjs", 4 },
         { "csStoryStatusManager.spriteHearts", 5 },
+        // a ranking tab's rewards: the first place, the next places, the rest
+        { "csRankingListBase._labelRankings", 3 },
+        { "csRankingListBase._labelRewards", 3 },
+        { "csRankingListBase._textureRewords", 3 },
     };
 
     /// <summary>Elements of the lists and arrays a scene's or prefab's script held, where the code tells them apart:
@@ -213,6 +222,26 @@ public static class SceneTable
         { "FanclubCommentListItem._changeActiveList", new[] { "obj_TypeMy", "obj_TypeOther", "btn_remove01", "btn_remove02",
             "label_comment01", "label_comment02", "label_date01", "label_date02", "label_nick01", "label_nick02",
             "texture_pic01", "texture_pic02", "sprite_bg01", "btn_nice" } },
+        // the fan club: a club row's and a member row's parts (the rows and the ranking's own row), by their indexes; the create screen's option pairs, the
+        // first of each selected; the member list's tabs: the donation ranking, the members, the join requests
+        { "FanclubClubListItem._changeActiveList", new[] { "btn_btn", "label_btn", "label_cnt", "label_name", "sprite_bg", "texture_img" } },
+        { "csFanclubMemListItem._changeActiveList", new[] { "obj_btnOne", "obj_btnTwo", "sprite_btnMulti", "label_date", "label_name",
+            "label_redDiaNum", "label_yellowDiaNum", "sprite_redDia", "sprite_yellowDia", "sprite_back", "texture_pic", "btn_multi" } },
+        { "csFanclubCreateNSearch._btnAcceptTypes", new[] { "btnAuto:csHighlightButton _isSelected=True", "btnManual:csHighlightButton" } },
+        { "csFanclubCreateNSearch._btnActivityTypes", new[] { "btnActivity:csHighlightButton _isSelected=True", "btnSlowly:csHighlightButton" } },
+        { "FanClub/FanclubMemberList/_tabController._contentList", new[] { "Rank:csFanclubMemListRank _listType=Rank",
+            "Member:csFanclubMemListMem _listType=Member", "Request:csFanclubMemListRequest _listType=Request" } },
+        { "FanClub/FanclubMemberList/_tabController._btnList", new[] { "btnRank", "btnMember", "btnRequest" } },
+        { "FanClub/FanclubMemberList/_tabController._normalImageName", new[] { "tab_rank", "tab_member", "tab_request" } },
+        { "FanClub/FanclubMemberList/_tabController._highlightImageName", new[] { "tab_rank_on", "tab_member_on", "tab_request_on" } },
+        // the ranking's tabs: charm, nice, tea time, quiz; a ranking row's parts, by csRankingListItem's index
+        { "RankingMain/Tab._contentList", new[] { "Charm:csRankingListBase _listType=Beauty", "Nice:csRankingListBase _listType=Nice",
+            "TeaTime:csRankingListBase _listType=TeaTime", "Quiz:csRankingListBase _listType=Quiz" } },
+        { "RankingMain/Tab._btnList", new[] { "btnCharm", "btnNice", "btnTeaTime", "btnQuiz" } },
+        { "RankingMain/Tab._normalImageName", new[] { "tab_charm", "tab_nice", "tab_teatime", "tab_quiz" } },
+        { "RankingMain/Tab._highlightImageName", new[] { "tab_charm_on", "tab_nice_on", "tab_teatime_on", "tab_quiz_on" } },
+        { "RankingListItem._changeActiveList", new[] { "label_rank", "label_name", "label_charm", "label_nice", "label_score",
+            "sprite_charm", "sprite_nice", "sprite_score", "sprite_rank", "texture_img", "sprite_bg" } },
         // the avatars' part slots, one per kind (csAvatarW's and csAvatarM's slot lists; the man also wears MA)
         { "PanelAvatarW._arrayParts", new[] { "BO _kind=BO", "HU _kind=HU", "FA _kind=FA", "HM _kind=HM", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "GR _kind=GR", "NG _kind=NG", "ER _kind=ER", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
         { "PanelAvatarM._arrayParts", new[] { "BO _kind=BO", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "MA _kind=MA", "GR _kind=GR", "NG _kind=NG", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },

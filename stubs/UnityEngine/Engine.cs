@@ -501,12 +501,17 @@ namespace UnityEngine
         /// <summary>Loads a scene at once, as the player does for the first scene.</summary>
         public static void LoadScene(string name)
         {
+            // as Unity loads a level: the old scene's objects are disabled, the new scene's objects wake, and only then
+            // are the old ones destroyed (MyRoom's OnDestroy empties the parts it handed on to the closet's Awake)
+            List<GameObject> old = new List<GameObject>();
             foreach (GameObject go in LiveObjects())
-                if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad) DestroyNow(go);
+                if (!go.destroyed && ReferenceEquals(go.transform.parent, null) && !go.keepOnLoad) old.Add(go);
+            foreach (GameObject go in old) if (go.activeSelf) go.SetActive(false);
             Application.loadedLevelName = name;
             Time.OnLevelLoaded();
             if (SceneBuilder == null || !SceneBuilder(name))
                 Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+            foreach (GameObject go in old) if (!go.destroyed) DestroyNow(go);
             foreach (AsyncOperation op in pendingOps) op.done = true;
             pendingOps.Clear();
             if (SceneLoaded != null) SceneLoaded(name);
