@@ -13,12 +13,16 @@ public class csEventListItem : csTableItemBase
         // yields "Event/_poster".
         string path = "Event" + event_id + "/" + event_id + "_poster";
 
-		// Local resources set the texture at once and never raise evCompleteLoadImage; only the
-		// bundle path reports completion.
+		// Local resources set the texture at once; both paths report completion, which the list
+		// waits for before it takes a selection.
 		if (C.IsLoadResource)
 		{
 			Texture t = ResourcesLoadFromLocal.Load(path);
 			this.ObjList[(byte)objType.textureImg].GetComponent<UITexture>().mainTexture = t;
+			if (null != evCompleteLoadImage)
+			{
+				evCompleteLoadImage(event_id);
+			}
 		}
 		else
 		{

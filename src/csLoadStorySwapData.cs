@@ -40,7 +40,21 @@ public class csLoadStorySwapData : csSceneSwapData
 
     public int EventStoryId { get { return _event_story_id; } set { _event_story_id = value; } }
     public string FanclubStoryId { get { return _fanclub_story_id; } set { _fanclub_story_id = value; } }
-    public csFanclubInfo FanclubInfo { get { return _fanclub_info; } set { _fanclub_info = value; } }
+    /// <summary>
+    /// The fan club of a FANCLUB story; its event is the story's event (EventId).
+    /// </summary>
+    public csFanclubInfo FanclubInfo
+    {
+        get { return _fanclub_info; }
+        set
+        {
+            _fanclub_info = value;
+            if (value != null)
+            {
+                _event_id = value.EventId;
+            }
+        }
+    }
     public string BannerPath { get { return _banner_path; } set { _banner_path = value; } }
     public csSubStoryReplayInfo ReplayInfo { get { return _replay_info; } set { _replay_info = value; } }
     public string GameKind { get { return _game_kind; } }

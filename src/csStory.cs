@@ -3053,7 +3053,7 @@ public class csStory : csSceneBase {
 				setAutoPlay(true);
 				break;
 
-            case csNetManager.Url_Type.EventGetScenario:
+            case csNetManager.Url_Type.EventFinishScenario:
                 if (this.story_type == StoryType.EVENT_STORY || this.story_type == StoryType.GACHA_SINGLE || this.story_type == StoryType.GACHA_ALL
                     || this.story_type == StoryType.FANCLUB || this.story_type == StoryType.SUBSTORY_PROLOG)
                 {

@@ -41,6 +41,15 @@ public sealed class Game : IDisposable
         StartPlayer();
     }
 
+    /// <summary>Another phone: a second player, on a fresh data folder of its own, playing on the server of a game
+    /// already running, as two people play at once (a club's leader and a fan).</summary>
+    public Game(Game sameServer)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        serverUrl = sameServer.serverUrl;
+        StartPlayer();
+    }
+
     /// <summary>Quits the player and starts it again on the same server, as a person relaunches the app: on the
     /// same data folder, or on an emptied one (a fresh install, as on another phone).</summary>
     public void Restart(bool freshInstall = false)

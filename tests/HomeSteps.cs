@@ -27,6 +27,30 @@ public static class HomeSteps
         return game.RunUntil(s => s.Has("TutorialMoveMyRoom02(Clone)"), 5f, "the love data page");
     }
 
+    /// <summary>Stage 1 read to its end with the answer that brings a mission (StorySteps), back on MyRoom, then the
+    /// love data's story button: the mission's animation skipped, the mission shown.</summary>
+    public static Screen ToMission(Game game)
+    {
+        StorySteps.ToReadyStory(game);
+        StorySteps.PlayStage(game, 3);
+        game.Do("tap StoryStageClear(Clone) OnNextStory");
+        game.RunUntil(s => game.Scene == "MyRoom" && s.Label(Love + "/labelStage") == "Stage 2", 10f, "back in my room");
+        return MissionFromLoveData(game);
+    }
+
+    /// <summary>The love data's story button while a mission waits: its animation, skipped once it may be, then the
+    /// mission's goals.</summary>
+    public static Screen MissionFromLoveData(Game game)
+    {
+        game.Do("tap LoveData OnStory");
+        game.RunUntil(s => s.Has("AniMission01(Clone)"), 10f, "the mission's animation");
+        game.Do("wait 2.5");
+        game.Do("tap AniMission01(Clone) OnSkip");
+        return game.RunUntil(s => game.Scene == "Mission" && s.Label(Mission + "_labelTalk") != null, 10f, "the mission");
+    }
+
+    public const string Mission = "StoryMissionPop(Clone)/";
+
     /// <summary>The text of the string table's row.</summary>
     public static string Text(string key)
     {

@@ -68,7 +68,7 @@ public class Job07MyRoomTests
         {
             HomeSteps.ToMyRoom(game);
             game.Do("tap " + HomeSteps.Room + " OnNewInfo");
-            Screen screen = game.RunUntil(s => RowCount(s) == 3, 5f, "the new-info rows");
+            Screen screen = game.RunUntil(s => RowCount(s) == 4, 5f, "the new-info rows");
             Assert.Equal("Welcome! Your room is ready.", screen.Label(Rows + "/label_content"));
             Assert.Contains("label_content \"A present has arrived in your mailbox.\"", screen.Text);
 
@@ -77,7 +77,7 @@ public class Job07MyRoomTests
             screen = game.RunUntil(s => !s.Has("MyRoomNewInfo(Clone)"), 5f, "the list closed");
             Assert.Equal("MyRoom", game.Scene);
             game.Do("tap " + HomeSteps.Room + " OnNewInfo");
-            game.RunUntil(s => RowCount(s) == 3, 5f, "the new-info rows");
+            game.RunUntil(s => RowCount(s) == 4, 5f, "the new-info rows");
             game.Do("tap " + Rows + "#2 OnClickButton");
             game.RunUntilScene("MailBox", 10f);
         }

@@ -1,5 +1,6 @@
 // Job 8: love data — the character's story progress on MyRoom's love data page, its pendants leading into the story,
-// the character changed (ChangeChara) and kept by the server.
+// the character changed (ChangeChara) and kept by the server; the new character's love data (EventLoveData, from
+// the event list) with a stage opened for coins, and its intro (EventIntro).
 using Xunit;
 
 public class Job08LoveDataTests
@@ -82,5 +83,56 @@ public class Job08LoveDataTests
             Assert.Equal(HomeSteps.Line("3"), screen.Label(HomeSteps.Room + "/_labelDialog"));
             Assert.DoesNotContain("/apiMember/updateCharPart", game.Log.ToString());
         }
+    }
+
+    [Fact]
+    public void TheNewCharactersLoveDataOpensTheNextStageForCoinsAndShowsItsIntro()
+    {
+        using (Game game = new Game())
+        {
+            // the first visit plays the new character's prologue; the app is closed during it
+            HomeSteps.ToMyRoom(game);
+            ToNewCharacter(game);
+            game.RunUntilScene("Story", 10f);
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            StartSteps.TopPageToMyRoom(game);
+
+            Screen screen = ToNewCharacter(game);
+            Assert.Equal("Stage 1", screen.Label("EventLoveData/labelStage"));
+            Assert.Equal("100", screen.Label("EventLoveData/labelCoin"));
+
+            // a stage two ahead of the last one open cannot be bought yet
+            game.Do("tap EventLoveData OnPendant 3");
+            Assert.Equal(HomeSteps.Text("E000055"), HomeSteps.Popup(game));
+            game.Do("tap Popup(Clone) OnOk");
+            game.Do("wait 0.5");
+
+            game.Do("tap EventLoveData OnPendant 2");
+            Assert.Equal(HomeSteps.Text("E000051").Replace("@d", "2"), HomeSteps.Popup(game));
+            game.Do("tap Popup(Clone) OnYes");
+            game.RunUntil(s => s.Label("EventLoveData/labelCoin") == "90", 5f, "the coins paid");
+            Assert.Contains("[net] /apiPayment/chargeNewCharacter -> HTTP 200, res_code 200", game.Log.ToString());
+            game.Do("wait 0.5");
+            // now open, but ahead of the current stage
+            game.Do("tap EventLoveData OnPendant 2");
+            Assert.Equal(HomeSteps.Text("E000054"), HomeSteps.Popup(game));
+            game.Do("tap Popup(Clone) OnOk");
+
+            game.Do("tap EventLoveData OnIntro");
+            game.RunUntilScene("EventIntro", 10f);
+            game.Do("tap EventIntro OnBack");
+            game.RunUntil(s => game.Scene == "EventLoveData" && s.Has("EventLoveData/labelStage"), 10f, "back from the intro");
+        }
+    }
+
+    // MyRoom's event button, then the new character's event in the list (the fourth row)
+    static Screen ToNewCharacter(Game game)
+    {
+        game.Do("tap LBM OnClickButton Event");
+        game.RunUntil(s => s.Text.Split("EventListItem(Clone) [").Length - 1 == 4, 10f, "the event list");
+        game.Do("tap EventListItem(Clone)#4");
+        return game.RunUntil(s => game.Scene != "Event" && (game.Scene != "EventLoveData" || s.Label("EventLoveData/labelDetail") != null), 10f, "the new character");
     }
 }

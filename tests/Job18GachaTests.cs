@@ -40,7 +40,7 @@ public class Job18GachaTests
     }
 
     [Fact]
-    public void WithTheTicketSpentAnotherPremiumDrawOffersToBuyOneInstead()
+    public void WithTheTicketSpentAPremiumDrawOffersTheShopWhereTooFewCoinsBuyNothing()
     {
         using (Game game = new Game())
         {
@@ -53,15 +53,21 @@ public class Job18GachaTests
             game.Do("tap GachaTop(Clone) OnPremiumGacha");
             Screen screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the answer");
             Assert.Equal(GachaSteps.Text("G000002"), screen.Label("Popup(Clone)/lbMessage"));
-            game.Do("tap Popup(Clone) OnNo");
-            game.Do("wait 1");
             Assert.Equal(1, GachaSteps.Requests(game, "/apiGacha/getGachaItem"));
-            Assert.Equal("Gacha", game.Scene);
+
+            // the shop for the ticket: a new player's coins are too few for it, so coins are offered instead
+            game.Do("tap Popup(Clone) OnYes");
+            screen = game.RunUntil(s => s.Label("BuySaleItems(Clone)/_labelDetail") == GachaSteps.Column("t_sales", "sale_id", "410111", "contents"), 5f, "the ticket's shop");
+            Assert.True(int.Parse(GachaSteps.Column("t_sales", "sale_id", "410111", "sale_coin")) > int.Parse(screen.Label("BuySaleItems(Clone)/_labelMyCoin")));
+            game.Do("tap BuySaleItems(Clone) OnBuy");
+            screen = game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == GachaSteps.Text("CM00033"), 5f, "too few coins");
+            Assert.Equal(0, GachaSteps.Requests(game, "/apiShop/buyItem"));
+            Assert.Equal("0", screen.Label("GachaTop(Clone)/_labelPreGachaNum"));
         }
     }
 
     [Fact]
-    public void APointDrawSpendsThreeHundredPointsAndThenTooFewPointsIsRefused()
+    public void APointDrawSpendsThreeHundredPointsForGoodAndThenTooFewPointsIsRefused()
     {
         using (Game game = new Game())
         {
@@ -81,6 +87,17 @@ public class Job18GachaTests
             screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the answer");
             Assert.Equal(GachaSteps.Text("G000007"), screen.Label("Popup(Clone)/lbMessage"));
             Assert.Equal(1, GachaSteps.Requests(game, "/apiGacha/getGachaItem"));
+
+            // the points spent stay spent: the next log-in hands the gacha top what the draw left
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            game.RunUntilScene("TopPage", 10f);
+            StartSteps.TopPageToMyRoom(game);
+            game.Do("tap MyRoom/MyRoom OnButtonClick Gacha");
+            screen = game.RunUntil(s => game.Scene == "Gacha" && s.Label("GachaTop(Clone)/_labelGachaPoint") != null, 10f, "the gacha top");
+            Assert.Equal("0", screen.Label("GachaTop(Clone)/_labelGachaPoint"));
+            Assert.Equal("1", screen.Label("GachaTop(Clone)/_labelPreGachaNum"));
         }
     }
 

@@ -40,6 +40,7 @@ public static class SceneTable
         { "Ranking", "csRanking" },
         { "FriendRoom", "csFriendRoom" },
         { "Board", "csBoard" },
+        { "MiniGameStory", "csMiniGameStory" },
         { "MiniGameTeaTime", "csMiniTeaTimeManager" },
         { "MiniGameQuiz", "csMiniQuizManager" },
         { "Help", "csHelp" },
@@ -62,6 +63,15 @@ public static class SceneTable
         // my room: the places of its two avatars, the panel dragged between the room and the love data, and the
         // room the move tutorials open on
         { "MyRoom", new[] { new[] { "AvatarW" }, new[] { "AvatarM" }, new[] { "DragPanel#DragPanel" }, new[] { "Room#Room" } } },
+        // the fashion check puts its avatar under the object named AvatarW
+        { "FashionCheck", new[] { new[] { "AvatarW" } } },
+    };
+
+    /// <summary>Objects a scene's main object held as children, built with it: the child's name, then the classes it holds.</summary>
+    static readonly Dictionary<string, string[][]> mainChildren = new Dictionary<string, string[][]>
+    {
+        // the board's screen (its lists and a post's page) under the scene's csBoard
+        { "Board", new[] { new[] { "BoardMain", "csBoardMain" } } },
     };
 
     /// <summary>The name of a scene's main object where the code finds it by another name than the scene's.</summary>
@@ -127,6 +137,16 @@ public static class SceneTable
         // the ranking screen and its tabs (the controller on its child Tab); a ranking row
         { "Prefabs/Ranking/RankingMain", new[] { "csRankingMain", "Tab:csTabControllerA" } },
         { "Prefabs/Ranking/RankingListItem", new[] { "csRankingListItem" } },
+        // the event screens the Event scene and its list open without asking for their script; an event list row
+        { "Prefabs/Event/EventList", new[] { "csEventList" } },
+        { "Prefabs/Event/EventListItem", new[] { "csEventListItem" } },
+        { "Prefabs/Event/EventSubStory", new[] { "csEventSubStory" } },
+        { "Prefabs/Event/EventStoryGacha", new[] { "csEventStoryGacha" } },
+        { "Prefabs/Event/EventCollectStory", new[] { "csEventCollectStory" } },
+        // the board's rows: a post, a bookmarked post, a post of the admin list
+        { "Prefabs/Board/BoardListItem", new[] { "csBoardListItem" } },
+        { "Prefabs/Board/BoardBookmarkListItem", new[] { "csBoardBookmarkListItem" } },
+        { "Prefabs/Board/BoardAdminListItem", new[] { "csBoardAdminListItem" } },
     };
 
     /// <summary>Lengths of the arrays a scene's or prefab's script held, where a job cannot run without elements.</summary>
@@ -146,6 +166,8 @@ public static class SceneTable
         { "csRankingListBase._labelRankings", 3 },
         { "csRankingListBase._labelRewards", 3 },
         { "csRankingListBase._textureRewords", 3 },
+        // the board's new-post markers: the player's posts, then the four kinds
+        { "csBoardMain.objNew", 5 },
     };
 
     /// <summary>Elements of the lists and arrays a scene's or prefab's script held, where the code tells them apart:
@@ -201,9 +223,17 @@ public static class SceneTable
         { "Store/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
         // the gacha's drawn-item cells and list rows, by their indexes; the collection screen's item slots
         { "Gacha/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
+        { "Event/GachaGetItem/_oneItem._changeActiveList", new[] { "texture_item" } },
         { "GachaGetListItem._changeActiveList", new[] { "texture_item" } },
         { "GachaStoryListItem._changeActiveList", new[] { "button_collectionSheet", "button_gacha", "button_read", "sprite_bg_btn",
             "sprite_bg_frame", "-texture_complete", "texture_storyImage" } },
+        // an event list row's banner, by csEventListItem's index
+        { "EventListItem._changeActiveList", new[] { "texture_img" } },
+        // an event's sub stories: the story and set buttons of the prologue, then each character's main chapter and
+        // episode (csEventSubStory.Type; greyed until the chapter is open); a collection event's story buttons
+        { "csEventSubStory._spriteStory", new[] { "storyProlog", "storyMain01", "storyEpi01", "storyMain02", "storyEpi02", "storyMain03", "storyEpi03" } },
+        { "csEventSubStory._spriteSets", new[] { "setProlog", "setMain01", "setEpi01", "setMain02", "setEpi02", "setMain03", "setEpi03" } },
+        { "csEventCollectStory._btnStory", new[] { "btnStory01", "btnStory02", "btnStory03" } },
         { "GachaCollectionListItem._changeActiveList", new[] { "button_collectionSheet", "button_gacha", "sprite_bg_btn", "sprite_bg_frame",
             "texture_storyImage" } },
         { "CollectMain._objItems", new[] { "Item01:csCollectItem", "Item02:csCollectItem", "Item03:csCollectItem", "Item04:csCollectItem",
@@ -222,8 +252,9 @@ public static class SceneTable
         { "FanclubCommentListItem._changeActiveList", new[] { "obj_TypeMy", "obj_TypeOther", "btn_remove01", "btn_remove02",
             "label_comment01", "label_comment02", "label_date01", "label_date02", "label_nick01", "label_nick02",
             "texture_pic01", "texture_pic02", "sprite_bg01", "btn_nice" } },
-        // the fan club: a club row's and a member row's parts (the rows and the ranking's own row), by their indexes; the create screen's option pairs, the
-        // first of each selected; the member list's tabs: the donation ranking, the members, the join requests
+        // the fan club: a club row's and a member row's parts (the rows and the ranking's own row), by their indexes;
+        // the create screen's option pairs, the first of each selected; the member list's tabs: the donation ranking,
+        // the members, the join requests
         { "FanclubClubListItem._changeActiveList", new[] { "btn_btn", "label_btn", "label_cnt", "label_name", "sprite_bg", "texture_img" } },
         { "csFanclubMemListItem._changeActiveList", new[] { "obj_btnOne", "obj_btnTwo", "sprite_btnMulti", "label_date", "label_name",
             "label_redDiaNum", "label_yellowDiaNum", "sprite_redDia", "sprite_yellowDia", "sprite_back", "texture_pic", "btn_multi" } },
@@ -234,6 +265,8 @@ public static class SceneTable
         { "FanClub/FanclubMemberList/_tabController._btnList", new[] { "btnRank", "btnMember", "btnRequest" } },
         { "FanClub/FanclubMemberList/_tabController._normalImageName", new[] { "tab_rank", "tab_member", "tab_request" } },
         { "FanClub/FanclubMemberList/_tabController._highlightImageName", new[] { "tab_rank_on", "tab_member_on", "tab_request_on" } },
+        // the quiz's four answer rows
+        { "MiniGameQuiz._labelAnswers", new[] { "Answer1", "Answer2", "Answer3", "Answer4" } },
         // the ranking's tabs: charm, nice, tea time, quiz; a ranking row's parts, by csRankingListItem's index
         { "RankingMain/Tab._contentList", new[] { "Charm:csRankingListBase _listType=Beauty", "Nice:csRankingListBase _listType=Nice",
             "TeaTime:csRankingListBase _listType=TeaTime", "Quiz:csRankingListBase _listType=Quiz" } },
@@ -242,6 +275,21 @@ public static class SceneTable
         { "RankingMain/Tab._highlightImageName", new[] { "tab_charm_on", "tab_nice_on", "tab_teatime_on", "tab_quiz_on" } },
         { "RankingListItem._changeActiveList", new[] { "label_rank", "label_name", "label_charm", "label_nice", "label_score",
             "sprite_charm", "sprite_nice", "sprite_score", "sprite_rank", "texture_img", "sprite_bg" } },
+        // the board's tabs: new posts, recruiting friends, recruiting members, information, free talk (the screen's
+        // contents are the tabs' panels); a post row's, a bookmark row's and an admin row's parts, by their indexes
+        { "Board/BoardMain/_controller._contentList", new[] { "ListNew:csBoardListNew _listType=New",
+            "ListRecruitFriend:csBoardListRecuitFriend _listType=RecruitFriend", "ListRecruitMember:csBoardListRecuitMember _listType=RecruitMember",
+            "ListInformation:csBoardListInformation _listType=Information", "ListFree:csBoardListFree _listType=Free" } },
+        { "Board/BoardMain/_controller._btnList", new[] { "btnNew", "btnRecruitFriend", "btnRecruitMember", "btnInformation", "btnFree" } },
+        { "Board/BoardMain/_controller._normalImageName", new[] { "tab_new", "tab_friend", "tab_member", "tab_info", "tab_free" } },
+        { "Board/BoardMain/_controller._highlightImageName", new[] { "tab_new_on", "tab_friend_on", "tab_member_on", "tab_info_on", "tab_free_on" } },
+        { "Board/BoardMain.objContents", new[] { "=_controller/ListNew", "=_controller/ListRecruitFriend", "=_controller/ListRecruitMember",
+            "=_controller/ListInformation", "=_controller/ListFree" } },
+        { "BoardListItem._changeActiveList", new[] { "btn_bookmark", "label_comment_cnt", "label_content", "label_date", "label_title",
+            "sprite_back", "texture_pic" } },
+        { "BoardBookmarkListItem._changeActiveList", new[] { "label_title", "label_content", "label_date", "texture_pic" } },
+        { "BoardAdminListItem._changeActiveList", new[] { "obj_TypeOther", "obj_TypeMy", "label_title01", "label_title02",
+            "label_content01", "label_content02", "label_date01", "label_date02", "texture_pic01" } },
         // the avatars' part slots, one per kind (csAvatarW's and csAvatarM's slot lists; the man also wears MA)
         { "PanelAvatarW._arrayParts", new[] { "BO _kind=BO", "HU _kind=HU", "FA _kind=FA", "HM _kind=HM", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "GR _kind=GR", "NG _kind=NG", "ER _kind=ER", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
         { "PanelAvatarM._arrayParts", new[] { "BO _kind=BO", "SO _kind=SO", "SH _kind=SH", "DR _kind=DR", "MA _kind=MA", "GR _kind=GR", "NG _kind=NG", "GL _kind=GL", "CA _kind=CA", "MO _kind=MO" } },
@@ -272,6 +320,14 @@ public static class SceneTable
             "stage06", "stage07", "stage08", "stage09", "stage10" } },
         { "Album/_tabController/History/AlbumFashionFirstStory._textureList", new[] { "thumb01", "thumb02", "thumb03", "thumb04", "thumb05",
             "thumb06", "thumb07", "thumb08", "thumb09", "thumb10" } },
+        // the story's three choice labels and the butterflies a love scope shows on the best ones
+        { "csStory.objSelect", new[] { "Choice1:UILabel", "Choice2:UILabel", "Choice3:UILabel" } },
+        { "csStory.objButterfly", new[] { "-Butterfly1", "-Butterfly2", "-Butterfly3" } },
+        // the route choice's openers (normal, happy) and the work choice's (proposal, wedding, honeymoon); the
+        // endings offered for sale after an ending
+        { "csChangeRoot._objOpens", new[] { "OpenNormal", "OpenHappy" } },
+        { "csChangeWork._objOpens", new[] { "OpenPropose", "OpenWedding", "OpenHoney" } },
+        { "csStoryEndingItemListManager.objEndingItems", new[] { "Ending1", "Ending2" } },
     };
 
     /// <summary>Children a scene's or prefab's object held where the code finds them under it, by the object's path.</summary>
@@ -279,6 +335,13 @@ public static class SceneTable
     {
         // a login bonus slot: the day, the item's name and its count (csLoginBonus finds them by name)
         { "LoginBonus/Slot", new[] { "Title:UILabel", "Name:UILabel", "Count:UILabel" } },
+        // an event's set buttons: the picture that shows the set bought (csEventSubStory finds it by name)
+        { "EventSubStory/setMain01", new[] { "Background:UISprite" } },
+        { "EventSubStory/setEpi01", new[] { "Background:UISprite" } },
+        { "EventSubStory/setMain02", new[] { "Background:UISprite" } },
+        { "EventSubStory/setEpi02", new[] { "Background:UISprite" } },
+        { "EventSubStory/setMain03", new[] { "Background:UISprite" } },
+        { "EventSubStory/setEpi03", new[] { "Background:UISprite" } },
         // the gacha's collection sheets: the item slots csCollectionItems finds by name
         { "PanelCollectionItems_9", new[] { "CollectionItem01:csCollectionItem", "CollectionItem02:csCollectionItem", "CollectionItem03:csCollectionItem",
             "CollectionItem04:csCollectionItem", "CollectionItem05:csCollectionItem", "CollectionItem06:csCollectionItem",
@@ -300,9 +363,16 @@ public static class SceneTable
         { "AniMissionClear01", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
         { "AniMissionClear02", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
         { "AniMissionClear03", new[] { "picture:UITexture mTexture=mission_clear_ani" } },
+        // the mini games' start and time-over banners: the event each plays by itself when it opens (the names are
+        // ours), whose end the banner waits for
+        { "StartGame", new[] { "Ready:iTweenEvent playAutomatically=True" } },
+        { "TimeOver", new[] { "Appear:iTweenEvent playAutomatically=True" } },
         // my room (both layouts): the banner panel sliding in from the left and the circle menu
         { "MyRoom", new[] { "BannerPanel:csBannerPanel", "CircleMenu:csButtonManager" } },
         { "MyRoomLove", new[] { "BannerPanel:csBannerPanel", "CircleMenu:csButtonManager" } },
+        // the fashion check's result overlays (the same rule: time stands still until their pictures show)
+        { "AniFHCheckGood", new[] { "picture:UITexture mTexture=fashion_good_ani" } },
+        { "AniFHCheckBad", new[] { "picture:UITexture mTexture=fashion_bad_ani" } },
     };
 
     /// <summary>Fields a scene's script left unset, by "path.field" as for Elements, where the code makes the object
@@ -334,6 +404,14 @@ public static class SceneTable
         { "GameManager/_purchaseManager._target", ".." },
     };
 
+    static SceneTable()
+    {
+        // each tutorial step's box (Prefabs/Tutorial/TU00000nn, opened by csTutorialBox.getComponentFromPrefab) holds
+        // that step's script, which answers the box's next button (OnNext)
+        foreach (Type type in typeof(csSceneBase).Assembly.GetTypes())
+            if (type.Name.Length == 9 && type.Name.StartsWith("TU00000")) PrefabScripts["Prefabs/Tutorial/" + type.Name] = new[] { type.Name };
+    }
+
     public static bool Build(string name)
     {
         string className;
@@ -359,7 +437,14 @@ public static class SceneTable
             go.SetActive(true);
         }
         string rootName;
-        Engine.CreateSceneObject(rootNames.TryGetValue(name, out rootName) ? rootName : name, type, RootTag);
+        GameObject main = Engine.CreateSceneObject(rootNames.TryGetValue(name, out rootName) ? rootName : name, type, RootTag);
+        string[][] held;
+        if (mainChildren.TryGetValue(name, out held))
+            foreach (string[] child in held)
+            {
+                GameObject go = Placeholders.Child(main, child[0]);
+                for (int i = 1; i < child.Length; i++) go.AddComponent(typeof(csSceneBase).Assembly.GetType(child[i]));
+            }
         return true;
     }
 }

@@ -147,7 +147,7 @@ namespace UnityEngine
             if (!CanAdd(type)) { Debug.LogError("AddComponent: cannot add " + type); return null; }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && CanAdd(rt) && go.GetComponents(rt).Length == 0) AddComponent(go, rt, placeholder);
+                    if (rt != null && CanAdd(rt) && !rt.IsAssignableFrom(type) && go.GetComponents(rt).Length == 0) AddComponent(go, rt, placeholder);  // a script is its own base class
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (TargetInvocationException e) { Report(e.InnerException ?? e); return null; }

@@ -22,9 +22,20 @@ public class iTweenEvent : MonoBehaviour
         { "_twEvent", "setSkipOn" },               // csMiniGameTimeOver
         { "tweenEv_heart", "EndHeartAnimation" },  // csAniCheckHeartObj
         { "_twEventMove", "FadeIn" },              // csAnimationHeart
+        { "Ready", "OnChangeSprite" },             // csStartGame: its banner's own event (the player's data names it)
+        { "Down", "OnComplete" },                  // csStartGame
+        { "Appear", "OnComplete" },                // csTimeOver: its banner's own event (the player's data names it)
     };
 
     public string tweenName = string.Empty;
+    /// <summary>An event the scene set to play by itself when its object starts; the player's data says which
+    /// (an event made for the code to play does not).</summary>
+    public bool playAutomatically;
+
+    void Start()
+    {
+        if (playAutomatically) Play();
+    }
 
     /// <summary>The event of that name on the object; an object whose scene data is not written gets it added.</summary>
     public static iTweenEvent GetEvent(GameObject obj, string tweenName)

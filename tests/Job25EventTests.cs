@@ -1,0 +1,248 @@
+// Job 25: events — the event list from MyRoom, a sub story event's chapter read with a choice to its end and read
+// again, its set bought and its mission cleared, a story gacha drawn and its story read, a collection event's story,
+// and the ended events.
+using Xunit;
+
+public class Job25EventTests
+{
+    const string Sub = EventSteps.Sub;
+
+    [Fact]
+    public void AChapterIsReadWithAChoiceToItsEndAndThenReadAgainFree()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            Screen screen = EventSteps.OpenRainyWeek(game);
+            Assert.Equal("Three rainy days, a story with each of the three.", screen.Label(Sub + "/_labelDetail"));
+            Assert.Equal("Ren waits out the rain.", screen.Label(Sub + "/_labelSummary01"));
+
+            game.Do("tap " + Sub + " OnMainStory 1");
+            EventSteps.SpendHeart(game);
+            EventSteps.ToStory(game, "Ren: a rainy week (main)");
+            screen = EventSteps.ReadUntil(game, s => s.Label("Story/Choice1") == "Share the umbrella.", "the choice");
+            Assert.Equal("Wait in the cafe.", screen.Label("Story/Choice2"));
+            game.Do("tap Story OnClickSelect 1");
+            EventSteps.ReadUntil(game, s => s.Label("Story/_label") == "We share the umbrella and walk on.", "the answer chosen");
+            EventSteps.ReadUntil(game, s => s.Has("StoryUseTicketPop(Clone)"), "the end of the first scene");
+            EventSteps.SpendHeart(game);
+            screen = EventSteps.ReadUntil(game, s => s.Has("EventSubStoryMainClear(Clone)"), "the chapter's end");
+            Assert.Equal("Rain boots for Ren's episode: read it without hearts.", screen.Label("EventSubStoryMainClear(Clone)/_labelItemText"));
+
+            game.Do("tap EventSubStoryMainClear(Clone) OnOk");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Has("MyRoom/MyRoom"), 10f, "my room");
+            game.Do("tap LBM OnClickButton Event");
+            game.RunUntil(s => EventSteps.Rows(s) == 4, 10f, "the event list");
+            EventSteps.OpenRainyWeek(game);
+            int hearts = game.Log.ToString().Split("/apiEvent/useLoveTicket").Length - 1;
+            game.Do("tap " + Sub + " OnMainStory 1");
+            screen = EventSteps.ToStory(game, "Ren: a rainy week (main)");
+            Assert.False(screen.Has("StoryUseTicketPop(Clone)"));
+            Assert.Equal(hearts, game.Log.ToString().Split("/apiEvent/useLoveTicket").Length - 1);
+        }
+    }
+
+    [Fact]
+    public void AStoryGachaDrawOpensItsStoryToReadAndWithNoTicketLeftOffersTheShop()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            Screen screen = EventSteps.Open(game, 2, EventSteps.Gacha, "_labeldetail");
+            Assert.Equal("A summer festival story with each of the three.", screen.Label(EventSteps.Gacha + "/_labeldetail"));
+            Assert.Equal("1", screen.Label(EventSteps.Gacha + "/_labelGachaTicketNum"));
+            Assert.False(screen.Has(EventSteps.Gacha + "/objBtn01"));
+
+            game.Do("tap " + EventSteps.Gacha + " OnGacha");
+            EventSteps.Popup(game, EventSteps.Text("E000005"));
+            game.Do("tap Popup(Clone) OnYes");
+            game.RunUntil(s => game.Scene == "Animation" && s.Has("AniGacha3(Clone)"), 10f, "the draw");
+            game.Do("tap AniGacha3(Clone) OnSkip");
+            screen = game.RunUntil(s => game.Scene == "Event" && s.Has(EventSteps.Gacha + "/objBtn01"), 10f, "the story opened");
+            Assert.Equal("0", screen.Label(EventSteps.Gacha + "/_labelGachaTicketNum"));
+            Assert.True(screen.Has("GachaGetItem(Clone)"));
+
+            game.Do("tap " + EventSteps.Gacha + " OnGacha");
+            EventSteps.Popup(game, EventSteps.Text("E000006"));
+            game.Do("tap Popup(Clone) OnYes");
+            game.RunUntil(s => s.Has("BuySaleItems(Clone)"), 5f, "the ticket shop");
+            game.Do("tap BuySaleItems(Clone) OnClose");
+            game.Do("wait 0.5");
+
+            game.Do("tap " + EventSteps.Gacha + " OnClickChar01 story01");
+            EventSteps.Popup(game, EventSteps.Text("G000008"));
+            game.Do("tap Popup(Clone) OnYes");
+            EventSteps.ToStory(game, "Ren: summer festival 1");
+            EventSteps.ReadUntil(game, s => game.Scene == "MyRoom", "its end");
+        }
+    }
+
+    [Fact]
+    public void AnEndedEventIsReadAgainFreeButItsGachaNoLongerDraws()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEndedEvents(game);
+            Screen screen = EventSteps.Open(game, 2, EventSteps.Gacha, "_labeldetail");
+            Assert.Equal("A new year story with each of the three; the event has ended.", screen.Label(EventSteps.Gacha + "/_labeldetail"));
+            game.Do("tap " + EventSteps.Gacha + " OnGacha");
+            EventSteps.Popup(game, EventSteps.Text("E000005"));
+            game.Do("tap Popup(Clone) OnYes");
+            EventSteps.Popup(game, "This event has ended.");
+            game.Do("tap Popup(Clone) OnOk");
+            screen = game.RunUntil(s => !s.Has("Popup(Clone)"), 5f, "the popup closed");
+            Assert.Equal("Event", game.Scene);
+            Assert.Equal("1", screen.Label(EventSteps.Gacha + "/_labelGachaTicketNum"));
+
+            game.Do("tap " + EventSteps.Gacha + "/TOPBAR(Clone) onTopPrev");
+            screen = game.RunUntil(s => EventSteps.Rows(s) == 2, 10f, "the ended events again");
+            screen = EventSteps.Open(game, 1, Sub, "_labelDetail");
+            Assert.Equal("Three snowy days, a story with each of the three; the event has ended.", screen.Label(Sub + "/_labelDetail"));
+            game.Do("tap " + Sub + " OnMainStory 2");
+            EventSteps.ToStory(game, "Hina: a winter week (main)");
+            Assert.DoesNotContain("/apiEvent/useLoveTicket", game.Log.ToString());
+        }
+    }
+
+    [Fact]
+    public void ABoughtSetReadsItsChapterWithoutHeartsAndTooFewCoinsBuyNoSet()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            Screen screen = EventSteps.OpenRainyWeek(game);
+            Assert.Equal("100", screen.Label(Sub + "/TOPBAR(Clone)/_labelCoin"));
+
+            game.Do("tap " + Sub + " OnBuyMainSet 1");
+            screen = game.RunUntil(s => s.Has("EventBuyItem(Clone)/labelItemText"), 5f, "the set");
+            Assert.Equal("A raincoat for Ren's chapter: read it without hearts.", screen.Label("EventBuyItem(Clone)/labelItemText"));
+            game.Do("tap EventBuyItem(Clone) OnYes");
+            screen = game.RunUntil(s => s.Label("BuySaleItems(Clone)/num1item/label_nowNormalPrice") == "50", 5f, "the set's price");
+            game.Do("tap BuySaleItems(Clone) OnBuy");
+            EventSteps.Popup(game, EventSteps.Text("E000021"));
+            game.Do("tap Popup(Clone) OnNo");
+            screen = game.RunUntil(s => !s.Has("Popup(Clone)"), 5f, "the popup closed");
+            Assert.Equal("50", screen.Label(Sub + "/TOPBAR(Clone)/_labelCoin"));
+
+            game.Do("wait 0.5");
+            game.Do("tap " + Sub + " OnBuyMainSet 1");
+            EventSteps.Popup(game, EventSteps.Text("E000031"));
+            game.Do("tap Popup(Clone) OnOk");
+            game.Do("wait 0.5");
+            game.Do("tap " + Sub + " OnMainStory 1");
+            screen = EventSteps.ToStory(game, "Ren: a rainy week (main)");
+            Assert.DoesNotContain("/apiEvent/useLoveTicket", game.Log.ToString());
+
+            EventSteps.BackToRainyWeek(game);
+            game.Do("tap " + Sub + " OnBuyMainSet 2");
+            game.RunUntil(s => s.Has("EventBuyItem(Clone)/labelItemText"), 5f, "Hina's set");
+            game.Do("tap EventBuyItem(Clone) OnYes");
+            game.RunUntil(s => s.Has("BuySaleItems(Clone)"), 5f, "the shop");
+            game.Do("tap BuySaleItems(Clone) OnBuy");
+            EventSteps.Popup(game, EventSteps.Text("E000021"));
+            game.Do("tap Popup(Clone) OnNo");
+            screen = game.RunUntil(s => !s.Has("Popup(Clone)") && s.Label(Sub + "/TOPBAR(Clone)/_labelCoin") == "0", 5f, "all coins spent");
+
+            game.Do("wait 0.5");
+            game.Do("tap " + Sub + " OnBuyMainSet 3");
+            game.RunUntil(s => s.Has("EventBuyItem(Clone)/labelItemText"), 5f, "Shu's set");
+            game.Do("tap EventBuyItem(Clone) OnYes");
+            game.RunUntil(s => s.Has("BuySaleItems(Clone)"), 5f, "the shop");
+            int sets = game.Log.ToString().Split("/apiEvent/useSetItem").Length - 1;
+            game.Do("tap BuySaleItems(Clone) OnBuy");
+            screen = EventSteps.Popup(game, EventSteps.Text("CM00033"));
+            Assert.Equal("[FF0000]50", screen.Label("BuySaleItems(Clone)/_labelAllCoin"));
+            Assert.Equal(sets, game.Log.ToString().Split("/apiEvent/useSetItem").Length - 1);
+
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            StartSteps.TopPageToMyRoom(game);
+            game.Do("tap LBM OnClickButton Event");
+            game.RunUntil(s => EventSteps.Rows(s) == 4, 10f, "the event list");
+            screen = EventSteps.OpenRainyWeek(game);
+            Assert.Equal("0", screen.Label(Sub + "/TOPBAR(Clone)/_labelCoin"));
+            game.Do("tap " + Sub + " OnBuyMainSet 2");
+            EventSteps.Popup(game, EventSteps.Text("E000031"));
+        }
+    }
+
+    [Fact]
+    public void AnEpisodeWaitsForItsMissionUntilItIsClearedWithCoins()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            EventSteps.OpenRainyWeek(game);
+            game.Do("tap " + Sub + " OnEpiStory 1");
+            Screen screen = game.RunUntil(s => game.Scene == "Mission" && s.Label("SubStoryMissionPop(Clone)/labelItemName") == "Rain boots", 10f, "the mission");
+            Assert.Equal("30", screen.Label("SubStoryMissionPop(Clone)/labelPrice"));
+            Assert.Equal(EventSteps.Text("E000028"), screen.Label("SubStoryMissionPop(Clone)/labelText"));
+
+            game.Do("tap SubStoryMissionPop(Clone) OnBuy");
+            game.RunUntil(s => s.Label("BuySaleItems(Clone)/num1item/label_nowNormalPrice") == "30", 5f, "the mission's price");
+            game.Do("tap BuySaleItems(Clone) OnBuy");
+            EventSteps.Popup(game, EventSteps.Text("E000021"));
+            game.Do("tap Popup(Clone) OnNo");
+            screen = game.RunUntil(s => game.Scene == "Event" && s.Label(Sub + "/_labelDetail") != null, 10f, "the event again");
+            Assert.Equal("70", screen.Label(Sub + "/TOPBAR(Clone)/_labelCoin"));
+
+            game.Do("tap " + Sub + " OnEpiStory 1");
+            game.RunUntil(s => s.Has("StoryUseTicketPop(Clone)"), 5f, "the episode asking a heart");
+            Assert.Equal("Event", game.Scene);
+        }
+    }
+
+    [Fact]
+    public void WithNoHeartsOrLoveTicketsLeftAChapterOffersTheShop()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            EventSteps.OpenRainyWeek(game);
+            string[][] chapters = { new[] { "OnMainStory 1", "Ren: a rainy week (main)" }, new[] { "OnMainStory 2", "Hina: a rainy week (main)" },
+                new[] { "OnMainStory 3", "Shu: a rainy week (main)" }, new[] { "OnEpiStory 2", "Hina: a rainy week (episode)" } };
+            foreach (string[] chapter in chapters)
+            {
+                game.Do("tap " + Sub + " " + chapter[0]);
+                EventSteps.SpendHeart(game);
+                EventSteps.ToStory(game, chapter[1]);
+                EventSteps.BackToRainyWeek(game);
+            }
+            game.Do("tap " + Sub + " OnEpiStory 3");
+            Screen screen = game.RunUntil(s => s.Has("BuySaleItems(Clone)"), 5f, "the love ticket shop");
+            Assert.False(screen.Has("StoryUseTicketPop(Clone)"));
+            Assert.Equal("Event", game.Scene);
+        }
+    }
+
+    [Fact]
+    public void ACollectionEventsOpenStoryIsRead()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            Screen screen = EventSteps.Open(game, 3, EventSteps.Collect, "_labelDetail");
+            Assert.Equal("Spring outfits", screen.Label(EventSteps.Collect + "/_labelTitle"));
+            Assert.Equal("Collect the twelve spring outfits.", screen.Label(EventSteps.Collect + "/_labelDetail"));
+            game.Do("tap " + EventSteps.Collect + " OnStory 1");
+            EventSteps.ToStory(game, "Ren: spring walk");
+            EventSteps.ReadUntil(game, s => game.Scene == "Event" && s.Label(EventSteps.Collect + "/_labelTitle") == "Spring outfits", "its end, back at the event");
+        }
+    }
+
+    [Fact]
+    public void TheFreePrologueIsReadToItsEnd()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToEvents(game);
+            EventSteps.OpenRainyWeek(game);
+            game.Do("tap " + Sub + " OnProlog");
+            EventSteps.ToStory(game, "A rainy week: prologue");
+            EventSteps.ReadUntil(game, s => game.Scene == "MyRoom", "its end, back home");
+            Assert.Contains("/apiEvent/finishScenario", game.Log.ToString());
+            Assert.DoesNotContain("/apiEvent/useLoveTicket", game.Log.ToString());
+        }
+    }
+}
