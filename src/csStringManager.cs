@@ -103,6 +103,10 @@ public class csStringManager : MonoBehaviour {
 
 		_package = gameObject.AddComponent<csPackageParser>();
 
+		_help = gameObject.AddComponent<csHelpParser>();
+
+		_faq = gameObject.AddComponent<csFAQParser>();
+
 		_dialog = gameObject.AddComponent<csMyRoomDialogParser>();
 		// Each parser is added to this same GameObject, so they share its lifetime and are
 		// destroyed with it.

@@ -78,6 +78,13 @@ public static class EventSteps
         return screen;
     }
 
+    /// <summary>A story of one scene read to its last line, and the tap that ends it.</summary>
+    public static void ReadToEnd(Game game)
+    {
+        ReadUntil(game, s => s.Label("Story/_label") == "The end.", "its last line");
+        game.Do("tap Story UpdateToStory");
+    }
+
     /// <summary>The heart popup's question answered yes: a heart is spent and the story goes on.</summary>
     public static void SpendHeart(Game game)
     {

@@ -24,6 +24,7 @@ public sealed class Game : IDisposable
     Process player;
     readonly string serverUrl;
     readonly bool inProcess;
+    readonly string serverData;
 
     public Game() : this(true) { }
 
@@ -38,6 +39,26 @@ public sealed class Game : IDisposable
         DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         if (withServer) Server = GameServer.StartOnFreePort();
         serverUrl = withServer ? Server.Url : "http://127.0.0.1:" + FreePort();
+        StartPlayer();
+    }
+
+    /// <summary>The game on a server of its own answering from a copy of the server's data that the test changes first
+    /// (a server whose new players have not played the tutorial yet).</summary>
+    public Game(Action<string> changeData)
+    {
+        DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        serverData = DataDir + "-server";
+        string from = Path.Combine(AppContext.BaseDirectory, "data");
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(serverData, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        changeData(serverData);
+        Server = new GameServer(FreePort(), serverData);
+        Server.Start();
+        serverUrl = Server.Url;
         StartPlayer();
     }
 
@@ -188,6 +209,7 @@ public sealed class Game : IDisposable
         Quit();
         if (Server != null) Server.Dispose();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        if (serverData != null) try { Directory.Delete(serverData, true); } catch (IOException) { }
     }
 }
 

@@ -97,7 +97,14 @@ public class Job10StoryTests
             game.Do("tap Popup(Clone) OnNo");
             game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "back in my room");
 
-            // no heart and no love ticket left to start the stage: one is bought and spent
+            // the app started again (the server kept the hearts spent): no heart and no love ticket left to start the
+            // stage, so one is bought and spent
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            StartSteps.TopPageToMyRoom(game);
+            game.Do("tap LBM OnClickButton Story");
+            game.RunUntil(s => s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
             game.Do("tap LoveData OnStory");
             game.RunUntilScene("ReadyStory", 10f);
             game.Do("tap ReadyStory OnStory");

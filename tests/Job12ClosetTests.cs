@@ -39,6 +39,34 @@ public class Job12ClosetTests
     }
 
     [Fact]
+    public void ASavedOutfitIsWornAgainWhenTheAppIsStartedAgain()
+    {
+        using (Game game = new Game())
+        {
+            ClosetSteps.ToCloset(game);
+            game.Do("tap tabDR");
+            Screen screen = game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 3, 5f, "the dresses");
+            Assert.False(Chosen(screen, 2));
+            string dress = ClosetSteps.Names(screen, "_table")[1];
+            game.Do("tap " + ClosetSteps.ClosetRow + "2");
+            game.Do("tap MyClothes OnSave");
+            game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == Tables.Row("t_string", "C000003", "text"), 5f, "the saved outfit");
+            game.Do("tap Popup(Clone) OnNo");
+
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            StartSteps.TopPageToMyRoom(game);
+            game.Do("tap MyRoom/MyRoom OnButtonClick Closet");
+            game.RunUntil(s => s.Has("MyClothes/_table/" + ClosetSteps.Rows), 10f, "the closet's items");
+            game.Do("tap tabDR");
+            screen = game.RunUntil(s => ClosetSteps.Names(s, "_table").Length == 3, 5f, "the dresses");
+            int row = System.Array.IndexOf(ClosetSteps.Names(screen, "_table"), dress) + 1;
+            for (int n = 1; n <= 3; n++) Assert.Equal(n == row, Chosen(screen, n));
+        }
+    }
+
+    [Fact]
     public void ARequiredKindStaysChosenWhileAnAccessoryComesOffAgain()
     {
         using (Game game = new Game())

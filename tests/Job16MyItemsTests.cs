@@ -35,22 +35,29 @@ public class Job16MyItemsTests
     }
 
     [Fact]
-    public void CandiesBoughtAreCountedAndCannotBeUsedWhileTheHeartsAreFull()
+    public void CandiesBoughtTwiceAddUpAndCostBothPricesButCannotBeUsedWhileTheHeartsAreFull()
     {
         using (Game game = new Game())
         {
             Screen screen = ToMyItems(game);
             int coins = StoreSteps.Coins(screen);
-            game.Do("tap Candy OnBuy");
-            game.RunUntil(s => !string.IsNullOrEmpty(s.Label("BuySaleItems(Clone)/_labelDetail")), 5f, "the candy sales");
-            game.Do("tap num2items[1]");
-            screen = game.Show();
-            string price = screen.Label("BuySaleItems(Clone)/_labelAllCoin").Replace("[FFFFFF]", string.Empty);
-            game.Do("tap BuySaleItems(Clone) OnBuy");
-            screen = game.RunUntil(s => s.Label(StoreSteps.Message) == StoreSteps.Text("CM00006") && Count(s, "Candy") != Have("0"), 5f, "the candies bought");
-            Assert.Equal(Have(StoreSteps.Row("t_sales", "sale_id", "410002", "cnt")), Count(screen, "Candy"));
-            Assert.Equal(coins - int.Parse(price), StoreSteps.Coins(screen));
-            game.Do("tap Popup(Clone) OnOk");
+            int pack = int.Parse(StoreSteps.Row("t_sales", "sale_id", "410002", "cnt")), spent = 0;
+            for (int bought = 1; bought <= 2; bought++)
+            {
+                game.Do("tap Candy OnBuy");
+                game.RunUntil(s => !string.IsNullOrEmpty(s.Label("BuySaleItems(Clone)/_labelDetail")), 5f, "the candy sales");
+                game.Do("tap num2items[1]");
+                screen = game.Show();
+                int price = int.Parse(screen.Label("BuySaleItems(Clone)/_labelAllCoin").Replace("[FFFFFF]", string.Empty));
+                game.Do("tap BuySaleItems(Clone) OnBuy");
+                // the count the server keeps for the player, and the coins it keeps, after each purchase
+                screen = game.RunUntil(s => s.Label(StoreSteps.Message) == StoreSteps.Text("CM00006") && Count(s, "Candy") != Have(((bought - 1) * pack).ToString()), 5f, "the candies bought");
+                Assert.Equal(Have((bought * pack).ToString()), Count(screen, "Candy"));
+                spent += price;
+                Assert.Equal(coins - spent, StoreSteps.Coins(screen));
+                game.Do("tap Popup(Clone) OnOk");
+                game.Do("wait 0.5");
+            }
 
             game.Do("tap Candy OnUse");
             game.Do("tap UseItem(Clone) OnUse");

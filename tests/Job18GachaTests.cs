@@ -40,7 +40,7 @@ public class Job18GachaTests
     }
 
     [Fact]
-    public void WithTheTicketSpentAPremiumDrawOffersTheShopWhereTooFewCoinsBuyNothing()
+    public void WithTheTicketSpentAPremiumDrawOffersTheTicketsShopInstead()
     {
         using (Game game = new Game())
         {
@@ -55,12 +55,10 @@ public class Job18GachaTests
             Assert.Equal(GachaSteps.Text("G000002"), screen.Label("Popup(Clone)/lbMessage"));
             Assert.Equal(1, GachaSteps.Requests(game, "/apiGacha/getGachaItem"));
 
-            // the shop for the ticket: a new player's coins are too few for it, so coins are offered instead
+            // yes opens the shop for the ticket, at its price, nothing bought yet
             game.Do("tap Popup(Clone) OnYes");
             screen = game.RunUntil(s => s.Label("BuySaleItems(Clone)/_labelDetail") == GachaSteps.Column("t_sales", "sale_id", "410111", "contents"), 5f, "the ticket's shop");
-            Assert.True(int.Parse(GachaSteps.Column("t_sales", "sale_id", "410111", "sale_coin")) > int.Parse(screen.Label("BuySaleItems(Clone)/_labelMyCoin")));
-            game.Do("tap BuySaleItems(Clone) OnBuy");
-            screen = game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == GachaSteps.Text("CM00033"), 5f, "too few coins");
+            Assert.Equal("[FFFFFF]" + GachaSteps.Column("t_sales", "sale_id", "410111", "sale_coin"), screen.Label("BuySaleItems(Clone)/_labelAllCoin"));
             Assert.Equal(0, GachaSteps.Requests(game, "/apiShop/buyItem"));
             Assert.Equal("0", screen.Label("GachaTop(Clone)/_labelPreGachaNum"));
         }

@@ -73,7 +73,8 @@ public class Job25EventTests
             EventSteps.Popup(game, EventSteps.Text("G000008"));
             game.Do("tap Popup(Clone) OnYes");
             EventSteps.ToStory(game, "Ren: summer festival 1");
-            EventSteps.ReadUntil(game, s => game.Scene == "MyRoom", "its end");
+            EventSteps.ReadToEnd(game);
+            game.RunUntil(s => game.Scene == "Event" && s.Has(EventSteps.Gacha + "/objBtn01"), 10f, "the story gacha again");
         }
     }
 
@@ -168,7 +169,7 @@ public class Job25EventTests
     }
 
     [Fact]
-    public void AnEpisodeWaitsForItsMissionUntilItIsClearedWithCoins()
+    public void AnEpisodeWaitsForItsMissionUntilItIsClearedWithCoinsThenIsReadToItsEnd()
     {
         using (Game game = new Game())
         {
@@ -188,8 +189,16 @@ public class Job25EventTests
             Assert.Equal("70", screen.Label(Sub + "/TOPBAR(Clone)/_labelCoin"));
 
             game.Do("tap " + Sub + " OnEpiStory 1");
-            game.RunUntil(s => s.Has("StoryUseTicketPop(Clone)"), 5f, "the episode asking a heart");
-            Assert.Equal("Event", game.Scene);
+            EventSteps.SpendHeart(game);
+            EventSteps.ToStory(game, "Ren: a rainy week (episode)");
+            EventSteps.ReadUntil(game, s => s.Has("Story/objSelectPanel"), "the choice");
+            game.Do("tap Story OnClickSelect 2");
+            EventSteps.ReadUntil(game, s => s.Label("Story/_label") == "We wait in the cafe until it stops.", "the answer chosen");
+            EventSteps.ReadUntil(game, s => s.Has("StoryUseTicketPop(Clone)"), "the end of the first scene");
+            EventSteps.SpendHeart(game);
+            EventSteps.ReadUntil(game, s => s.Has("EventSubStoryEpisodeClear(Clone)"), "the episode's end");
+            game.Do("tap EventSubStoryEpisodeClear(Clone) OnOk");
+            game.RunUntil(s => game.Scene == "MyRoom", 10f, "my room");
         }
     }
 
@@ -227,7 +236,8 @@ public class Job25EventTests
             Assert.Equal("Collect the twelve spring outfits.", screen.Label(EventSteps.Collect + "/_labelDetail"));
             game.Do("tap " + EventSteps.Collect + " OnStory 1");
             EventSteps.ToStory(game, "Ren: spring walk");
-            EventSteps.ReadUntil(game, s => game.Scene == "Event" && s.Label(EventSteps.Collect + "/_labelTitle") == "Spring outfits", "its end, back at the event");
+            EventSteps.ReadToEnd(game);
+            game.RunUntil(s => game.Scene == "Event" && s.Label(EventSteps.Collect + "/_labelTitle") == "Spring outfits", 10f, "the event again");
         }
     }
 
@@ -240,7 +250,8 @@ public class Job25EventTests
             EventSteps.OpenRainyWeek(game);
             game.Do("tap " + Sub + " OnProlog");
             EventSteps.ToStory(game, "A rainy week: prologue");
-            EventSteps.ReadUntil(game, s => game.Scene == "MyRoom", "its end, back home");
+            EventSteps.ReadToEnd(game);
+            game.RunUntil(s => game.Scene == "Event" && s.Label(Sub + "/_labelDetail") != null, 10f, "the event again");
             Assert.Contains("/apiEvent/finishScenario", game.Log.ToString());
             Assert.DoesNotContain("/apiEvent/useLoveTicket", game.Log.ToString());
         }

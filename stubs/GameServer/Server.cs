@@ -11,9 +11,12 @@
 //            "fail": { "res_code": ..., "res_message": ... } } ]   the reply when expect or match fails
 // A known record's fields fill "{{name}}" where the request has no such field ("{{name|x}}": x when neither
 // has it); "{{$id}}" is a new number, "{{$count:TABLE}}" the number of records in a table and "{{$add:A:B}}" a sum.
+// "{{$record:name}}" is the field as the rule's record held it before the rule, also where the request sends a field
+// of that name (e.g. a count to add to: "cnt": "{{$add:{{$record:cnt|0}}:{{cnt}}}}").
 //   { "$each": "closet:{{_user_id}}", "item": { ... } }  becomes an array, one item per record of that table
 //   ("$each" may name several tables; "in": { "idx": "{{list}}" } keeps the records whose field is in the list);
 //   { "$count": { "$each": ... } }  becomes the number of items that array holds.
+//   [ { "$each": ... }, { "$each": ... } ]  one array of the items of each in turn ("$count" of it counts them all).
 // A path that names a file in the data folder itself (data/files/Xml.zip) is sent as it is, for downloads;
 // "{{$url}}" is the server's own address, for the download addresses a reply names.
 using System;
@@ -190,8 +193,13 @@ public sealed class GameServer : IDisposable
             JsonObject fail = rule["fail"] as JsonObject;
             return fail == null ? new JsonObject { ["res_code"] = 400, ["res_message"] = "" } : (JsonObject)Fill(fail, values);
         }
+        foreach (string name in new List<string>(values.Keys)) if (name.StartsWith("$record:")) values.Remove(name);
         if (exists)
-            foreach (KeyValuePair<string, string> kv in record) if (!values.ContainsKey(kv.Key)) values[kv.Key] = kv.Value;
+            foreach (KeyValuePair<string, string> kv in record)
+            {
+                if (!values.ContainsKey(kv.Key)) values[kv.Key] = kv.Value;
+                values["$record:" + kv.Key] = kv.Value;
+            }
         if ((bool?)rule["remove"] == true) { table.Remove(key); return null; }
         JsonObject set = rule["set"] as JsonObject;
         if ((bool?)rule["save"] == true || set != null)
@@ -283,7 +291,14 @@ public sealed class GameServer : IDisposable
         if (arr != null)
         {
             JsonArray copy = new JsonArray();
-            foreach (JsonNode item in arr) copy.Add(Fill(item, values));
+            foreach (JsonNode item in arr)
+            {
+                JsonNode filled = Fill(item, values);
+                JsonObject each = item as JsonObject;
+                if (each == null || each["$each"] == null) { copy.Add(filled); continue; }
+                JsonArray items = (JsonArray)filled;
+                while (items.Count > 0) { JsonNode one = items[0]; items.RemoveAt(0); copy.Add(one); }
+            }
             return copy;
         }
         string text;

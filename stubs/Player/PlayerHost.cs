@@ -38,6 +38,7 @@ public static class PlayerHost
         Engine.SceneBuilder = SceneTable.Build;
         Engine.SceneLoaded = name => Console.WriteLine("[scene] " + name);
         Application.URLOpened = url => Console.WriteLine("[open] " + url);
+        UniWebView.Loaded = url => Console.WriteLine("[webview] " + url);
         WWW.Completed = (w, status) => Console.WriteLine("[net] " + UrlPath(w.url) + " -> HTTP " + status + ReplyCode(w));
         Engine.LoadScene(FirstScene);
     }
@@ -160,6 +161,11 @@ public static class PlayerHost
         {
             if (c is Transform) continue;
             scripts.Add(c.GetType().Name);
+            // an audio source shows the clip it was given, whether it plays, and at what volume
+            AudioSource audio = c as AudioSource;
+            if (audio != null && audio.clip != null)
+                sb.Append(" \"").Append(audio.clip.name).Append(audio.isPlaying ? " playing" : " stopped").Append(" at ")
+                    .Append(audio.volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append('"');
             PropertyInfo text = c.GetType().GetProperty("text", typeof(string));
             if (text != null && text.CanRead)
             {

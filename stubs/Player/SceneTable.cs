@@ -120,6 +120,8 @@ public static class SceneTable
         { "Prefabs/MyRoom/MyRoom", new[] { "csMyRoom" } },
         { "Prefabs/MyRoom/MyRoomLove", new[] { "csMyRoom" } },
         { "Prefabs/Tutorial/TutorialMyRoom", new[] { "csTutorial" } },
+        // the music (and voice) player: its source loops (csObjBGM.PlayVoice turns the loop off for a voice)
+        { "Prefabs/Common/ObjBGM", new[] { "UnityEngine.AudioSource loop=True", "csObjBGM" } },
         { "Prefabs/MyRoom/MyRoomNewInfoListItem", new[] { "csMyRoomNewInfoListItem" } },
         { "Prefabs/Setting/CouponPopup", new[] { "csCouponPopup" } },
         { "Prefabs/MyRoom/PanelAvatarW", new[] { "csAvatarW" } },
@@ -147,6 +149,22 @@ public static class SceneTable
         { "Prefabs/Board/BoardListItem", new[] { "csBoardListItem" } },
         { "Prefabs/Board/BoardBookmarkListItem", new[] { "csBoardBookmarkListItem" } },
         { "Prefabs/Board/BoardAdminListItem", new[] { "csBoardAdminListItem" } },
+        // the mailbox's present rows; the settings screen (the Setting scene's main panel, and the top page's
+        // settings); the help popups and screens, and a row of the manual's and the FAQ's lists; the notice popup
+        // and its rows
+        { "Prefabs/MailBox/PresentListItem", new[] { "csMailBoxListItem" } },
+        { "Prefabs/Setting/SettingMain", new[] { "csSettingSetting" } },
+        { "Prefabs/Setting/Setting", new[] { "csSettingSetting" } },
+        { "Prefabs/Help/SelectHelp", new[] { "csSelectHelp" } },
+        { "Prefabs/Help/TipAll", new[] { "csTipAll" } },
+        { "Prefabs/Help/TutorialAll", new[] { "csTutorialAll" } },
+        { "Prefabs/Help/HelpTop", new[] { "csHelpTop" } },
+        { "Prefabs/Help/HelpDefault", new[] { "csHelpDefault" } },
+        { "Prefabs/Help/HelpManual", new[] { "csHelpManual" } },
+        { "Prefabs/Help/HelpFAQ", new[] { "csHelpFAQ" } },
+        { "Prefabs/Help/HelpManualListItem", new[] { "csWebViewPop" } },
+        { "Prefabs/Notice/NoticeListPop", new[] { "csNoticeListPop" } },
+        { "Prefabs/Notice/NoticeListPopItem", new[] { "csNoticeListPopItem" } },
     };
 
     /// <summary>Lengths of the arrays a scene's or prefab's script held, where a job cannot run without elements.</summary>
@@ -288,6 +306,10 @@ public static class SceneTable
         { "BoardListItem._changeActiveList", new[] { "btn_bookmark", "label_comment_cnt", "label_content", "label_date", "label_title",
             "sprite_back", "texture_pic" } },
         { "BoardBookmarkListItem._changeActiveList", new[] { "label_title", "label_content", "label_date", "texture_pic" } },
+        // a present row's parts, by csMailBoxListItem's index; a help list row's; a notice row's picture
+        { "PresentListItem._changeActiveList", new[] { "label_count", "label_title", "label_name", "obj_count_bg", "texture_thumbnail" } },
+        { "HelpManualListItem._changeActiveList", new[] { "label_title", "sprite_btn" } },
+        { "NoticeListPopItem._changeActiveList", new[] { "textureImg" } },
         { "BoardAdminListItem._changeActiveList", new[] { "obj_TypeOther", "obj_TypeMy", "label_title01", "label_title02",
             "label_content01", "label_content02", "label_date01", "label_date02", "texture_pic01" } },
         // the avatars' part slots, one per kind (csAvatarW's and csAvatarM's slot lists; the man also wears MA)

@@ -1,5 +1,6 @@
-// Stand-in for the UniWebView kit's UniWebView component: no web view exists here, so Load answers at once
-// with OnLoadComplete(false) and no page ever sends a message or asks to close.
+// Stand-in for the UniWebView kit's UniWebView component: no web view exists here, so Load hands the address it
+// was given to Loaded (or the log) and answers at once with OnLoadComplete(false); no page ever sends a message or
+// asks to close.
 // Its insets and message types (UniWebViewEdgeInsets, UniWebViewMessage) are in the game's assembly
 // (src/UnityEngine.WebViewObject.cs), so this file belongs to that assembly, not to the first-pass one.
 using UnityEngine;
@@ -19,8 +20,13 @@ public class UniWebView : MonoBehaviour
     public UniWebViewEdgeInsets insets;
     public string url;
 
+    /// <summary>Told each address a web view is asked to load; when unset the address is logged.</summary>
+    public static System.Action<string> Loaded;
+
     public void Load()
     {
+        if (Loaded != null) Loaded(url);
+        else Debug.Log("UniWebView load: " + url);
         if (OnLoadComplete != null)
         {
             OnLoadComplete(this, false, "There is no web view here.");
