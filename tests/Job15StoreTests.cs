@@ -6,7 +6,7 @@ using Xunit;
 public class Job15StoreTests
 {
     [Fact]
-    public void ADressBoughtWithCoinsCostsItsPriceAndIsThenInTheCloset()
+    public void AHairThenADressBoughtWithCoinsCostBothPricesAndTheDressIsThenInTheCloset()
     {
         using (Game game = new Game())
         {
@@ -14,6 +14,13 @@ public class Job15StoreTests
             int shown = game.Exceptions.Count;
             int coins = StoreSteps.Coins(screen);
             Assert.Equal(new[] { ClosetSteps.ItemName("220301"), ClosetSteps.ItemName("220302") }, StoreSteps.Names(screen, StoreSteps.Items));
+            int hair = StoreSteps.Price(StoreSteps.Rows(screen, StoreSteps.Items)[0]);
+            game.Do("tap " + StoreSteps.Items + "#1 OnBuy");
+            game.Do("tap Popup(Clone) OnYes");
+            screen = game.RunUntil(s => s.Has("GachaGetItem(Clone)"), 5f, "the bought hair");
+            Assert.Equal(coins - hair, StoreSteps.Coins(screen));
+            game.Do("tap GachaGetItem(Clone) OnClosePop");
+            game.Do("wait 0.5");
 
             screen = StoreSteps.Tab(game, "DR");
             List<Dictionary<string, string>> dresses = StoreSteps.Rows(screen, StoreSteps.Items);
@@ -30,7 +37,7 @@ public class Job15StoreTests
             Assert.Equal(StoreSteps.Text("F000005"), game.Show().Label(StoreSteps.Message));
             game.Do("tap Popup(Clone) OnYes");
             screen = game.RunUntil(s => s.Has("GachaGetItem(Clone)"), 5f, "the bought dress");
-            Assert.Equal(coins - price, StoreSteps.Coins(screen));
+            Assert.Equal(coins - hair - price, StoreSteps.Coins(screen));
             Assert.Equal(shown, game.Exceptions.Count);
 
             game.Do("tap GachaGetItem(Clone) OnMoveCloset");

@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 public static class TutorialSteps
 {
@@ -87,6 +88,45 @@ public static class TutorialSteps
         Next(game, "TU0000011", "TU0000012");
         game.Do("tap TU0000012(Clone) OnNext");
         game.RunUntil(s => game.Scene != "Story", 10f, "the story left");
+    }
+
+    /// <summary>After the story tutorial, which left the story for the route choice: the happy route, the story's door,
+    /// then home to MyRoom.</summary>
+    public static Screen StoryToMyRoom(Game game)
+    {
+        game.RunUntilScene("ChangeRoot", 10f);
+        game.Do("tap ChangeRoot OnHappy");
+        game.RunUntil(s => s.Has("Popup(Clone)/imgbtnOk"), 5f, "the route's question");
+        game.Do("tap Popup(Clone) OnOk");
+        game.RunUntil(s => game.Scene == "ReadyStory" && s.Has("TutorialReadyStory(Clone)"), 10f, "the story's door");
+        game.Do("tap TutorialReadyStory(Clone)");
+        game.Do("wait 0.5");
+        game.Do("tap ReadyStory OnHome");
+        return game.RunUntil(s => game.Scene == "MyRoom" && s.Has("MyRoom/MyRoom"), 10f, "my room");
+    }
+
+    /// <summary>From MyRoom's new-info list, the board's notice: the board.</summary>
+    public static Screen ToBoard(Game game)
+    {
+        game.Do("tap MyRoom/MyRoom OnNewInfo");
+        Screen screen = game.RunUntil(s => s.Text.Contains("label_content \"There are new posts on the board.\""), 5f, "the board's notice");
+        int row = 0;
+        foreach (string line in screen.Text.Split('\n'))
+        {
+            if (line.Trim().StartsWith("MyRoomNewInfoListItem(Clone) [")) row++;
+            if (line.Contains("on the board.")) break;
+        }
+        game.Do("tap MyRoomNewInfo(Clone)/_tableManager/_clippedView/MyRoomNewInfoListItem(Clone)#" + row + " OnClickButton");
+        return game.RunUntilScene("Board", 10f);
+    }
+
+    /// <summary>An avatar item's name as the avatar item table (Resources/Xml/t_avatar_item) holds it.</summary>
+    public static string AvatarItemName(string itemId)
+    {
+        XDocument doc = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xml", "t_avatar_item.xml"));
+        foreach (XElement row in doc.Descendants("row"))
+            if ((string)row.Element("item_id") == itemId) return (string)row.Element("name");
+        return null;
     }
 
     /// <summary>The number of requests the player sent to a path, as it logged them.</summary>
