@@ -47,7 +47,7 @@ public class csHelpFAQ : csFullSCComponentBase
 	}
 	/// <summary>
 	/// Waits 0.15 seconds after StartUpdate before adding rows. Each FAQ entry adds one manual list
-	/// item row, but the entry's fields are only logged, not shown.
+	/// item row, which is given the entry's title, detail title and content.
 	/// </summary>
 	IEnumerator delayStart()
 	{
@@ -87,6 +87,7 @@ public class csHelpFAQ : csFullSCComponentBase
 
 		if(obj != null)
 		{
+			obj.GetComponent<csWebViewPop>().Init(dic["title"], dic["detail_title"], dic["content"]);
 		}
 	}
 }

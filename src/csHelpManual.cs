@@ -46,7 +46,7 @@ public class csHelpManual : csFullSCComponentBase
 	}
 	/// <summary>
 	/// Waits 0.15 seconds after StartUpdate before adding rows. Each help entry adds one list item
-	/// row, and the entry's fields are only logged.
+	/// row, which is given the entry's title, detail title and content.
 	/// </summary>
 	IEnumerator delayStart()
 	{
@@ -86,6 +86,7 @@ public class csHelpManual : csFullSCComponentBase
 
 		if(obj != null)
 		{
+			obj.GetComponent<csWebViewPop>().Init(dic["title"], dic["detail_title"], dic["content"]);
 		}
 	}
 }

@@ -104,7 +104,7 @@ public class Job31TutorialTests
             game.Do("wait 2.5");
             game.Do("tap AniGacha1-3(Clone) OnSkip");
             Screen drawn = game.RunUntil(s => game.Scene == "Gacha" && s.Label("TU0000018(Clone)/_labelItemName") != null, 10f, "the item drawn");
-            Assert.Equal(TutorialSteps.AvatarItemName(Tables.Row("t_key_item", "tutorial_gacha_item_ch01_start", "value")),
+            Assert.Equal(ClosetSteps.ItemName(Tables.Row("t_key_item", "tutorial_gacha_item_ch01_start", "value")),
                 drawn.Label("TU0000018(Clone)/_labelItemName"));
             Assert.Equal(1, TutorialSteps.Requests(game, "/apiTutorial/getGachaItem"));
 

@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 
 public static class TutorialSteps
 {
@@ -118,15 +117,6 @@ public static class TutorialSteps
         }
         game.Do("tap MyRoomNewInfo(Clone)/_tableManager/_clippedView/MyRoomNewInfoListItem(Clone)#" + row + " OnClickButton");
         return game.RunUntilScene("Board", 10f);
-    }
-
-    /// <summary>An avatar item's name as the avatar item table (Resources/Xml/t_avatar_item) holds it.</summary>
-    public static string AvatarItemName(string itemId)
-    {
-        XDocument doc = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Xml", "t_avatar_item.xml"));
-        foreach (XElement row in doc.Descendants("row"))
-            if ((string)row.Element("item_id") == itemId) return (string)row.Element("name");
-        return null;
     }
 
     /// <summary>The number of requests the player sent to a path, as it logged them.</summary>
