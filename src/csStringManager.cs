@@ -107,6 +107,8 @@ public class csStringManager : MonoBehaviour {
 
 		_faq = gameObject.AddComponent<csFAQParser>();
 
+		_tutorial = gameObject.AddComponent<csTutorialParser>();
+
 		_dialog = gameObject.AddComponent<csMyRoomDialogParser>();
 		// Each parser is added to this same GameObject, so they share its lifetime and are
 		// destroyed with it.
