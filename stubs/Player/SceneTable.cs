@@ -1,6 +1,8 @@
 // The player's scene table: for each scene name in csGameManager's scene dictionary, the game's class that the
-// scene's root object holds and the tag of that object. Scenes are engine assets and are not written; the
-// engine stand-in fills the class's unset fields with placeholders as the scene's data would have.
+// scene's root object holds and the tag of that object. Scenes and prefabs are engine assets and are not written;
+// the engine stand-in fills the class's unset fields with placeholders as the scene's data would have. Beside the
+// scenes, the tables below hold only the facts of the scenes' and prefabs' data that a job cannot run without
+// (a prefab's script, a list's elements, an array's length, an object found by name), each said where it is used.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
