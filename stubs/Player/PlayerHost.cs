@@ -35,6 +35,8 @@ public static class PlayerHost
         foreach (string field in SceneTable.Unset) Placeholders.Unset.Add(field);
         Placeholders.Children.Clear();
         foreach (KeyValuePair<string, string[]> kv in SceneTable.Children) Placeholders.Children[kv.Key] = kv.Value;
+        iTweenEvent.Completions.Clear();
+        foreach (KeyValuePair<string, string> kv in SceneTable.TweenCompletions) iTweenEvent.Completions[kv.Key] = kv.Value;
         Engine.SceneBuilder = SceneTable.Build;
         Engine.SceneLoaded = name => Console.WriteLine("[scene] " + name);
         Application.URLOpened = url => Console.WriteLine("[open] " + url);

@@ -85,6 +85,24 @@ public static class SceneTable
     /// <summary>Tag of every scene's root object: the code finds the scene's panel by it.</summary>
     public const string RootTag = "MainPanel";
 
+    /// <summary>The message each iTween event sends at its end, by the event's name (an event held in a script's
+    /// field by the field's name), as the scene's data set it; the callers' comments name them.</summary>
+    public static readonly Dictionary<string, string> TweenCompletions = new Dictionary<string, string>
+    {
+        { "TimerScale", "resetScale" },            // csMiniGamePlayTimer
+        { "TimerScaleReverse", "resetScaleFlag" }, // csMiniGamePlayTimer
+        { "Left", "OnCompleteMove" },              // csTeaItem
+        { "Right", "OnCompleteMove" },             // csTeaItem
+        { "StartScale", "ScaleStep01" },           // csMiniGameSliceObj
+        { "MoveUp", "MoveEnd" },                   // csMiniGameTouchScore
+        { "_twEvent", "setSkipOn" },               // csMiniGameTimeOver
+        { "tweenEv_heart", "EndHeartAnimation" },  // csAniCheckHeartObj
+        { "_twEventMove", "FadeIn" },              // csAnimationHeart
+        { "Ready", "OnChangeSprite" },             // csStartGame: its banner's own event (named here)
+        { "Down", "OnComplete" },                  // csStartGame
+        { "Appear", "OnComplete" },                // csTimeOver: its banner's own event (named here)
+    };
+
     /// <summary>Prefabs the code finds by tag once instantiated.</summary>
     public static readonly Dictionary<string, string> PrefabTags = new Dictionary<string, string>
     {

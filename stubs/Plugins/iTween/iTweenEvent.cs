@@ -11,21 +11,9 @@ using UnityEngine;
 /// </summary>
 public class iTweenEvent : MonoBehaviour
 {
-    static readonly Dictionary<string, string> completions = new Dictionary<string, string>
-    {
-        { "TimerScale", "resetScale" },            // csMiniGamePlayTimer
-        { "TimerScaleReverse", "resetScaleFlag" }, // csMiniGamePlayTimer
-        { "Left", "OnCompleteMove" },              // csTeaItem
-        { "Right", "OnCompleteMove" },             // csTeaItem
-        { "StartScale", "ScaleStep01" },           // csMiniGameSliceObj
-        { "MoveUp", "MoveEnd" },                   // csMiniGameTouchScore
-        { "_twEvent", "setSkipOn" },               // csMiniGameTimeOver
-        { "tweenEv_heart", "EndHeartAnimation" },  // csAniCheckHeartObj
-        { "_twEventMove", "FadeIn" },              // csAnimationHeart
-        { "Ready", "OnChangeSprite" },             // csStartGame: its banner's own event (the player's data names it)
-        { "Down", "OnComplete" },                  // csStartGame
-        { "Appear", "OnComplete" },                // csTimeOver: its banner's own event (the player's data names it)
-    };
+    /// <summary>The message each event sends at its end, by the event's name, as the scene's data set it; set by
+    /// the player.</summary>
+    public static readonly Dictionary<string, string> Completions = new Dictionary<string, string>();
 
     public string tweenName = string.Empty;
     /// <summary>An event the scene set to play by itself when its object starts; the player's data says which
@@ -62,7 +50,7 @@ public class iTweenEvent : MonoBehaviour
     internal void Completed()
     {
         string method;
-        if (completions.TryGetValue(tweenName.Length > 0 ? tweenName : name, out method))
+        if (Completions.TryGetValue(tweenName.Length > 0 ? tweenName : name, out method))
             SendMessageUpwards(method, null, SendMessageOptions.DontRequireReceiver);
     }
 }
