@@ -14,9 +14,9 @@ public class C
 	// GAME_LOAD_RESOURCE setting "0" makes the game download them instead.
 	public static bool IsLoadResource = Environment.GetEnvironmentVariable("GAME_LOAD_RESOURCE") != "0";
 
-	// A scene started without a game manager creates one from the prefab instead of going back to
-	// the first scene.
-	public static bool IsStartCurrentScene = true;
+	// Off: the first scene holds the game manager, so a scene started without one goes back to it
+	// (on: it creates one from the prefab, to start from any scene).
+	public static bool IsStartCurrentScene = false;
 
 	// Korean build: pop-up buttons keep the prefab's labels, and the Korean sprites and replies
 	// are used.

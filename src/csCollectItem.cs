@@ -27,8 +27,9 @@ public class csCollectItem : MonoBehaviour
 
 	void Awake()
 	{
-		// _gm is used by Init for story items, which the list calls as soon as it shows the slot.
-		_gm = GameObject.FindGameObjectWithTag("GameManager").GetComponent<csGameManager>();
+		// Needs a GameObject named "GameManager" in the scene; _gm is used by Init for story
+		// items, which the list calls as soon as it shows the slot.
+		_gm = GameObject.Find("GameManager").GetComponent<csGameManager>();
 	}
 
 	/// <summary>

@@ -70,7 +70,7 @@ public class Job17CoinsTests
 
             // Only this test answers in Google Play billing's place, on the object the purchase manager gives its
             // purchases to: billing is supported, nothing is owned yet, and the product bought was paid.
-            UnityEngine.GameObject billing = UnityEngine.GameObject.Find("GameManager(Clone)/_purchaseManager");
+            UnityEngine.GameObject billing = UnityEngine.GameObject.Find("GameManager/_purchaseManager");
             billing.GetComponent<csGoogleIABMGR>().billingSupportedEvent();
             game.Do("tap CoinListItem(Clone)#2");
             game.Do("tap Popup(Clone) OnYes");

@@ -65,7 +65,7 @@ public class Job28HelpTests
         {
             StartSteps.ToMyRoom(game);
             // no button of the game moves to the Help scene; the game manager's own move does
-            game.Do("tap GameManager(Clone) MoveScene HELP");
+            game.Do("tap GameManager MoveScene HELP");
             game.RunUntil(s => game.Scene == "Help" && s.Has("HelpTop(Clone)"), 10f, "the help top");
 
             game.Do("tap HelpTop(Clone) OnFAQ");

@@ -79,12 +79,12 @@ public class Job32SoundTests
             game.Do("tap SettingMain(Clone) OnSEValue 0");
             SaveOutfit(game);
             Assert.Contains("[net] /apiCloset/useAvatarItem -> HTTP 200, res_code 200", game.Log.ToString());
-            Assert.Null(game.Show().Label("GameManager(Clone)"));
+            Assert.Null(game.Show().Label("GameManager"));
 
             ToSetting(game);
             game.Do("tap SettingMain(Clone) OnSEValue 0.8");
             SaveOutfit(game);
-            Assert.Equal("SE06 stopped at 0.8", game.Show().Label("GameManager(Clone)"));
+            Assert.Equal("SE06 stopped at 0.8", game.Show().Label("GameManager"));
         }
     }
 }

@@ -56,6 +56,8 @@ public static class SceneTable
     /// the code finds it by its tag), then the classes it holds. The code finds them by name and keeps them across loads.</summary>
     static readonly Dictionary<string, string[][]> otherRoots = new Dictionary<string, string[][]>
     {
+        // the first scene holds the game manager, which keeps itself across loads (csGameManager.MoveToGameManagerCreateScene)
+        { "Miretra", new[] { new[] { "GameManager#GameManager", "csGameManager" } } },
         { "Store", new[] { new[] { "StoreMain", "csStoreMain" } } },
         { "LoadStory", new[] { new[] { "LoadStoryManager", "csLoadStoryManager" }, new[] { "StoryDatas", "csStoryDatas", "csStoryDataManager" } } },
         // the album's fashion record puts its avatar under the object named AvatarW
