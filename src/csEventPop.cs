@@ -41,7 +41,7 @@ public class csEventPop : csPopupComponentBase
 
         // The image download starts in Start, so Init must be called right after the popup is
         // created.
-        dm.addDownloadTexture(_img_url, string.Empty, _textureContent);
+        dm.addDownloadTexture(_img_url, csAssistFunc.ConvertUrlImageToFilename(_img_url), _textureContent);
     }
 
     public void Init(string img_url, string link_url)

@@ -1,5 +1,6 @@
 // Steps for job 25: a new guest on MyRoom (StartSteps), the event list reached by MyRoom's event button (or the
-// ended events by the love data's event story button), an event opened, and an event story read in the Story scene.
+// ended events by the love data's event story button), an event opened, and an event story read in the Story scene;
+// the EventStory scene reached from the end of Kai's first stage (StorySteps), and the log-in's event popup.
 using System;
 using Xunit;
 
@@ -98,5 +99,51 @@ public static class EventSteps
     public static Screen Popup(Game game, string message)
     {
         return game.RunUntil(s => s.Label("Popup(Clone)/lbMessage") == message, 5f, "the popup \"" + message + "\"");
+    }
+
+    /// <summary>From MyRoom, the love data's story button and Kai's (the second character's) first stage read to its
+    /// end with the good answer: the stage's end brings its event story, whose doki animation (the Animation scene) is
+    /// skipped, then the EventStory scene with its first-visit tip closed.</summary>
+    public static Screen StageEndToEventStory(Game game)
+    {
+        game.Do("tap LBM OnClickButton Story");
+        game.RunUntil(s => s.Has("TutorialMoveMyRoom02(Clone)"), 5f, "the love data page");
+        game.Do("tap LoveData OnStory");
+        game.RunUntil(s => game.Scene == "ReadyStory" && s.Has("TutorialReadyStory(Clone)"), 10f, "the story's door");
+        game.Do("tap TutorialReadyStory(Clone)");
+        game.RunUntil(s => !s.Has("TutorialReadyStory(Clone)"), 5f, "the guide closed");
+        StorySteps.PlayStage(game, 1);
+        game.Do("tap StoryStageClear(Clone) OnNextStory");
+        game.RunUntil(s => game.Scene == "Animation" && s.Has("AniDokiEvent02(Clone)"), 10f, "the doki animation");
+        game.Do("tap AniDokiEvent02(Clone) OnSkip");
+        game.RunUntil(s => game.Scene == "EventStory" && s.Has("TipAll(Clone)"), 10f, "the event story's tip");
+        game.Do("tap TipAll(Clone) OnClose");
+        return game.RunUntil(s => !s.Has("TipAll(Clone)") && s.Label("StoryEventStoryPop(Clone)/labelText") != null, 5f, "the event story");
+    }
+
+    /// <summary>On the gacha: the premium ticket drawn (the Starry gown), the draw's animation (Kai's) skipped.</summary>
+    public static void DrawGown(Game game)
+    {
+        game.Do("tap GachaTop(Clone) OnPremiumGacha");
+        game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the draw's question");
+        game.Do("tap Popup(Clone) OnYes");
+        game.RunUntil(s => game.Scene == "Animation" && s.Has("AniGacha2-2(Clone)"), 10f, "the draw's animation");
+        game.Do("tap AniGacha2-2(Clone) OnSkip");
+    }
+
+    /// <summary>Kai's stage end brings its event story, left for later (the popup's home button); the app started again
+    /// and logged in: after the login bonus the top page shows the event popup.</summary>
+    public static Screen ToLogInPopup(Game game)
+    {
+        HomeSteps.ToMyRoom(game, 2);
+        StageEndToEventStory(game);
+        game.Do("tap StoryEventStoryPop(Clone) OnHome");
+        game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
+        game.Restart();
+        game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+        StartSteps.GuestLogIn(game);
+        game.RunUntil(s => s.Has("LoginBonus(Clone)"), 10f, "the login bonus");
+        game.Do("tap LoginBonus(Clone) OnOK");
+        return game.RunUntil(s => game.Scene == "TopPage" && s.Has("EventPop(Clone)/_textureContent"), 5f, "the event popup");
     }
 }

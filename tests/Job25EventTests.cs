@@ -1,11 +1,15 @@
 // Job 25: events — the event list from MyRoom, a sub story event's chapter read with a choice to its end and read
 // again, its set bought and its mission cleared, a story gacha drawn and its story read, a collection event's story,
-// and the ended events.
+// and the ended events; the event story a stage's end brings (EventStory scene, opened by an item of the gacha), and
+// the log-in's event popup while it waits.
+using System.IO;
 using Xunit;
 
 public class Job25EventTests
 {
     const string Sub = EventSteps.Sub;
+    const string StoryPop = "StoryEventStoryPop(Clone)";
+    static readonly string Gown = GachaSteps.Column("t_avatar_item", "item_id", "230201", "name");  // the premium draw's item
 
     [Fact]
     public void AChapterIsReadWithAChoiceToItsEndAndThenReadAgainFree()
@@ -254,6 +258,120 @@ public class Job25EventTests
             game.RunUntil(s => game.Scene == "Event" && s.Label(Sub + "/_labelDetail") != null, 10f, "the event again");
             Assert.Contains("/apiEvent/finishScenario", game.Log.ToString());
             Assert.DoesNotContain("/apiEvent/useLoveTicket", game.Log.ToString());
+        }
+    }
+
+    [Fact]
+    public void TheEventStoryAStageEndBringsIsReadOnceItsItemIsDrawnFromTheGacha()
+    {
+        using (Game game = new Game())
+        {
+            HomeSteps.ToMyRoom(game, 2);
+            Screen screen = EventSteps.StageEndToEventStory(game);
+            Assert.Equal(EventSteps.Text("SC00023").Replace("@s", Gown).Replace("@d", "1"), screen.Label(StoryPop + "/labelText"));
+            game.Do("tap " + StoryPop + " OnYes");
+            game.RunUntil(s => game.Scene == "Gacha" && s.Label("GachaTop(Clone)/_labelPreGachaNum") == "1", 10f, "the gacha");
+            EventSteps.DrawGown(game);
+            game.RunUntil(s => s.Label("GachaGetItem(Clone)/labelHelp") == EventSteps.Text("G000010"), 5f, "the story item");
+
+            game.Do("tap GachaGetItem(Clone) OnMoveCloset");
+            EventSteps.ToStory(game, "Kai: a starry night");
+            EventSteps.ReadUntil(game, s => s.Label("Story/_label") == "The stars are out. Stay a little longer?", "Kai's line");
+            EventSteps.ReadUntil(game, s => s.Label("Story/_label") == "You watch the stars with Kai until the last train.", "the last line");
+            game.Do("tap Story UpdateToStory");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
+            Assert.Contains("[net] /apiScenario/getEventScenario -> HTTP 200, res_code 200", game.Log.ToString());
+        }
+    }
+
+    [Fact]
+    public void WithItsItemAlreadyInTheClosetTheEventStoryOpensAtOnce()
+    {
+        using (Game game = new Game())
+        {
+            HomeSteps.ToMyRoom(game, 2);
+            game.Do("tap MyRoom/MyRoom OnButtonClick Gacha");
+            game.RunUntil(s => game.Scene == "Gacha" && s.Label("GachaTop(Clone)/_labelPreGachaNum") == "1", 10f, "the gacha");
+            EventSteps.DrawGown(game);
+            game.RunUntil(s => s.Label("GachaGetItem(Clone)/labelHelp") == EventSteps.Text("G000008"), 5f, "the gown");
+            game.Do("tap GachaGetItem(Clone) OnClosePop");
+            game.Do("tap GachaTop(Clone)/TOPBAR(Clone) onTopPrev");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Has(HomeSteps.Room), 10f, "my room");
+
+            Screen screen = EventSteps.StageEndToEventStory(game);
+            Assert.Equal(EventSteps.Text("SC00024").Replace("@s", Gown), screen.Label(StoryPop + "/labelText"));
+            game.Do("tap " + StoryPop + " OnYes");
+            EventSteps.ToStory(game, "Kai: a starry night");
+        }
+    }
+
+    [Fact]
+    public void AnEventStoryLeftForLaterIsShownInAPopupAtTheNextLogInWhichLeadsToTheGacha()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToLogInPopup(game);
+            game.RunUntil(s => GachaSteps.Requests(game, "/files/notice/event.png") == 1, 5f, "the popup's image");
+            game.Do("wait 0.5");
+            string log = game.Log.ToString();
+            Assert.DoesNotContain("Exception: ", log.Substring(log.LastIndexOf("[scene] TopPage")));
+            game.Do("tap EventPop(Clone) OnClickImage");
+            game.RunUntil(s => game.Scene == "Gacha" && s.Label("GachaTop(Clone)/_labelPreGachaNum") == "1", 10f, "the gacha");
+        }
+    }
+
+    [Fact]
+    public void TheLogInPopupToldNotToShowAgainStaysAway()
+    {
+        using (Game game = new Game())
+        {
+            EventSteps.ToLogInPopup(game);
+            game.Do("tap EventPop(Clone) OnActivate true");
+            game.Do("tap EventPop(Clone) OnClose");
+            game.RunUntil(s => !s.Has("EventPop(Clone)"), 5f, "the popup closed");
+            Assert.Contains("\"EventPopkeys\":\"201,\"", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+            int shown = GachaSteps.Requests(game, "/files/notice/event.png");
+
+            game.Restart();
+            game.RunUntil(s => s.Has("Login/_objGuestLogin"), 30f, "the log-in buttons");
+            StartSteps.GuestLogIn(game);
+            StartSteps.TopPageToMyRoom(game);
+            Assert.Equal(shown, GachaSteps.Requests(game, "/files/notice/event.png"));
+        }
+    }
+
+    [Fact]
+    public void AnEventStoryWaitsOnTheLoveDataUntilItIsSkipped()
+    {
+        using (Game game = new Game())
+        {
+            HomeSteps.ToMyRoom(game, 2);
+            EventSteps.StageEndToEventStory(game);
+            game.Do("tap " + StoryPop + " OnHome");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
+            // the route the stage opened comes first
+            game.Do("tap LoveData OnStory");
+            game.RunUntilScene("ChangeRoot", 10f);
+            game.Do("tap ChangeRoot OnHappy");
+            game.RunUntil(s => s.Has("Popup(Clone)/imgbtnOk"), 5f, "the route's question");
+            game.Do("tap Popup(Clone) OnOk");
+            game.RunUntil(s => game.Scene == "ReadyStory" && s.Has("ReadyStory/_labelStage"), 10f, "the route's stage");
+            game.Do("tap ReadyStory OnHome");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
+
+            game.Do("tap LoveData OnStory");
+            game.RunUntil(s => game.Scene == "Animation" && s.Has("AniDokiEvent02(Clone)"), 10f, "the doki animation again");
+            game.Do("tap AniDokiEvent02(Clone) OnSkip");
+            game.RunUntil(s => game.Scene == "EventStory" && s.Label(StoryPop + "/labelText") != null, 10f, "the event story again");
+            game.Do("tap " + StoryPop + " OnNo");
+            game.RunUntil(s => game.Scene == "ReadyStory" && s.Has("ReadyStory/_labelStage"), 10f, "the story's door");
+            Assert.Contains("[net] /apiScenario/skipEvent -> HTTP 200, res_code 200", game.Log.ToString());
+
+            game.Do("tap ReadyStory OnHome");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Label(HomeSteps.Love + "/labelStage") != null, 10f, "the love data");
+            game.Do("tap LoveData OnStory");
+            game.RunUntilScene("ReadyStory", 10f);
+            Assert.Equal("MyRoom", game.Scenes[game.Scenes.Count - 2]);
         }
     }
 }
