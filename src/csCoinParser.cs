@@ -14,10 +14,18 @@ public class csCoinParser : MonoBehaviour {
 		get { return _dic; }
 	}
 	
+	/// <summary>
+	/// The table this parser loads; csCoinNewParser reads another table of the same form.
+	/// </summary>
+	protected virtual string TablePath
+	{
+		get { return "Xml/t_coin"; }
+	}
+
 	void Awake()
 	{
 		XMLManager xmlManager = gameObject.AddComponent<XMLManager>();
-		xmlManager.XMLDeserializeDual("Xml/t_coin", new XMLManager.FinishedLoadDual(evFinishedLoad));
+		xmlManager.XMLDeserializeDual(TablePath, new XMLManager.FinishedLoadDual(evFinishedLoad));
 	}
 	
 	void OnDestroy()
