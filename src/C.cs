@@ -19,8 +19,9 @@ public class C
 	public static bool IsStartCurrentScene = false;
 
 	// Korean build: pop-up buttons keep the prefab's labels, and the Korean sprites and replies
-	// are used.
-	public static bool IsKorVer = true;
+	// are used. The GAME_KOR_VER setting "0" makes the other build, which signs up with an ID and
+	// a password after the character is chosen.
+	public static bool IsKorVer = Environment.GetEnvironmentVariable("GAME_KOR_VER") != "0";
 
 	// Sign-in modes. The messenger mode is off; the social-network and games-service modes are set
 	// by the login screen when the player chooses one.

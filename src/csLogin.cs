@@ -721,7 +721,7 @@ public class csLogin : csSceneBase
 		                         receiveError);
 	}
 
-	void sendLogin(string email, string pwd)
+	public void sendLogin(string email, string pwd)
 	{
 		string[] aszField = new string[] {
 			"loginid", email, 

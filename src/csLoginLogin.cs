@@ -73,6 +73,18 @@ public class csLoginLogin : csFullSCComponentBase {
 	}
 
 	/// <summary>
+	/// The log-in screen sends it and reads the whole reply; the typed ID and password are kept in
+	/// GameInfo first, since the reply saves them from there.
+	/// </summary>
+	void OnLogin()
+	{
+		GM.GameInfo.UserInfo.LoginID = inputID.text;
+		GM.GameInfo.UserInfo.LoginPW = inputPW.text;
+		GameObject.FindGameObjectWithTag("MainPanel").GetComponent<csLogin>().sendLogin(inputID.text, inputPW.text);
+		resetPW();
+	}
+
+	/// <summary>
 	/// This screen is closed before the account search screen is opened, so the two never stack.
 	/// </summary>
 	void OnMoveAccountInfoSearch()

@@ -121,6 +121,26 @@ public class csLoginSignIDNICK : csFullSCComponentBase
 		sendNicnNameCheck(nickName);
 	}
 
+	void OnCheckLoginID()
+	{
+		sendLoginIDCheck(inputLoginID.text);
+	}
+
+	/// <summary>
+	/// Keeps the typed values, which the registration reply saves, and asks for them to be confirmed;
+	/// the confirmation hands them back through evIDSendAction.
+	/// </summary>
+	void OnNext()
+	{
+		_loginId = inputLoginID.text;
+		_nickname = inputNickName.text;
+		_password = inputPW01.text;
+		GameObject obj = csLoginConfirmIDNICK.getObjectFromPrefab(GameObject.FindGameObjectWithTag("MainPanel"));
+		csLoginConfirmIDNICK confirm = obj.GetComponent<csLoginConfirmIDNICK>();
+		confirm.setInputStrs(_loginId, _nickname, _password);
+		confirm.evIDSendAction += evIDSendAction;
+	}
+
 	void OnPresentInfo()
 	{
 		Debug.Log("SHOW PRESENT INFO ");

@@ -21,6 +21,8 @@ public sealed class Game : IDisposable
     public readonly List<string> Scenes = new List<string>();
     /// <summary>Everything the player printed.</summary>
     public readonly StringBuilder Log = new StringBuilder();
+    /// <summary>The player's settings (environment variables) from its next start on, e.g. GAME_KOR_VER.</summary>
+    public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
     Process player;
     readonly string serverUrl;
     readonly bool inProcess;
@@ -100,6 +102,7 @@ public sealed class Game : IDisposable
         foreach (string arg in new[] { "exec", Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", DataDir, "--quiet", "--test" })
             start.ArgumentList.Add(arg);
         start.Environment["GAME_SERVER_URL"] = serverUrl;
+        foreach (KeyValuePair<string, string> setting in Settings) start.Environment[setting.Key] = setting.Value;
         player = Process.Start(start);
         Do("wait 0");
     }

@@ -31,6 +31,73 @@ public class Job02SignUpTests
     }
 
     [Fact]
+    public void TheOtherBuildMakesAnIdAccountAfterTheCharacterWithTheIdAndNicknameChecked()
+    {
+        using (Game game = new Game())
+        {
+            StartSteps.ToIdSignUp(game, "Mia", 2);
+            game.Do("type inputLoginID yuna01");
+            game.Do("tap LoginSignIDNICK(Clone) OnCheckLoginID");
+            Assert.Equal(Text("S000057"), HomeSteps.Popup(game));
+            Assert.False(game.Show().Has("LoginSignIDNICK(Clone)/btnLoginIDCheck"));
+            game.Do("tap Popup(Clone) OnOk");
+
+            // the first avatar's nickname is already this player's: the server answers it is taken
+            game.Do("type inputNickName Mia");
+            game.Do("tap LoginSignIDNICK(Clone) OnCheckNickName");
+            Assert.Equal(Text("S000027"), HomeSteps.Popup(game));
+            game.Do("tap Popup(Clone) OnOk");
+            game.Do("type inputNickName Yuna");
+            game.Do("tap LoginSignIDNICK(Clone) OnCheckNickName");
+            Assert.Equal(Text("S000058"), HomeSteps.Popup(game));
+            game.Do("tap Popup(Clone) OnOk");
+
+            game.Do("type inputPW01 secret1");
+            game.Do("type inputPW02 secret1");
+            game.Do("tap LoginSignIDNICK(Clone) OnNext");
+            Screen screen = game.RunUntil(s => s.Has("LoginConfirmIDNICK(Clone)"), 5f, "the confirmation");
+            Assert.Equal("yuna01", screen.Label("LoginConfirmIDNICK(Clone)/labelLoginID"));
+            Assert.Equal("Yuna", screen.Label("LoginConfirmIDNICK(Clone)/labelNickName"));
+            Assert.Equal("*******", screen.Label("LoginConfirmIDNICK(Clone)/labelPassword"));
+            Assert.DoesNotContain("/apiMember/regist", game.Log.ToString());
+
+            game.Do("tap LoginConfirmIDNICK(Clone) OnNext");
+            screen = game.RunUntil(s => s.Has("LoginSignComplete(Clone)"), 10f, "the sign-up's end");
+            Assert.Contains("[net] /apiMember/regist -> HTTP 200, res_code 200", game.Log.ToString());
+            Assert.False(screen.Has("LoginSignIDNICK(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void AnIdAnotherPlayerHoldsIsAnsweredTakenByTheCheckAndByTheRegistration()
+    {
+        using (Game game = new Game())
+        {
+            StartSteps.ToIdSignUp(game, "Mia", 1);
+            StartSteps.SignUpWithId(game, "yuna01", "Yuna", "secret1");
+            using (Game phone = new Game(game))
+            {
+                StartSteps.ToIdSignUp(phone, "Rin", 3);
+                phone.Do("type inputLoginID yuna01");
+                phone.Do("tap LoginSignIDNICK(Clone) OnCheckLoginID");
+                Assert.Equal(Text("S000027"), HomeSteps.Popup(phone));
+                Assert.True(phone.Show().Has("LoginSignIDNICK(Clone)/btnLoginIDCheck"));
+                phone.Do("tap Popup(Clone) OnOk");
+
+                // sent unchecked: the registration's own refusal, and the sign-up screen stays
+                phone.Do("type inputNickName Sora");
+                phone.Do("type inputPW01 secret2");
+                phone.Do("tap LoginSignIDNICK(Clone) OnNext");
+                phone.Do("tap LoginConfirmIDNICK(Clone) OnNext");
+                Screen screen = phone.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the refusal");
+                Assert.Contains("[net] /apiMember/regist -> HTTP 200, res_code 400", phone.Log.ToString());
+                Assert.True(screen.Has("LoginSignIDNICK(Clone)"));
+                Assert.False(screen.Has("LoginSignComplete(Clone)"));
+            }
+        }
+    }
+
+    [Fact]
     public void TheNameScreenRefusesAnEmptyOrTooLongName()
     {
         using (Game game = new Game())

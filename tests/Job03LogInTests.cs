@@ -1,17 +1,9 @@
-// Job 3: log in — the guest's log-in, the e-mail log-in screen, and the sign-in kits that answer "not signed in".
+// Job 3: log in — the guest's log-in, an ID account's log-in, and the sign-in kits that answer "not signed in".
 using Xunit;
 
 public class Job03LogInTests
 {
     static string Text(string key) { return Tables.Row("t_string", key, "text"); }
-
-    // the message the server stand-in answers a refused e-mail log-in with
-    static string RefusalMessage()
-    {
-        string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "apiUser", "login.json");
-        using (System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file)))
-            return doc.RootElement.GetProperty("$")[0].GetProperty("fail").GetProperty("res_message").GetString();
-    }
 
     [Fact]
     public void AReturningGuestLogsInToTheTopPageWithItsOwnNickname()
@@ -30,41 +22,34 @@ public class Job03LogInTests
     }
 
     [Fact]
-    public void TheEmailLogInChecksItsFieldsAndShowsTheServersRefusal()
+    public void AnIdAccountLogsInOnAnotherPhoneWithItsNicknameAndCharacterAndAWrongPasswordIsRefused()
     {
         using (Game game = new Game())
         {
-            StartSteps.AgreeToTerms(game);
-            StartSteps.GuestLogIn(game);
-            game.RunUntil(s => s.Has("LoginCreateName(Clone)"), 10f, "the name screen");
-            game.Do("tap LoginCreateName(Clone) OnMoveLogin");
-            game.RunUntil(s => s.Has("LoginLogin(Clone)/inputEmail"), 5f, "the e-mail log-in screen");
+            StartSteps.ToIdSignUp(game, "Mia", 2);
+            StartSteps.SignUpWithId(game, "yuna01", "Yuna", "secret1");
+            using (Game phone = new Game(game))
+            {
+                StartSteps.AgreeToTerms(phone);
+                StartSteps.GuestLogIn(phone);
+                phone.RunUntil(s => s.Has("LoginCreateName(Clone)"), 10f, "the name screen");
+                phone.Do("tap LoginCreateName(Clone) OnMoveLogin");
+                phone.RunUntil(s => s.Has("LoginLogin(Clone)/inputID"), 5f, "the ID log-in screen");
+                phone.Do("type inputID yuna01");
+                phone.Do("type inputPW secret2");
+                phone.Do("tap LoginLogin(Clone) OnLogin");
+                // the log-in screen's refusal leads to the name screen, as every failed log-in does; the
+                // ID log-in is still under it
+                Screen refused = phone.RunUntil(s => s.Has("LoginCreateName(Clone)"), 5f, "the name screen again");
+                Assert.Contains("[net] /apiUser/login -> HTTP 200, res_code 400", phone.Log.ToString());
+                Assert.True(refused.Has("LoginLogin(Clone)/inputPW") && string.IsNullOrEmpty(refused.Label("LoginLogin(Clone)/inputPW")));
 
-            game.Do("tap LoginLogin(Clone) OnLogin");
-            Assert.Equal(Text("S000034"), game.Show().Label("Popup(Clone)/lbMessage"));
-            game.Do("tap Popup(Clone) OnOk");
-
-            game.Do("type inputEmail yuna.example.com");
-            game.Do("type inputPW secret1");
-            game.Do("tap LoginLogin(Clone) OnLogin");
-            Assert.Equal(Text("S000035"), game.Show().Label("Popup(Clone)/lbMessage"));
-            game.Do("tap Popup(Clone) OnOk");
-
-            game.Do("type inputEmail yuna@example.com");
-            game.Do("type inputPW abc");
-            game.Do("tap LoginLogin(Clone) OnLogin");
-            Assert.Equal(Text("S000036"), game.Show().Label("Popup(Clone)/lbMessage"));
-            game.Do("tap Popup(Clone) OnOk");
-            Assert.DoesNotContain("/apiUser/login", game.Log.ToString());
-
-            // no account has this address and password: the server's refusal is shown and the screen stays
-            game.Do("type inputPW secret1");
-            game.Do("tap LoginLogin(Clone) OnLogin");
-            Screen screen = game.RunUntil(s => s.Has("Popup(Clone)"), 5f, "the answer");
-            Assert.Contains("[net] /apiUser/login -> HTTP 200, res_code 400", game.Log.ToString());
-            Assert.Equal(RefusalMessage(), screen.Label("Popup(Clone)/lbMessage"));
-            Assert.True(screen.Has("LoginLogin(Clone)"));
-            Assert.Equal("Login", game.Scene);
+                phone.Do("type inputPW secret1");
+                phone.Do("tap LoginLogin(Clone) OnLogin");
+                Screen screen = StartSteps.TopPageToMyRoom(phone);
+                Assert.Equal("Yuna", screen.Label("MyRoom/Status/LabelNick"));
+                Assert.Equal(HomeSteps.Line("2"), screen.Label(HomeSteps.Room + "/_labelDialog"));
+            }
         }
     }
 

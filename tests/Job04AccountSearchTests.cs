@@ -23,7 +23,7 @@ public class Job04AccountSearchTests
 
             game.Do("tap LoginAccountInfoSearch(Clone) OnBackLogin");
             screen = game.Show();
-            Assert.True(screen.Has("LoginLogin(Clone)/inputEmail"));
+            Assert.True(screen.Has("LoginLogin(Clone)/inputID"));
             Assert.False(screen.Has("LoginAccountInfoSearch(Clone)"));
 
             game.Do("tap LoginLogin(Clone) OnBackCreateName");

@@ -99,6 +99,36 @@ public static class StartSteps
         return TopPageToMyRoom(game);
     }
 
+    /// <summary>The other build (GAME_KOR_VER 0), on a fresh install: a new guest through the prologue, the first avatar
+    /// (the nickname given) and the character given, which leads to the ID sign-up screen.</summary>
+    public static void ToIdSignUp(Game game, string nickname, int charNo)
+    {
+        game.Settings["GAME_KOR_VER"] = "0";
+        game.Restart(true);
+        AgreeToTerms(game);
+        GuestLogIn(game);
+        RegisterName(game, "Yuna");
+        ReadPrologue(game);
+        MakeFirstAvatar(game, nickname, "Hair02");
+        game.Do("tap SelectChar0" + charNo + " OnClick");
+        game.RunUntil(s => s.Has("LoginCharInfoChangeMode(Clone)"), 5f, "the character's info");
+        game.Do("tap LoginCharInfoChangeMode(Clone) OnSet");
+        game.RunUntil(s => s.Has("LoginSignIDNICK(Clone)/inputLoginID"), 10f, "the ID sign-up screen");
+    }
+
+    /// <summary>On the ID sign-up screen: the ID, the nickname and the password typed, confirmed and registered.</summary>
+    public static Screen SignUpWithId(Game game, string id, string nickname, string password)
+    {
+        game.Do("type inputLoginID " + id);
+        game.Do("type inputNickName " + nickname);
+        game.Do("type inputPW01 " + password);
+        game.Do("type inputPW02 " + password);
+        game.Do("tap LoginSignIDNICK(Clone) OnNext");
+        game.RunUntil(s => s.Has("LoginConfirmIDNICK(Clone)"), 5f, "the confirmation");
+        game.Do("tap LoginConfirmIDNICK(Clone) OnNext");
+        return game.RunUntil(s => s.Has("LoginSignComplete(Clone)"), 10f, "the sign-up's end");
+    }
+
     /// <summary>An item's name as the item table (Resources/Xml/t_items) holds it.</summary>
     public static string ItemName(string itemId)
     {

@@ -17,6 +17,7 @@
 //   ("$each" may name several tables; "in": { "idx": "{{list}}" } keeps the records whose field is in the list);
 //   { "$count": { "$each": ... } }  becomes the number of items that array holds.
 //   [ { "$each": ... }, { "$each": ... } ]  one array of the items of each in turn ("$count" of it counts them all).
+// "$as": "other/path" answers, once the rules pass, as that path's data file does, with the values they set.
 // A path that names a file in the data folder itself (data/files/Xml.zip) is sent as it is, for downloads;
 // "{{$url}}" is the server's own address, for the download addresses a reply names.
 using System;
@@ -156,16 +157,21 @@ public sealed class GameServer : IDisposable
         if (!File.Exists(file)) return null;
         JsonObject reply = (JsonObject)JsonNode.Parse(File.ReadAllText(file));
         Dictionary<string, string> values = new Dictionary<string, string>(form);
-        JsonArray rules = reply["$"] as JsonArray;
-        reply.Remove("$");
         lock (tables)
         {
-            if (rules != null)
-                foreach (JsonNode rule in rules)
-                {
-                    JsonObject failed = Apply((JsonObject)rule, form, values);
-                    if (failed != null) { reply = failed; break; }
-                }
+            while (true)
+            {
+                JsonArray rules = reply["$"] as JsonArray;
+                string next = (string)reply["$as"];
+                reply.Remove("$");
+                JsonObject failed = null;
+                if (rules != null)
+                    foreach (JsonNode rule in rules)
+                        if ((failed = Apply((JsonObject)rule, form, values)) != null) break;
+                if (failed != null) { reply = failed; break; }
+                if (next == null) break;
+                reply = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, next + ".json")));
+            }
             reply = (JsonObject)Fill(reply, values);
         }
         Console.WriteLine("[server] /" + path + " -> res_code " + reply["res_code"]);

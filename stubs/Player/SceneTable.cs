@@ -129,8 +129,8 @@ public static class SceneTable
         { "Prefabs/Common/BuySaleListItem", new[] { "csBuySaleListItem" } },
         // the log-in screens (csLogin and its panels open them without asking for their script)
         { "Prefabs/Login/LoginInitialAvatar", new[] { "csLoginInitialAvatar" } },
-        // the e-mail log-in screen: both csLoginSignName's and csLoginLogin's loaders open it
-        { "Prefabs/Login/LoginLogin", new[] { "csLoginSignName", "csLoginLogin" } },
+        // the ID log-in screen (csLoginSignName's loader names the same prefab, but nothing calls it)
+        { "Prefabs/Login/LoginLogin", new[] { "csLoginLogin" } },
         { "Prefabs/Login/LoginAccountInfoSearch", new[] { "csLoginAccountInfoSearch" } },
         { "Prefabs/Login/LoginCreateName", new[] { "csLoginCreateName" } },
         { "Prefabs/Login/LoginSignIDNICK", new[] { "csLoginSignIDNICK" } },
