@@ -60,6 +60,31 @@ public class csLoginAccountInfoSearch : csFullSCComponentBase {
 		csLoginLogin.getObjectFromPrefab( GameObject.FindGameObjectWithTag("MainPanel") );
 	}
 
+	void OnSendPassword()
+	{
+		openConfirmEMail( evSendPasswordToEmail );
+	}
+
+	void OnSendNickname()
+	{
+		openConfirmEMail( evSendNicknameToEmail );
+	}
+
+	/// <summary>
+	/// Both parts must be non-empty; then the confirm popup builds the address and hands it to the sender.
+	/// </summary>
+	void openConfirmEMail( csLoginConfirmEMail.EMailSendAction sender )
+	{
+		if( _inputDomain.text.Length == 0 || _inputAccount.text.Length == 0 ) {
+			csPopup.showPopup( ePOPUP_TYPE.OK, "", csGameManager.GetString("S000034") );
+			return;
+		}
+		GameObject obj = csLoginConfirmEMail.getObjectFromPrefab( GameObject.FindGameObjectWithTag("MainPanel") );
+		csLoginConfirmEMail compTemp = obj.GetComponent<csLoginConfirmEMail>();
+		compTemp.SetEmail( _inputAccount.text, _inputDomain.text );
+		compTemp.evEMailSendAction += sender;
+	}
+
 	/// <summary>
 	/// The address is kept so it is still there when the reply comes back.
 	/// </summary>
@@ -98,6 +123,7 @@ public class csLoginAccountInfoSearch : csFullSCComponentBase {
 		{
 			"email" , email,
 		};
+		GM.NetManager.SendPacket( kValue, csNetManager.Url_Type.MemberEmail, gameObject, receivData );
 	}
 	
 	// ########   NETWORK :: REQUEST/RESPONSE ########
@@ -107,6 +133,7 @@ public class csLoginAccountInfoSearch : csFullSCComponentBase {
 		{
 			"email" , email,
 		};
+		GM.NetManager.SendPacket( kValue, csNetManager.Url_Type.MemberEmail, gameObject, receivData );
 	}
 
 	bool receivData( csNetManager.Url_Type type, string jsonStr )

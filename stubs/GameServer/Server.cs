@@ -5,6 +5,7 @@
 // back where the reply carries them. The only state kept is what requests sent, in named tables:
 //   "$": [ { "table": "accounts", "key": "{{login_id}}",      the record this request works on
 //            "expect": "new" | "known",                       it must not / must exist already
+//            "optional": true,                                or the rule is skipped where the record is not there
 //            "match": [ "password" ],                         these fields must equal the record's
 //            "save": true, "set": { "user_id": "{{$id}}" },  keep the request's fields, and set these, in it
 //            "remove": true,                                  or drop the record
@@ -185,6 +186,7 @@ public sealed class GameServer : IDisposable
         string key = Resolve((string)rule["key"], values);
         Dictionary<string, string> record;
         bool exists = table.TryGetValue(key, out record);
+        if (!exists && (bool?)rule["optional"] == true) return null;
         string expect = (string)rule["expect"];
         bool ok = expect == null || (expect == "new") != exists;
         JsonArray match = rule["match"] as JsonArray;
