@@ -32,6 +32,13 @@ public class Job17CoinsTests
             Screen screen = game.RunUntil(s => s.Label(StoreSteps.Message) == StoreSteps.Text("US000019"), 5f, "the purchase failed");
             Assert.Equal(coins, StoreSteps.Coins(screen));
             Assert.DoesNotContain("/apiPayment/chargeCoin", game.Log.ToString());
+
+            // the billing service's answer that a purchase was paid is reached by no touch
+            game.Do("tap Popup(Clone) OnOk");
+            game.Do("tap GameManager purchaseSuccessful_SK p|e|t|" + StoreSteps.Row("t_coin", "coin_id", "900001", "a_payment_id") + "|r");
+            game.Do("wait 1");
+            Assert.Equal(coins, StoreSteps.Coins(game.Show()));
+            Assert.DoesNotContain("/apiPayment/responseCoin", game.Log.ToString());
         }
     }
 

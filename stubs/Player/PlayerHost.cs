@@ -87,6 +87,7 @@ public static class PlayerHost
                 GameObject go = Find(words[1]);
                 if (go == null) return "no object " + words[1];
                 string method = words.Length > 2 ? words[2] : "OnClick";
+                if (IsBillingAnswer(go, method)) return method + " is the billing service's answer; no touch reaches it";
                 go.SendMessage(method, words.Length > 3 ? Value(go, method, words[3]) : null, SendMessageOptions.DontRequireReceiver);
                 Engine.Step();
                 return string.Empty;
@@ -129,6 +130,17 @@ public static class PlayerHost
             if (ok && --n == 0) return go;
         }
         return null;
+    }
+
+    // the billing managers' methods are what the store's billing service calls back (paid, failed, cancelled): a person
+    // taps none of them, so no command can make a purchase paid
+    static bool IsBillingAnswer(GameObject go, string method)
+    {
+        foreach (Component c in go.GetComponents<Component>())
+            if ((c is csPurchaseManager || c is csGoogleIABMGR || c is csNIAManager)
+                && Array.Exists(c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), m => m.Name == method))
+                return true;
+        return false;
     }
 
     // the word as the type of the method's one parameter (a bool, a number, an enum name, a string)
