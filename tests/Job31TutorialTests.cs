@@ -126,7 +126,7 @@ public class Job31TutorialTests
             game.RunUntil(s => s.Has("TU0000022(Clone)"), 5f, "the mailbox's box");
             Assert.Equal(1, TutorialSteps.Requests(game, "/apiTutorial/getPresent"));
             game.Do("tap TU0000022(Clone) OnNext");
-            game.RunUntil(s => game.Scene == "MyRoom" && s.Has("MyRoom/MyRoom"), 10f, "my room");
+            game.RunUntil(s => game.Scene == "MyRoom" && s.Has("MyRoom/MyRoom/_objPresentBoxNew"), 10f, "my room, the present not chosen still waiting");
 
             // the closet: the drawn item put on and the outfit saved
             game.Do("tap MyRoom/MyRoom OnButtonClick Closet");
