@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ICSharpCode.SharpZipLib.Zip;
 
 public static class ResourceSteps
 {
@@ -18,36 +17,16 @@ public static class ResourceSteps
         finally { Environment.SetEnvironmentVariable("GAME_LOAD_RESOURCE", null); }
     }
 
-    /// <summary>Serves the resource file "Xml": each table of Resources/Xml as the bundle Xml/NAME.unity3d holding NAME.xml.</summary>
+    /// <summary>The server's resource file, as its build packs it from Resources/Xml, served again after StopServing.</summary>
     public static void ServeTables()
     {
-        Directory.CreateDirectory(Path.GetDirectoryName(ServedZip));
-        using (ZipOutputStream zip = new ZipOutputStream(File.Create(ServedZip)))
-            foreach (string table in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Xml"), "*.xml"))
-            {
-                byte[] bundle = Zip(Path.GetFileName(table), File.ReadAllBytes(table));
-                zip.PutNextEntry(new ZipEntry("Xml/" + Path.GetFileNameWithoutExtension(table) + ".unity3d"));
-                zip.Write(bundle, 0, bundle.Length);
-            }
+        if (File.Exists(ServedZip + ".off")) File.Move(ServedZip + ".off", ServedZip, true);
     }
 
+    /// <summary>The server's resource file put aside, so that the server answers it with 404.</summary>
     public static void StopServing()
     {
-        if (File.Exists(ServedZip)) File.Delete(ServedZip);
-    }
-
-    static byte[] Zip(string name, byte[] content)
-    {
-        using (MemoryStream m = new MemoryStream())
-        {
-            using (ZipOutputStream zip = new ZipOutputStream(m))
-            {
-                zip.IsStreamOwner = false;
-                zip.PutNextEntry(new ZipEntry(name));
-                zip.Write(content, 0, content.Length);
-            }
-            return m.ToArray();
-        }
+        if (File.Exists(ServedZip)) File.Move(ServedZip, ServedZip + ".off", true);
     }
 
     /// <summary>From the start, accepts the terms and logs in as a guest; the game then moves to ResourcesDownload.</summary>
