@@ -7,9 +7,9 @@ public static class FriendSteps
     public const string Row = "FriendListItem(Clone)";
 
     /// <summary>From MyRoom's friend button to the friend screen's first tab, the list of friends.</summary>
-    public static Screen ToFriends(Game game)
+    public static Screen ToFriends(Game game, string nickname = "Mia")
     {
-        StartSteps.ToMyRoom(game);
+        StartSteps.ToMyRoom(game, nickname);
         game.Do("tap MyRoom/MyRoom OnButtonClick Friend");
         game.RunUntilScene("Friend", 10f);
         return game.RunUntil(s => !string.IsNullOrEmpty(s.Label("csFriend/_tab/FriendList/_labelFriendNum")), 5f, "the friend list");
@@ -36,9 +36,26 @@ public static class FriendSteps
     public static Screen VisitRecommended(Game game, int n)
     {
         Tab(game, 3, "RecommandList");
-        TapAndConfirm(game, Row + "#" + n, "OnVisit");
+        return Visit(game, Row + "#" + n);
+    }
+
+    /// <summary>A row's visit button, yes to its question: the user's room, once it shows their nickname.</summary>
+    public static Screen Visit(Game game, string row)
+    {
+        TapAndConfirm(game, row, "OnVisit");
         game.RunUntilScene("FriendRoom", 10f);
         return game.RunUntil(s => !string.IsNullOrEmpty(s.Label("FriendRoom/_labelNickname")), 5f, "the room");
+    }
+
+    /// <summary>On the invite tab, the code popup: the code typed and sent; it ends on the server's answer.</summary>
+    public static Screen AddByInviteCode(Game game, string code)
+    {
+        Tab(game, 4, "InviteList");
+        game.Do("tap InviteList OnRecommandPresent");
+        game.RunUntil(s => s.Has("FriendInvitePopup(Clone)/_inputCode"), 5f, "the code popup");
+        game.Do("type _inputCode " + code);
+        game.Do("tap FriendInvitePopup(Clone) OnOk");
+        return game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the answer");
     }
 
     /// <summary>The texts shown under the objects of that name, in the order `show` lists them (the rows' names).</summary>

@@ -111,11 +111,7 @@ public class Job20FriendTests
             FriendSteps.ToFriends(game);
             Screen screen = FriendSteps.Tab(game, 4, "InviteList");
             Assert.Matches("^[0-9]+$", screen.Label("csFriend/_tab/InviteList/_labelInviteCode"));
-            game.Do("tap InviteList OnRecommandPresent");
-            game.RunUntil(s => s.Has("FriendInvitePopup(Clone)/_inputCode"), 5f, "the code popup");
-            game.Do("type _inputCode 200003");
-            game.Do("tap FriendInvitePopup(Clone) OnOk");
-            screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the answer");
+            screen = FriendSteps.AddByInviteCode(game, "200003");
             Assert.Equal(Text("FR00033"), screen.Label("Popup(Clone)/lbMessage"));
             game.Do("tap Popup(Clone) OnOk");
             screen = game.RunUntil(s => !s.Has("FriendInvitePopup(Clone)"), 5f, "the popup closed");
@@ -123,6 +119,25 @@ public class Job20FriendTests
             FriendSteps.Tab(game, 0, "FriendList");
             screen = game.RunUntil(s => FriendSteps.Labels(s, "label_name").Length == 1, 5f, "the friend list");
             Assert.Equal(new[] { "Sora" }, FriendSteps.Labels(screen, "label_name"));
+        }
+    }
+
+    [Fact]
+    public void AnotherPhonesPlayerAddedByTheirInviteCodeIsAFriendWhoseRoomOpens()
+    {
+        using (Game first = new Game())
+        using (Game second = new Game(first))
+        {
+            FriendSteps.ToFriends(first);
+            string code = FriendSteps.Tab(first, 4, "InviteList").Label("csFriend/_tab/InviteList/_labelInviteCode");
+            FriendSteps.ToFriends(second, "Rin");
+            Screen screen = FriendSteps.AddByInviteCode(second, code);
+            Assert.Equal(Text("FR00033"), screen.Label("Popup(Clone)/lbMessage"));
+            second.Do("tap Popup(Clone) OnOk");
+
+            FriendSteps.Tab(second, 0, "FriendList");
+            second.RunUntil(s => FriendSteps.Labels(s, "label_name").Length == 1, 5f, "the friend added");
+            Assert.Equal("Mia", FriendSteps.Visit(second, Row).Label("FriendRoom/_labelNickname"));
         }
     }
 

@@ -239,7 +239,7 @@ public class Job23BoardTests
             Assert.False(screen.Has("BoardMain/objBtnEdit"));
             game.Do("tap BoardMain OnVisit");
             game.RunUntilScene("FriendRoom", 10f);
-            Assert.Contains("[net] /apiMy/getUserInfo", game.Log.ToString());
+            game.RunUntil(s => s.Label("FriendRoom/_labelNickname") == "Sora", 5f, "Sora's room");
         }
     }
 }

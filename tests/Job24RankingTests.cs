@@ -44,7 +44,7 @@ public class Job24RankingTests
     }
 
     [Fact]
-    public void AnotherPlayersRowAsksBeforeTheVisitAndTheOwnRowDoesNothing()
+    public void AnotherPlayersRowAsksBeforeOpeningTheirRoomAndTheOwnRowDoesNothing()
     {
         using (Game game = new Game())
         {
@@ -58,7 +58,9 @@ public class Job24RankingTests
             Assert.Equal(Text("FR00016").Replace("@s", "Sora"), screen.Label("Popup(Clone)/lbMessage"));
             game.Do("tap Popup(Clone) OnYes");
             game.RunUntilScene("FriendRoom", 10f);
-            Assert.Contains("[net] /apiMy/getUserInfo", game.Log.ToString());
+            // on a fresh server, the friend list never opened: the user the ranking names is known
+            screen = game.RunUntil(s => s.Label("FriendRoom/_labelNickname") == "Sora", 5f, "Sora's room");
+            Assert.Equal("95", screen.Label("FriendRoom/_labelBueaty"));
         }
     }
 }
