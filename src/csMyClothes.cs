@@ -506,9 +506,8 @@ public class csMyClothes : csSceneBase
 
 	private void showSaveCheck(string key, csPopup.PopupActionNo evFunction)
 	{
-		// Yes saves the outfit. No gets null, so evFunction is unused and the requested move does
-		// not happen after this prompt.
-		csPopup.showPopupYESNO(key, string.Empty, csGameManager.GetString("C000002"), this.evSave, null);
+		// Yes saves the outfit; No makes the requested move through evFunction.
+		csPopup.showPopupYESNO(key, string.Empty, csGameManager.GetString("C000002"), this.evSave, evFunction);
 	}
 
 	private void moveRemoveMode()

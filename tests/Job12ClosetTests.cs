@@ -86,7 +86,7 @@ public class Job12ClosetTests
     }
 
     [Fact]
-    public void LeavingWithAnUnsavedOutfitAsksToSaveFirst()
+    public void LeavingWithAnUnsavedOutfitAsksToSaveFirstAndNoLeavesUnsaved()
     {
         using (Game game = new Game())
         {
@@ -96,6 +96,8 @@ public class Job12ClosetTests
             Screen screen = game.RunUntil(s => s.Has("Popup(Clone)/lbMessage"), 5f, "the save question");
             Assert.Equal(Tables.Row("t_string", "C000002", "text"), screen.Label("Popup(Clone)/lbMessage"));
             Assert.Equal("MyClothes", game.Scene);
+            game.Do("tap Popup(Clone) OnNo");
+            game.RunUntil(s => s.Has("Remake/_itemTable/" + ClosetSteps.Rows), 10f, "the remake screen");
         }
     }
 
