@@ -197,7 +197,8 @@ public class csMyRoom : csSceneBase
 			
 			csDownloadManager downloadManager = this.gameObject.GetComponent<csDownloadManager>();
 			
-			downloadManager.addDownloadTexture (GM.GameInfo.UserInfo.ProfileImg, string.Empty, _textureProfileImg);
+			if (!string.IsNullOrEmpty(GM.GameInfo.UserInfo.ProfileImg))
+				downloadManager.addDownloadTexture (GM.GameInfo.UserInfo.ProfileImg, csAssistFunc.ConvertUrlImageToFilename(GM.GameInfo.UserInfo.ProfileImg), _textureProfileImg);
 		}
 		
 		SetDialogText();

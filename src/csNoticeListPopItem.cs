@@ -31,7 +31,7 @@ public class csNoticeListPopItem : csTableItemBase
         // Index comes from objType, so the order of ObjList in the prefab must match the enum.
         UITexture textureNoticeImg = ObjList[(int)objType.textureImg].GetComponent<UITexture>();
         if(textureNoticeImg != null)
-            _downloadManager.addDownloadTexture(_data.contents, string.Empty, textureNoticeImg);
+            _downloadManager.addDownloadTexture(_data.contents, csAssistFunc.ConvertUrlImageToFilename(_data.contents), textureNoticeImg);
     }
 
     protected override void OnClick()

@@ -25,6 +25,7 @@ public class Job07MyRoomTests
             Assert.Equal("Stage 1", screen.Label(HomeSteps.Love + "/labelStage"));
             Assert.Equal(HomeSteps.Line("1"), screen.Label(HomeSteps.Room + "/_labelDialog"));
             Assert.Contains("[net] /apiPresent/getPresentNewCheck -> HTTP 200, res_code 200", game.Log.ToString());
+            Assert.Empty(game.Exceptions); // a guest has no profile picture to download
 
             // each tap on the talk: the line scripted for that tap, then the character's own line
             game.Do("tap LBM OnClickButton Dialog");

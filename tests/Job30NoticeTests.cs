@@ -20,6 +20,9 @@ public class Job30NoticeTests
             StartSteps.ToMyRoom(game);
             Screen screen = ToNotices(game);
             Assert.Equal(2, screen.Text.Split(new[] { "NoticeListPopItem(Clone) " }, System.StringSplitOptions.None).Length - 1);
+            // each notice's picture downloaded and handed to its texture, its downloader then gone
+            game.RunUntil(s => !s.Has("NoticeListPop(Clone)/_dm/downloader"), 5f, "the notices' pictures");
+            Assert.Empty(game.Exceptions);
             game.Do("tap " + Notice + "#2");
             game.RunUntil(s => !s.Has("NoticeListPop(Clone)"), 5f, "the notices closed");
             Assert.Equal(new[] { game.Server.Url + "/webView/notice" }, MiscSteps.Printed(game, "[open] "));
