@@ -170,6 +170,7 @@ public class csMyItemRecommandList : csPopupComponentBase
 					// shown.
 					OnBack();
 					csGameManager.SendEvent("EITB_refresh");
+					csGameManager.SendEvent("EC_refresh");
 
 					csPopup.showPopupOK(string.Empty, string.Empty,
 					                    csGameManager.GetString("CM00006"),

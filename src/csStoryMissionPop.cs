@@ -359,6 +359,7 @@ public class csStoryMissionPop
 				if( coin == (current_coin - use_coin) )
 				{
 					GM.GameInfo.UserInfo.Coin = coin.ToString();
+					csGameManager.SendEvent("EC_refresh");
 				}
 
 				int turn = jsoUtil.jsoIntRead(jsoRes, "res_data", "turn");

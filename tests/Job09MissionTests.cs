@@ -26,6 +26,7 @@ public class Job09MissionTests
             screen = game.RunUntil(s => s.Label(Mission + "_labelTalk") == "10/10", 5f, "the talk goal cleared");
             Assert.Equal("1/5", screen.Label(Mission + "_labelDia"));
             Assert.True(screen.Has(Mission + "_spriteTalkClear"));
+            Assert.Equal("70", screen.Label(Mission + "TOPBAR(Clone)/_labelCoin"));
             Assert.Equal(HomeSteps.Text("SC00021"), HomeSteps.Popup(game));
             game.Do("tap Popup(Clone) OnOk");
 

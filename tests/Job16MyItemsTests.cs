@@ -77,7 +77,8 @@ public class Job16MyItemsTests
             int coins = int.Parse(screen.Label("MyItemRecommandList(Clone)/_labelMyCoin"));
             int price = int.Parse(screen.Label("MyItemRecommandList(Clone)/_labelAllCoin").Replace("[FFFFFF]", string.Empty));
             game.Do("tap MyItemRecommandList(Clone) OnBuy");
-            game.RunUntil(s => s.Label(StoreSteps.Message) == StoreSteps.Text("CM00006"), 5f, "the package bought");
+            screen = game.RunUntil(s => s.Label(StoreSteps.Message) == StoreSteps.Text("CM00006"), 5f, "the package bought");
+            Assert.Equal(coins - price, StoreSteps.Coins(screen));
             game.Do("tap Popup(Clone) OnOk");
 
             game.Do("tap TOPBAR(Clone) onTopCoin");
