@@ -39,6 +39,7 @@ public class csFanclubMain : csFullSCComponentBase
 	private csFanclubInfo _info;
 	private string _evt_id = string.Empty;
 	private bool _isLeader;
+	private bool _isMemberAlone;
 	
 	/// <summary>
 	/// Index 0..2 stands for characters 1..3; all three arrays stay aligned by that index.
@@ -121,7 +122,7 @@ public class csFanclubMain : csFullSCComponentBase
 		{
 			GameObject g = csFanclubSetting.getObjectFromPrefab( GameObject.FindGameObjectWithTag("MainPanel") );
 			csFanclubSetting cs = g.GetComponent<csFanclubSetting>();
-			cs.Init(_info, _acceptType, _activityType, _fanclub, this);
+			cs.Init(_info, _acceptType, _activityType, _fanclub, this, _isMemberAlone);
 		}
 		else
 		{
@@ -294,6 +295,7 @@ public class csFanclubMain : csFullSCComponentBase
 					// Leader status decides whether the settings button opens settings or offers
 					// to leave.
 					_isLeader = _info.LeaderId.Equals(GM.GameInfo.UserInfo.UserID);
+					_isMemberAlone = csAssistFunc.getIntParser(_cur_cnt) == 1;
 					if(_isLeader)	_labelBtnSetting.text = csGameManager.GetString("FA000030");
 		 			else			_labelBtnSetting.text = csGameManager.GetString("FA000031");
 		 			

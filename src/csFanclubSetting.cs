@@ -77,12 +77,13 @@ public class csFanclubSetting : csPopupComponentBase {
 	/// Must run before Start, since Start reads _acceptType and _activityType to preselect the
 	/// buttons.
 	/// </summary>
-	public void Init( csFanclubInfo info, csFanclubCreateNSearch.BtnAcceptType acceptType, csFanclubCreateNSearch.BtnActivityType activityType, csFanClub fanclub, csFanclubMain fanclubMain ){
+	public void Init( csFanclubInfo info, csFanclubCreateNSearch.BtnAcceptType acceptType, csFanclubCreateNSearch.BtnActivityType activityType, csFanClub fanclub, csFanclubMain fanclubMain, bool isMemberAlone ){
 		_info			= info;
 		_acceptType		= acceptType;
 		_activityType	= activityType;
 		_fanclub		= fanclub;
 		_fanclubMain	= fanclubMain;
+		_isMemberAlone	= isMemberAlone;
 	}
 	
 	void OnDestroy() {

@@ -190,32 +190,38 @@ public class Job22FanClubTests
                 Assert.Equal("Sunflower", screen.Label(Main + "/_labelClubName"));
                 Assert.Equal("Members [ea68a2]2[3d2007]/30", screen.Label(Main + "/_labelMemberCount"));
                 Assert.Equal("[ea68a2]Anyone joins[3d2007] / [ea68a2]Active", screen.Label(Main + "/_labelSettingType"));
+
+                // the leader of a club with a member changes its settings with OK (no close button); the server keeps them
+                FanclubSteps.Relaunch(leader);
+                leader.Do("tap " + Top + " OnEnter");
+                leader.RunUntil(s => s.Label(Main + "/_labelMemberCount") == "Members [ea68a2]2[3d2007]/30", 5f, "the main page");
+                leader.Do("tap " + Main + " OnSetting");
+                screen = leader.RunUntil(s => s.Has("FanclubSetting(Clone)/_objOKBtn"), 5f, "the settings with OK");
+                Assert.False(screen.Has("FanclubSetting(Clone)/_objAloneBtn"));
+                leader.Do("tap FanclubSetting(Clone) OnManual");
+                leader.Do("tap FanclubSetting(Clone) OnSlowly");
+                leader.Do("tap FanclubSetting(Clone) OnOK");
+                screen = leader.RunUntil(s => !s.Has("FanclubSetting(Clone)"), 5f, "the settings closed");
+                Assert.Equal("[ea68a2]Leader approves[3d2007] / [ea68a2]Easygoing", screen.Label(Main + "/_labelSettingType"));
+                FanclubSteps.Relaunch(leader);
+                leader.Do("tap " + Top + " OnEnter");
+                screen = leader.RunUntil(s => s.Label(Main + "/_labelClubName") == "Sunflower", 5f, "the main page");
+                Assert.Equal("[ea68a2]Leader approves[3d2007] / [ea68a2]Easygoing", screen.Label(Main + "/_labelSettingType"));
             }
         }
     }
 
     [Fact]
-    public void TheLeaderChangesTheClubsSettingsAndClosesIt()
+    public void TheLeaderAloneClosesTheClubFromItsSettings()
     {
         using (Game game = new Game())
         {
             FanclubSteps.ToFanClub(game, "Mia");
             FanclubSteps.Create(game, "Moonlight", "OnManual");
             game.Do("tap " + Main + " OnSetting");
-            game.RunUntil(s => s.Has("FanclubSetting(Clone)"), 5f, "the settings");
-            game.Do("tap FanclubSetting(Clone) OnAuto");
-            game.Do("tap FanclubSetting(Clone) OnSlowly");
-            game.Do("tap FanclubSetting(Clone) OnOK");
-            Screen screen = game.RunUntil(s => !s.Has("FanclubSetting(Clone)"), 5f, "the settings closed");
-            Assert.Equal("[ea68a2]Anyone joins[3d2007] / [ea68a2]Easygoing", screen.Label(Main + "/_labelSettingType"));
-
-            FanclubSteps.Relaunch(game);
-            game.Do("tap " + Top + " OnEnter");
-            screen = game.RunUntil(s => s.Label(Main + "/_labelClubName") == "Moonlight", 5f, "the main page");
-            Assert.Equal("[ea68a2]Anyone joins[3d2007] / [ea68a2]Easygoing", screen.Label(Main + "/_labelSettingType"));
-
-            game.Do("tap " + Main + " OnSetting");
-            game.RunUntil(s => s.Has("FanclubSetting(Clone)"), 5f, "the settings");
+            Screen screen = game.RunUntil(s => s.Has("FanclubSetting(Clone)"), 5f, "the settings");
+            Assert.True(screen.Has("FanclubSetting(Clone)/_objAloneBtn"));
+            Assert.False(screen.Has("FanclubSetting(Clone)/_objOKBtn"));
             game.Do("tap FanclubSetting(Clone) OnClubDestroy");
             Assert.Equal(Text("FA000084"), FanclubSteps.Answer(game));
             game.Do("tap Popup(Clone) OnYes");
