@@ -81,7 +81,7 @@ public class Job31TutorialTests
 
             foreach (string step in new[] { "TU0000005", "TU0000006", "TU0000007", "TU0000008", "TU0000009", "TU0000010", "TU0000011", "TU0000012" })
                 Assert.Equal("1", TutorialSteps.Saved(game, step));
-            Assert.DoesNotContain(game.Exceptions, e => !e.Contains("cache/Temp"));
+            Assert.Empty(game.Exceptions);
         }
     }
 
