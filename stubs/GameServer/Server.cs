@@ -19,6 +19,7 @@
 //   { "$count": { "$each": ... } }  becomes the number of items that array holds.
 //   [ { "$each": ... }, { "$each": ... } ]  one array of the items of each in turn ("$count" of it counts them all).
 // "$as": "other/path" answers, once the rules pass, as that path's data file does, with the values they set.
+// data/$tables.json holds the records the tables start with (the server's own users), by table and key.
 // A path that names a file in the data folder itself (data/files/Xml.zip) is sent as it is, for downloads;
 // "{{$url}}" is the server's own address, for the download addresses a reply names.
 using System;
@@ -50,6 +51,15 @@ public sealed class GameServer : IDisposable
         Port = port;
         this.dataDir = dataDir;
         listener.Prefixes.Add(Url + "/");
+        string seed = Path.Combine(dataDir, "$tables.json");
+        if (!File.Exists(seed)) return;
+        foreach (KeyValuePair<string, JsonNode> table in (JsonObject)JsonNode.Parse(File.ReadAllText(seed)))
+            foreach (KeyValuePair<string, JsonNode> record in (JsonObject)table.Value)
+            {
+                Dictionary<string, string> fields = Table(table.Key)[record.Key] = new Dictionary<string, string>();
+                foreach (KeyValuePair<string, JsonNode> field in (JsonObject)record.Value)
+                    fields[field.Key] = Resolve((string)field.Value, fields);
+            }
     }
 
     /// <summary>A server on a free loopback port, answering from the data files beside the program.</summary>
