@@ -127,6 +127,7 @@ public class BGM : SingletonMonoBehaviour<BGM> {
 		if (AudioSource_BGM.isPlaying == true) {
 			AudioSource_BGM.mute = true;
     		AudioSource_BGM.Stop();
+			currentNameOfBGM = string.Empty;
 		}
 	}
 	
