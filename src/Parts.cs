@@ -40,6 +40,7 @@ public class Parts {
 		if(C.IsLoadResource){
 			_depth = dep;
 			mainTexture = ResourcesLoadFromLocal.Load("Avatar/" + item_id);
+			_texture.mainTexture = mainTexture;
 	        _texture.transform.localPosition = new Vector3(_texture.transform.localPosition.x, _texture.transform.localPosition.y, _depth);
 			// The quad is scaled to the image's pixel size, e.g. 256 by 512.
 			_texture.transform.localScale = new Vector3(mainTexture.width, mainTexture.height, 1f);
