@@ -168,6 +168,7 @@ public class ResourceFile : MonoBehaviour {
 
 				outFileName = Path.Combine(outPath, theEntry.Name);
 				if (!IsWithinFolder(outPath, outFileName)) { continue; }
+				if (theEntry.IsDirectory) { Directory.CreateDirectory(outFileName); continue; }
 				Directory.CreateDirectory(Path.GetDirectoryName(outFileName));
 
 				FileStream str = File.Open(outFileName, FileMode.Create, FileAccess.ReadWrite);		  //파일이나 폴더를 압축을 푸는 위치에 생성
