@@ -507,14 +507,17 @@ public class ResourceFileManager : MonoBehaviour
             }
             else
             {
-                // A failed result check only ends the updater for the version and voice requests;
-                // a failed detailed file list leaves the phase waiting.
+                // A failed result check ends the updater for the version, voice and detailed file
+                // list requests.
                 switch(type)
                 {
                     case csNetManager.Url_Type.ResourceLastVersion:
                         phase = Phase.Error;
                         break;
                     case csNetManager.Url_Type.ResourceLastVoice:
+                        phase = Phase.Error;
+                        break;
+                    case csNetManager.Url_Type.ResourceLastFiles:
                         phase = Phase.Error;
                         break;
                     default:
