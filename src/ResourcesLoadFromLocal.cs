@@ -454,25 +454,9 @@ public class ResourcesLoadFromLocal : MonoBehaviour
 			imageBytes = null;
 			if( null == _acr )
 			{
-				if (_finishedLoad != null)
+				if (_finishedAudioLoad != null)
 				{
-					_finishedLoad(null);
-				}
-				else if(_finishedIndexLoad != null)
-				{
-					_finishedIndexLoad(_index, null);
-				}
-				else if(_finishedNameLoad != null)
-				{
-					_finishedNameLoad(_fileKey, null);
-				}
-				else if(_tex != null)
-				{
-					_tex.mainTexture = null;
-				}
-				else
-				{
-					_tex2 = null;
+					_finishedAudioLoad(_fileKey, null);
 				}
 				_isLoadingStart = false;
 				removeLoadingFileList();
@@ -488,25 +472,9 @@ public class ResourcesLoadFromLocal : MonoBehaviour
 				{
 					_acr = null;
 					
-					if (_finishedLoad != null)
+					if (_finishedAudioLoad != null)
 					{
-						_finishedLoad(null);
-					}
-					else if(_finishedIndexLoad != null)
-					{
-						_finishedIndexLoad(_index, null);
-					}
-					else if(_finishedNameLoad != null)
-					{
-						_finishedNameLoad(_fileKey, null);
-					}
-					else if(_tex != null)
-					{
-						_tex.mainTexture = null;
-					}
-					else
-					{
-						_tex2 = null;
+						_finishedAudioLoad(_fileKey, null);
 					}
 					_isLoadingStart = false;
 					removeLoadingFileList();
@@ -664,8 +632,8 @@ public class ResourcesLoadFromLocal : MonoBehaviour
 		{
             if (assetType == typeof(TextAsset))
             {
-                TextAsset xmlAsset = (TextAsset) asset;
-                string text = xmlAsset.text;
+                TextAsset xmlAsset = asset as TextAsset;
+                string text = (xmlAsset != null) ? xmlAsset.text : null;
                 result = text;
             }
             else
@@ -751,16 +719,17 @@ public class ResourcesLoadFromLocal : MonoBehaviour
 					}
 					_xml = (xml != null) ? xml.text : null;
 						
-					for(int i = 0; i < _loadingFile.Count; i++)
-					{
-						if((_path + _filename).Equals(_loadingFile[i]))
-						{
-							_loadingFile.RemoveAt(i);
-							break;
-						}
-					}
 				}
 				_acr = null;
+			}
+		}
+		
+		for(int i = 0; i < _loadingFile.Count; i++)
+		{
+			if((_path + _filename).Equals(_loadingFile[i]))
+			{
+				_loadingFile.RemoveAt(i);
+				break;
 			}
 		}
 		
