@@ -11,10 +11,10 @@ public class SchemeCreater : MonoBehaviour
 		body = string.Empty;
 		foreach(string t in temp)
 		{
-			body += WWW.EscapeURL(t);
+			body += Uri.EscapeDataString(t);
 			body += WWW.EscapeURL("\r\n");
 		}
-		return "mailto:?subject="+WWW.EscapeURL(title)+"&body="+body;
+		return "mailto:?subject="+Uri.EscapeDataString(title)+"&body="+body;
 	}
 	
 	// 카카오톡
@@ -25,7 +25,7 @@ public class SchemeCreater : MonoBehaviour
 		message = stringEncodeUTF8(message);
 #endif
 		
-		return "kakaolink://sendurl?msg=" + message + "&url=" + url + "&appid="+appId+"&appver="+appVer;
+		return "kakaolink://sendurl?msg=" + Uri.EscapeDataString(message) + "&url=" + Uri.EscapeDataString(url) + "&appid="+appId+"&appver="+appVer;
 	}
 	
 	static public string stringEncodeUTF8(string str)
