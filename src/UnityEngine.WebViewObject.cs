@@ -87,7 +87,7 @@ public struct UniWebViewMessage {
     /// Initializes a new instance of the <see cref="UniWebViewMessage"/> struct.
     /// </summary>
     /// <param name="rawMessage">Raw message.</param>
-    public UniWebViewMessage(string rawMessage) {
+    public UniWebViewMessage(string rawMessage) : this() {
         // rawMessage must not be null, because Split is called on it directly.
         this.rawMessage = rawMessage;
         string[] tempSchemeSplit = rawMessage.Split(new string[]{ "://" }, StringSplitOptions.None);
