@@ -290,7 +290,7 @@ public class XMLManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// In the bundle branch fileContents is still null when parsingDual runs, since the bundle
+	/// In the bundle branch dic is null, since the bundle
 	/// result only arrives later through evLoadCompDual.
 	/// </summary>
 	public void XMLDeserialize(string filename, out Dictionary<string, Dictionary<string, string>> dic)
@@ -315,6 +315,8 @@ public class XMLManager : MonoBehaviour
 					filename.Substring(filename.LastIndexOf('/') + 1), 
 					fileContents,
 					evLoadCompDual);
+			dic = null;
+			return;
 		}
 		dic = parsingDual(fileContents);
 	}
