@@ -234,8 +234,8 @@ public class csAlbumFashionRecord : csPopupComponentBase {
 	/// ダイアログのYESボタンが押下された場合のハンドラ
 	/// </summary>
 	private void OnYes() {
-		// Throws if nobody has subscribed to the event.
-		evActionYes();
+		// The event is raised only when someone has subscribed to it.
+		if(evActionYes != null) evActionYes();
 		OnBack();
 	}
 	
@@ -243,7 +243,7 @@ public class csAlbumFashionRecord : csPopupComponentBase {
 	/// ダイアログのNOボタンが押下された場合のハンドラ
 	/// </summary>
 	private void OnNo() {
-		evActionNo();
+		if(evActionNo != null) evActionNo();
 		
 	}
 
@@ -251,7 +251,7 @@ public class csAlbumFashionRecord : csPopupComponentBase {
 	/// ダイアログのChangeボタンが押下された場合のハンドラ
 	/// </summary>
 	private void OnChange() {
-		evActionChange();
+		if(evActionChange != null) evActionChange();
 		
 	}
 	#endregion
