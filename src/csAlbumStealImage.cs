@@ -210,8 +210,8 @@ public class csAlbumStealImage : csPopupComponentBase
     {
         _isShow = isShow;
         
-        // Guests and non-Kakao mode never see the share button, whatever isShow is.
-        if (GM.IsGuestUser() || !C.IsKatokMode ) 
+        // Guests, non-Kakao mode and popups without album info never see the share button, whatever isShow is.
+        if (GM.IsGuestUser() || !C.IsKatokMode || _info == null ) 
         {
             _objKakaoStory.SetActive(false);
         }
