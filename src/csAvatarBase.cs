@@ -258,7 +258,7 @@ public class csAvatarBase : MonoBehaviour
 					_dicPats.Remove(info.Kind);
 				}
 				
-				_dicPats.Add(info.Kind, pp);
+				if(pp != null) { _dicPats.Add(info.Kind, pp); }
 			
 				if(pp == null) {
                     return;
