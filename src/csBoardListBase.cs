@@ -44,6 +44,10 @@ public class csBoardListBase : csTabContentBase
     /// above it.
     /// </summary>
     private int mMaxPage;
+    /// <summary>
+    /// Search text of the last Init; evAddAction sends it with every further page.
+    /// </summary>
+    private string mSearchStr = string.Empty;
 
     #endregion VARIABLIES
 
@@ -92,18 +96,20 @@ public class csBoardListBase : csTabContentBase
         ViewClear();
         _tableManager.StartUpdate();
         currentPage = 1;
+        mSearchStr = string.Empty;
         sendGetList((byte) _listType, string.Empty, currentPage);
     }
 
     /// <summary>
-    /// Same as Init but filters by search_str; paging in evAddAction afterwards always sends an
-    /// empty search string.
+    /// Same as Init but filters by search_str; paging in evAddAction afterwards sends the same
+    /// search string.
     /// </summary>
     protected void Init(string search_str)
     {
         ViewClear();
         _tableManager.StartUpdate();
         currentPage = 1;
+        mSearchStr = search_str;
         sendGetList((byte) _listType, search_str, currentPage);
     }
 
@@ -189,7 +195,7 @@ public class csBoardListBase : csTabContentBase
         // currentPage moves before the reply arrives; if the request fails the page is still
         // counted as loaded.
         currentPage = page;
-        sendGetList((byte) _listType, string.Empty, page);
+        sendGetList((byte) _listType, mSearchStr, page);
     }
 
     protected void sendGetList(byte type, string search_str, int page)
