@@ -93,8 +93,6 @@ public class csBoardMain : csFullSCComponentBase
             csBoardListBase bb = obj.GetComponent<csBoardListBase>();
             bb.evClickItem += delegate(csBoardInfo info)
             {
-                // SetBoardContent also adds OnBackContent, so a click subscribes it twice;
-                // OnBackContent removes only one copy each time.
                 TOPBAR.evBack += new csTopBar.TopBarBack(OnBackContent);
 
                 SetBoardContent(info);
@@ -140,6 +138,7 @@ public class csBoardMain : csFullSCComponentBase
                 TOPBAR.setTitle("txt_09");
                 break;
         }
+        TOPBAR.evBack -= new csTopBar.TopBarBack(OnBackContent);
         TOPBAR.evBack += new csTopBar.TopBarBack(OnBackContent);
 
         _info = info;
@@ -210,6 +209,8 @@ public class csBoardMain : csFullSCComponentBase
         objBoardContent.SetActive(false);
 
         textureAvatarB.mainTexture = null;
+
+        TOPBAR.evBack -= new csTopBar.TopBarBack(OnBackContent);
     }
 
     #region ClickEvent

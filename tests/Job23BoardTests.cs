@@ -86,6 +86,9 @@ public class Job23BoardTests
             screen = BoardSteps.Tab(game, 0, "ListNew");
             screen = game.RunUntil(s => BoardSteps.Titles(s).Length == 3, 5f, "the new posts");
             Assert.DoesNotContain("Closet tip for everyone", BoardSteps.Titles(screen));
+            // the post's page gone, back leaves the board at once
+            game.Do("tap TOPBAR(Clone) onTopPrev");
+            game.RunUntilScene("MyRoom", 10f);
         }
     }
 
