@@ -237,9 +237,9 @@ public class csButtonManager : MonoBehaviour {
             Vector3 vec = item.transform.position;
             pointX *= _distance;
             pointY *= _distance;
-            // Here the centre is a fixed (1.5, -1.0) in world space rather than _standardObject.
-            vec.x = pointX + 1.5f;
-            vec.y = pointY + -1.0f;
+            // Here the centre is _standardObject, as in Start.
+            vec.x = pointX + _standardObject.transform.position.x;
+            vec.y = pointY + _standardObject.transform.position.y;
             item.transform.position = vec;
             
             sectorAngle -= angleSingle;
