@@ -358,7 +358,9 @@ public class csBuyFHItemGet : csPopupComponentBase
 	{
 		OnBack();
 		
-		_onClose();
+		if(_onClose != null){
+			_onClose();
+		}
 
 	}
 
