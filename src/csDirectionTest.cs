@@ -15,7 +15,7 @@ public class csDirectionTest : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.LookAt(ObjTarget.transform);
-		if(transform.localEulerAngles.y < 30f && transform.localEulerAngles.y > -30f) {
+		if(transform.localEulerAngles.y < 30f || transform.localEulerAngles.y > 330f) {
 			csAssistFunc.RotationformSetXAndY(transform, 90f, 270f);
 
 			// Negating the stored scale mirrors the sprite so it faces the target's side.
