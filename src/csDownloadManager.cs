@@ -154,8 +154,8 @@ public class csDownloadManager : MonoBehaviour {
 	 * Textureのダウンロードが完了したら実行される
 	 **/
 	private bool downloadFinishedTexture(GameObject obj,Texture2D tex2d,GameObject targetObj,string finishFuncName){
-		// Sends with RequireReceiver. Cleanup follows the send inside the try, so if the send
-		// throws, the downloader stays in both lists.
+		// Sends with RequireReceiver. Cleanup runs after the try, so the downloader is removed
+		// from both lists even if the send throws.
 		if(finishFuncName != null && !_isDownloadOnly){
 			try{
 				csDownloadObject d = new csDownloadObject();
@@ -163,14 +163,13 @@ public class csDownloadManager : MonoBehaviour {
 				d.texture = tex2d;
 				
 				targetObj.SendMessage(finishFuncName,d,SendMessageOptions.RequireReceiver);
-				
-				_downloadList.Remove(obj);
-				_currentDownloadList.Remove(obj);
-				DestroyObject(obj);
-				// Starts the next queued download as soon as a slot frees up.
-				downloadStart();
 			}catch{
 			}
+			_downloadList.Remove(obj);
+			_currentDownloadList.Remove(obj);
+			DestroyObject(obj);
+			// Starts the next queued download as soon as a slot frees up.
+			downloadStart();
 		}else{
 			_downloadList.Remove(obj);
 			_currentDownloadList.Remove(obj);
