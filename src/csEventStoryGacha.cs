@@ -501,6 +501,11 @@ public class csEventStoryGacha : csFullSCComponentBase
                 thumnailBtn = c.thumnailBtn03;
                 break;
         }
+
+        if (objBtn == null)
+        {
+            return;
+        }
         
         // The same item image fills both the button and its thumbnail; with local resources it
         // loads at once, otherwise each image adds its own loader component.
