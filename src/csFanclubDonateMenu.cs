@@ -47,7 +47,7 @@ public class csFanclubDonateMenu : csPopupComponentBase
 	{
 		base.Start();
 		
-		_labelCurPoint.text = csGameManager.GetString("FA000036").Replace("@d1", "[00FFFF]" + GM.GameInfo.UserInfo.GachaPoint);
+		_labelCurPoint.text = csGameManager.GetString("FA000036").Replace("@d1", "[00FFFF]" + GM.GameInfo.UserInfo.TalkPoint);
 		
 		string charName = string.Empty;
 		// Only "1".."3" map to a name; any other number leaves the name empty, and a non-numeric

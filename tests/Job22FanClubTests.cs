@@ -284,7 +284,7 @@ public class Job22FanClubTests
             Assert.Equal("1000", screen.Label(Main + "/_labelTargerPoint[1]"));
             game.Do("tap " + Main + " OnChar02");
             screen = game.RunUntil(s => s.Label("FanclubDonateMenu(Clone)/_labelBtnPoint[2]") != null, 5f, "the donation menu");
-            Assert.Equal(Text("FA000036").Replace("@d1", "[00FFFF]300"), screen.Label("FanclubDonateMenu(Clone)/_labelCurPoint"));
+            Assert.Equal(Text("FA000036").Replace("@d1", "[00FFFF]0"), screen.Label("FanclubDonateMenu(Clone)/_labelCurPoint"));
             Assert.Equal(Text("FA000041").Replace("@d1", "500"), screen.Label("FanclubDonateMenu(Clone)/_labelBtnPoint[1]"));
             game.Do("tap FanclubDonateMenu(Clone) OnSelectBtn 1");
             game.Do("tap FanclubDonateMenu(Clone) OnDonate");
