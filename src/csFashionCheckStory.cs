@@ -189,11 +189,12 @@ public class csFashionCheckStory : csSceneBase {
             _bgmMgr.playBGM(arrayDatas[manager.RowIndex].bgm);
         }
 
-        // Rows with an animation only clear auto-advance. They do not set text, draw images or
-        // advance RowIndex.
+        // Rows with an animation only clear auto-advance and move on. They do not set text or
+        // draw images.
         if (arrayDatas[manager.RowIndex].animation.Length > 0)
         {
             boolSkipToSel = false;
+            SetPage();
         }
         else
         {
