@@ -38,6 +38,7 @@ public class csFriend : csSceneBase
 	}
 	
 	private int currentPage = -1;
+	private string searchNickname = string.Empty;
 	private int mMaxPage;
 	private bool isLoading = false;
 	
@@ -177,7 +178,7 @@ public class csFriend : csSceneBase
 			break;
 		case kTapType.Recommand:
 			url_type = csNetManager.Url_Type.Friend2GetRecommend;
-			SendGetFriendList(string.Empty, url_type, page);
+			SendGetFriendList(searchNickname, url_type, page);
 			break;
 		case kTapType.Invite:
 			// currentPage is set here before the request so that a repeat of the same page is
@@ -233,6 +234,7 @@ public class csFriend : csSceneBase
 			SendGetFriendList(url_type, currentPage);
 			break;
 		case 3:
+			searchNickname = string.Empty;
 			url_type = csNetManager.Url_Type.Friend2GetRecommend;
 			SendGetFriendList(string.Empty, url_type, currentPage);
 			break;
@@ -341,6 +343,7 @@ public class csFriend : csSceneBase
 	{
 		_tab.OnClearList();
 		currentPage = 0;
+		searchNickname = nickname;
 		SendGetFriendList(nickname, csNetManager.Url_Type.Friend2GetRecommend, currentPage);
 	}
 	
