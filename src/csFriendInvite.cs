@@ -277,9 +277,8 @@ public class csFriendInvite : csFriendListContentBase {
 			case csNetManager.Url_Type.Friend2FriendCodePresentList: 
 				{
 					int friendCnt = jsoUtil.jsoIntRead(jsonObj, "res_data", "friendCnt");
-					// The friend count goes into the total label using the recommend-count string
-					// key.
-					_labelTotal.text = csGameManager.GetString("FR00029").Replace("@d", friendCnt.ToString());
+					// The friend count goes into the recommend-count label.
+					setRecommandCount(friendCnt);
 					
 					
 					int presentCnt = jsoUtil.jsoIntRead(jsonObj, "res_data", "presentCnt");

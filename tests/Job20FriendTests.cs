@@ -111,6 +111,7 @@ public class Job20FriendTests
             FriendSteps.ToFriends(game);
             Screen screen = FriendSteps.Tab(game, 4, "InviteList");
             Assert.Matches("^[0-9]+$", screen.Label("csFriend/_tab/InviteList/_labelInviteCode"));
+            game.RunUntil(s => s.Label("csFriend/_tab/InviteList/_labelRecommandCnt") == Text("FR00029").Replace("@s", "0"), 5f, "the friend count");
             screen = FriendSteps.AddByInviteCode(game, "200003");
             Assert.Equal(Text("FR00033"), screen.Label("Popup(Clone)/lbMessage"));
             game.Do("tap Popup(Clone) OnOk");
