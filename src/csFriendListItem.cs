@@ -344,12 +344,12 @@ public class csFriendListItem : csTableItemBase
     }
 
     /// <summary>
-    /// Unlike the other handlers, this one calls the event without a null check, so a listener must
-    /// be attached.
+    /// Like the other handlers, this one calls the event only when a listener is attached.
     /// </summary>
     void OnInvite()
     {
-        evInviteFriend(_friend, Index);
+        if (evInviteFriend != null)
+            evInviteFriend(_friend, Index);
     }
 
     /// <summary>
