@@ -56,7 +56,7 @@ public class csFriendPop : MonoBehaviour
         if(_prefabInstance != null)
         {
             csFriendPop comp = _prefabInstance.GetComponent<csFriendPop>();
-            comp.Init(type, string.Empty, info);
+            comp.Init(type, key, info);
             comp.evAction += func;
         }
         return _prefabInstance;
@@ -136,6 +136,7 @@ public class csFriendPop : MonoBehaviour
 
     private void Init(ePOPUPFRIEND_TYPE type, string key, csFriendInfo info)
     {
+        InitKey(key);
         InitType(type, key, info);
         csAssistFunc.ScaleAnimationShow(this.gameObject);
     }
