@@ -441,6 +441,7 @@ public class csFriendRoom : csSceneBase
             {
                 case csNetManager.Url_Type.MyRoomGetUserInfo:
                 case csNetManager.Url_Type.MyRoomGetUserInfoRandom:
+                case csNetManager.Url_Type.TutorialGetTutorialUserInfo:
 {
                     _userId = jsoUtil.jsoStringRead(jso, "res_data", "user_id");
                     _nickName = jsoUtil.jsoStringRead(jso, "res_data", "nickname");

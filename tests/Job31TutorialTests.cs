@@ -142,7 +142,7 @@ public class Job31TutorialTests
             game.RunUntil(s => !string.IsNullOrEmpty(s.Label("csFriend/_tab/FriendList/_labelFriendNum")), 10f, "the friend list");
             FriendSteps.Tab(game, 3, "RecommandList");
             FriendSteps.TapAndConfirm(game, FriendSteps.Row + "#1", "OnVisit");
-            game.RunUntil(s => game.Scene == "FriendRoom" && s.Has("TU0000026(Clone)"), 10f, "the room's box");
+            game.RunUntil(s => game.Scene == "FriendRoom" && s.Has("TU0000026(Clone)") && s.Label("FriendRoom/_labelNickname") == "Jun", 10f, "the room's box over its owner");
             TutorialSteps.Next(game, "TU0000026", "TU0000027");
             game.Do("tap TU0000027(Clone) OnNext");
             Screen nice = game.RunUntil(s => s.Has("TU0000028(Clone)") && s.Has("Popup(Clone)/lbMessage"), 5f, "the nice sent");
