@@ -203,6 +203,7 @@ public class csGachaCollectionList : csFullSCComponentBase
 						GameObject obj = csGachaGetItem.getObjectFromPrefab( GameObject.FindGameObjectWithTag("MainPanel") );
 						csGachaGetItem getItem =  obj.GetComponent<csGachaGetItem>() ;
 						getItem.ItemList = _gachaAniData.ItemList;
+						_gachaAniData = null;
 
 						getItem.evMoveToCloset += () =>
 						{
