@@ -203,6 +203,7 @@ public class csGachaStoryList : csFullSCComponentBase
 				            GameObject obj = csGachaGetScenario.getObjectFromPrefab(GameObject.FindGameObjectWithTag("MainPanel"));
 				            csGachaGetScenario gachaGetScenario = obj.GetComponent<csGachaGetScenario>();
 				            PremiumItemInfo item = _gachaAniData.ItemList[0];
+				            _gachaAniData = null;
 				            gachaGetScenario.Init(item.GetAvatarInfo().Name, item.ItemId.ToString());
 				            gachaGetScenario.evMoveToMail += delegate ()
 				            {
