@@ -195,8 +195,11 @@ public class csImageDownloader : MonoBehaviour {
 	{
 		WWW www = null;
 
-		if (_isChacheWithVersion && File.Exists(_filePath))
+		if (_isChacheWithVersion && File.Exists(_filePath) && isCheckHaveFileVersion(_filePath,_iVersion))
 		{
+			www = new WWW("file://" + _filePath);
+			yield return www;
+
 			Texture2D tex = null;
 			
 			if(_width == 0 && _height == 0){
@@ -249,7 +252,11 @@ public class csImageDownloader : MonoBehaviour {
 			
 			yield return www;
 			
+			if(!string.IsNullOrEmpty(www.error)){
+				Debug.LogWarning(www.error);
+			}
 			// ダウンロード完了後にキャッシュを作成する
+			if(string.IsNullOrEmpty(www.error))
 			{
 				byte[] bytes = www.bytes;
 				// The raw response bytes are written before decoding, so the cache holds whatever
