@@ -288,10 +288,11 @@ public class csLoginInitialAvatar : csFullSCComponentBase
         colorIndex = r;
         this._colorList[colorIndex].IsSelected = true;
 
-        // The skin frame is not moved here, and the avatar image below gets only hair and face, so
-        // the shown skin does not follow the new selection.
+        // All three frames are moved here, and the avatar image below gets hair, face and skin, so
+        // the shown look follows the new selection.
         setPositionHear(speed);
         setPositionFace(speed);
+        setPositionColor(speed);
 
         this.changeTime --;
 
@@ -307,6 +308,7 @@ public class csLoginInitialAvatar : csFullSCComponentBase
 
         this._avatarW.setAvatarImage(this._hearList[hearIndex].Kind, this._hearList[hearIndex].ItemID);
         this._avatarW.setAvatarImage(this._faceList[faceIndex].Kind, this._faceList[faceIndex].ItemID);
+        this._avatarW.setAvatarImage(this._colorList[colorIndex].Kind, this._colorList[colorIndex].ItemID);
     }
 
     private void OnRandom()
