@@ -571,8 +571,16 @@ public partial class csLoveData : MonoBehaviour
 			}
 			else if (stage == 15)
 			{
-				// Unlike stage 14, route 0 here throws on the index.
-				tmpTransform = pendant15[route - 1].GetTransform();
+				// As with stage 14, route 0 hides the highlight on the first route pendant.
+				if (route <= 0)
+				{
+					objKira.SetActive(false);
+					tmpTransform = pendant15[0].GetTransform();
+				}
+				else
+				{
+					tmpTransform = pendant15[route - 1].GetTransform();
+				}
 			}
 			else if (stage == 16)
 			{
