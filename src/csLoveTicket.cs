@@ -35,6 +35,7 @@ public class csLoveTicket : MonoBehaviour {
 
 			for (int i = 0; i < count; i++)
             {
+                spriteHearts[i].gameObject.SetActive(true);
                 if (C.IsKorVer)
                 {
                     spriteHearts[i].spriteName = strHeartOn_kor;
@@ -51,6 +52,7 @@ public class csLoveTicket : MonoBehaviour {
             {
 				if(j < spriteHearts.Length)
 				{
+					spriteHearts[j].gameObject.SetActive(true);
 					if (C.IsKorVer)
 					{
 						spriteHearts[j].spriteName = strHeartOff_kor;
@@ -67,7 +69,7 @@ public class csLoveTicket : MonoBehaviour {
 			_labelCount.gameObject.SetActive(true);
 			_labelCount.text = "X " + count;
 			// The label form always uses the Korean-version sprite name and hides hearts one to
-			// four; nothing in this method turns them back on.
+			// four; the heart form above turns them back on.
 			spriteHearts[0].spriteName = strHeartOn_kor;
 			
 			for (int j = 1; j < MaxHeartCount; j++)
