@@ -128,9 +128,12 @@ public class csMenuAnimationTest : MonoBehaviour
 		
 		float newRadian = getRadian(screenPos.x, screenPos.y, vMouse.x, vMouse.y);
 		
-		// Computed before the wrap below, so a crossing of the -pi/pi seam gives a jump of about
-		// 2*pi here.
-		_offsetMouseRadian -= (newRadian - _prevMouseRadian);
+		// The change is brought into -pi to pi, so a crossing of either angle seam does not jump
+		// by 2*pi here.
+		float deltaRadian = newRadian - _prevMouseRadian;
+		if(deltaRadian > Mathf.PI) deltaRadian -= Mathf.PI * 2.0f;
+		else if(deltaRadian < -Mathf.PI) deltaRadian += Mathf.PI * 2.0f;
+		_offsetMouseRadian -= deltaRadian;
 		
 		if(newRadian < 0) newRadian = (Mathf.PI * 2.0f) + newRadian;
 		
