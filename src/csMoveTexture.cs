@@ -59,10 +59,10 @@ public class csMoveTexture : MonoBehaviour {
 			case Type.Left:
 			{
 				//スプライト１テクスチャをセットする箇所
-				if ( _texture01.uvRect.x < -1f ) _texture01.uvRect = new Rect( 1f, 0, _texture01.uvRect.width, _texture01.uvRect.height );
+				if ( _texture01.uvRect.x < -1f ) _texture01.uvRect = new Rect( _texture01.uvRect.x + 2f, 0, _texture01.uvRect.width, _texture01.uvRect.height );
 
 				//スプライト２テクスチャをセットする箇所
-				if ( _texture02.uvRect.x < -1f ) _texture02.uvRect = new Rect( 1f, 0, _texture02.uvRect.width, _texture02.uvRect.height );
+				if ( _texture02.uvRect.x < -1f ) _texture02.uvRect = new Rect( _texture02.uvRect.x + 2f, 0, _texture02.uvRect.width, _texture02.uvRect.height );
 
 				//スプライト１テクスチャの初期UVから移動させる方向。
 				_texture01.uvRect = new Rect( ( _texture01.uvRect.x - speed ), _texture01.uvRect.y, _texture01.uvRect.width, _texture01.uvRect.height );
@@ -75,10 +75,10 @@ public class csMoveTexture : MonoBehaviour {
 			case Type.Right:
 			{
 				//スプライト１テクスチャをセットする箇所
-				if ( _texture01.uvRect.x > 1f ) _texture01.uvRect = new Rect( -1f, 0, _texture01.uvRect.width, _texture01.uvRect.height );
+				if ( _texture01.uvRect.x > 1f ) _texture01.uvRect = new Rect( _texture01.uvRect.x - 2f, 0, _texture01.uvRect.width, _texture01.uvRect.height );
 
 				//スプライト２テクスチャをセットする箇所
-				if ( _texture02.uvRect.x > 1f ) _texture02.uvRect = new Rect( -1f, 0, _texture02.uvRect.width, _texture02.uvRect.height );
+				if ( _texture02.uvRect.x > 1f ) _texture02.uvRect = new Rect( _texture02.uvRect.x - 2f, 0, _texture02.uvRect.width, _texture02.uvRect.height );
 
 				//スプライト１テクスチャの初期UVから移動させる方向。
 				_texture01.uvRect = new Rect( ( _texture01.uvRect.x + speed ), _texture01.uvRect.y, _texture01.uvRect.width, _texture01.uvRect.height );
@@ -91,10 +91,10 @@ public class csMoveTexture : MonoBehaviour {
 			case Type.Up:
 			{
 				//スプライト１テクスチャをセットする箇所
-				if ( _texture01.uvRect.y > 1f ) _texture01.uvRect = new Rect( 0, -1f, _texture01.uvRect.width, _texture01.uvRect.height );
+				if ( _texture01.uvRect.y > 1f ) _texture01.uvRect = new Rect( 0, _texture01.uvRect.y - 2f, _texture01.uvRect.width, _texture01.uvRect.height );
 
 				//スプライト２テクスチャをセットする箇所
-				if ( _texture02.uvRect.y > 1f ) _texture02.uvRect = new Rect( 0, -1f, _texture02.uvRect.width, _texture02.uvRect.height );
+				if ( _texture02.uvRect.y > 1f ) _texture02.uvRect = new Rect( 0, _texture02.uvRect.y - 2f, _texture02.uvRect.width, _texture02.uvRect.height );
 
 				//スプライト１テクスチャの初期UVから移動させる方向。
 				_texture01.uvRect = new Rect( _texture01.uvRect.x, ( _texture01.uvRect.y + speed ), _texture01.uvRect.width, _texture01.uvRect.height );
@@ -107,10 +107,10 @@ public class csMoveTexture : MonoBehaviour {
 			case Type.Down:
 			{
 				//スプライト１テクスチャをセットする箇所
-				if ( _texture01.uvRect.y < -1f ) _texture01.uvRect = new Rect( 0, 1f, _texture01.uvRect.width, _texture01.uvRect.height );
+				if ( _texture01.uvRect.y < -1f ) _texture01.uvRect = new Rect( 0, _texture01.uvRect.y + 2f, _texture01.uvRect.width, _texture01.uvRect.height );
 
 				//スプライト２テクスチャをセットする箇所
-				if ( _texture02.uvRect.y < -1f ) _texture02.uvRect = new Rect( 0, 1f, _texture02.uvRect.width, _texture02.uvRect.height );
+				if ( _texture02.uvRect.y < -1f ) _texture02.uvRect = new Rect( 0, _texture02.uvRect.y + 2f, _texture02.uvRect.width, _texture02.uvRect.height );
 
 				//スプライト１テクスチャの初期UVから移動させる方向。
 				_texture01.uvRect = new Rect( _texture01.uvRect.x, ( _texture01.uvRect.y - speed ), _texture01.uvRect.width, _texture01.uvRect.height );
