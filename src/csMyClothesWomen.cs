@@ -24,6 +24,7 @@ public class csMyClothesWomen : csMyClothesContentBase
         get { return _avatarParts; }
         set 
         { 
+            Dictionary<string, csSetAvatarInfo> parts = new Dictionary<string, csSetAvatarInfo>(value);
             if(_avatarParts != null)
 			{
                 // The previous dictionary is cleared before it is replaced, so anyone still
@@ -31,7 +32,7 @@ public class csMyClothesWomen : csMyClothesContentBase
                 _avatarParts.Clear();
 			}
 
-            _avatarParts = new Dictionary<string, csSetAvatarInfo>(value);
+            _avatarParts = parts;
         }
     }
 
@@ -130,7 +131,7 @@ public class csMyClothesWomen : csMyClothesContentBase
 	public void OnSave()
 	{
 		// 받아온 인벤 데이터를 갱신해준다.
-		_clothes.GM.GameInfo.UserInfo.AvatarParts = _avatarParts;
+		_clothes.GM.GameInfo.UserInfo.AvatarParts = new Dictionary<string, csSetAvatarInfo>(_avatarParts);
 
 		// 변경사항을 서버에 반영해준다.
 		string idxList = _table.getSelectedAvatarItem();
