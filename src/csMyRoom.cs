@@ -370,10 +370,10 @@ public class csMyRoom : csSceneBase
 
 
 		// _avatarParts may be the same dictionary held in GM.GameInfo.UserInfo (see
-		// setDefaultUserData), so clearing it here also empties the shared parts.
+		// setDefaultUserData), so only the reference is dropped here.
 		if(_avatarParts != null)
 		{
-			_avatarParts.Clear();
+			_avatarParts = null;
 		}
 	}
 
@@ -618,7 +618,7 @@ public class csMyRoom : csSceneBase
 
 		// Only when no scripted line matched is a random line chosen from the rows that survived
 		// the filters.
-		if( !check )
+		if( !check && removeObjects.Count < tempArrayDailogDicList.Count )
 		{
 			// Indices are removed from the end so earlier removals do not shift the indices still
 			// to be removed.
@@ -627,8 +627,7 @@ public class csMyRoom : csSceneBase
 				tempArrayDailogDicList.RemoveAt(removeObjects[i]);
 			}
 			
-			// If every row was filtered out, count is 0, Random.Range(0, 0) returns 0 and indexing
-			// the empty list throws.
+			// The guard above ensures at least one row survived, so count is positive here.
 			int count = tempArrayDailogDicList.Count;
 			
 			int index = Random.Range(0, count);
