@@ -538,7 +538,7 @@ public class csNetManager : MonoBehaviour
         dic.Add(Url_Type.CouponUseCoupon, "/apiCoupon/useCoupon");
         
         //크로스 플렛폼으로 이전될 유저의 재화 데이터를 서버에 받아옴.
-        dic.Add(Url_Type.EventCSGold, "/apiEvent/crossPlatformGold	");
+        dic.Add(Url_Type.EventCSGold, "/apiEvent/crossPlatformGold");
         
         dic.Add(Url_Type.NewCharEndStage, "/apiNewCharacter/endStage");
         dic.Add(Url_Type.NewCharEndScene, "/apiNewCharacter/endScene");
@@ -658,21 +658,22 @@ public class csNetManager : MonoBehaviour
 			if (sum > timeout)
 			{
 				// StopCoroutine with a name only stops coroutines started by that name. This one
-				// is started with an IEnumerator, so the break below is what actually leaves the
-				// wait loop.
+				// is started with an IEnumerator, so the yield break below is what actually ends
+				// this send.
 				StopCoroutine("send");
 				func(Url_Type.Error, csGameManager.GetLoadingString("ER00002"));
 	        	 _isConnect = false;
 	        	gm.StopLoading();
 				csPopup.showPopupOK(string.Empty, string.Empty, csGameManager.GetLoadingString("ER00002"), delegate(string a) { StartCoroutine(send(param, type, obj, func, errorFunc)); });
-				break;
+				w.Dispose();
+				yield break;
 			}
 			sum += Time.deltaTime;
 			yield return 0;
 		}
 		
-        // Execution continues here after a timeout too. Yielding the WWW waits until it finishes,
-        // so the result handling below can still run after the timeout callback has fired.
+        // Execution reaches here only when the request finished before the timeout. Yielding the
+        // WWW waits until it finishes.
         yield return w;
         if (string.IsNullOrEmpty(w.error))
         {
