@@ -24,10 +24,12 @@ public class csPopup : MonoBehaviour {
 	private string		_strOk;
 	
     /// <summary>
-    /// Static, so only one quit prompt is tracked at a time; it makes Yes quit the app and Escape
-    /// close the prompt.
+    /// Static, so only one quit prompt is tracked at a time; it is set while a quit prompt is open.
     /// </summary>
     public static bool isQuitPop = false;
+	
+	// Marks this instance as the quit prompt; it makes Yes quit the app and Escape close the prompt.
+	private bool _isQuitPop = false;
 	
 	#region Delegate
 	public delegate void PopupActionYes( string key );
@@ -235,9 +237,12 @@ public class csPopup : MonoBehaviour {
 	
 	public static GameObject showPopupQuit()
 	{
-		// Set before the pop-up is built so Update and OnYes already treat it as the quit prompt.
+		// Set before the pop-up is built; the pop-up itself is then marked as the quit prompt.
 		isQuitPop = true;
-		return showPopupYESNO( string.Empty,string.Empty,csGameManager.GetString("ETC00008"),null,null,null,null );
+		GameObject popup = showPopupYESNO( string.Empty,string.Empty,csGameManager.GetString("ETC00008"),null,null,null,null );
+		if(null != popup)
+			popup.GetComponent<csPopup>()._isQuitPop = true;
+		return popup;
 	}
 	
 	public static GameObject showPopupYESNO(string	key, string title, string message, PopupActionYes actionYes, PopupActionNo actionNO, PopupActionBack actionBack, string strYes, string strNo)
@@ -446,7 +451,7 @@ public class csPopup : MonoBehaviour {
 	void OnDestroy()
 	{
         // Clears the quit flag so the next ordinary pop-up does not quit on Yes.
-        if( isQuitPop )
+        if( _isQuitPop )
             isQuitPop = false;
 		// Handlers are dropped so the pop-up holds no references to callers after it is gone.
 		evActionNo = null;
@@ -459,7 +464,7 @@ public class csPopup : MonoBehaviour {
 		// Escape closes only the quit prompt; other pop-ups ignore it here.
 		if (Input.GetKeyUp("escape"))
 		{
-            if (isQuitPop)
+            if (_isQuitPop)
             {
 				animationClose();
             }
@@ -477,7 +482,7 @@ public class csPopup : MonoBehaviour {
 	
 	private void OnYes()
 	{
-		if( isQuitPop )
+		if( _isQuitPop )
 		{
 			// Quits without raising the yes event or closing the prompt.
 			Application.Quit();
