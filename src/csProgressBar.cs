@@ -16,7 +16,7 @@ public class csProgressBar : MonoBehaviour {
         csGameManager gameManager = SingletonMonoBehaviour<csGameManager>.ShareInstance<csGameManager>();
         // Throws if ThrillMax is not a valid float; the parsed value is stored without clamping or
         // redrawing the bar.
-        _value = float.Parse(gameManager.GameInfo.UserInfo.ThrillMax);
+        _valueMax = float.Parse(gameManager.GameInfo.UserInfo.ThrillMax);
     }
 
     public float Value
