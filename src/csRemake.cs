@@ -139,7 +139,7 @@ public class csRemake : csSceneBase
 			{
 				csClothesListItem selectedTableItem = _itemTable.getSelectedTableItem();
 				// Items of category "EV" show a notice but are still moved into the material list.
-				if (selectedTableItem != null && selectedTableItem.AvatarItemInfo.Category.Equals("EV"))
+				if (selectedTableItem != null && selectedTableItem.AvatarItemInfo != null && selectedTableItem.AvatarItemInfo.Category.Equals("EV"))
 				{
 					csPopup.showPopupOK(string.Empty, string.Empty, csGameManager.GetString("C000048"), null);
 				}
