@@ -92,7 +92,7 @@ public class csRemakeContentBase : MonoBehaviour
         foreach(GameObject obj in _tableManager.List)
         {
             item = obj.GetComponent<csRemakeListItem>();
-            if(myItem.Index == item.Index){
+            if(item == null || myItem.Index == item.Index){
                 continue;
             }else if(item != null){
                 if(item.IsSelected){
@@ -113,7 +113,7 @@ public class csRemakeContentBase : MonoBehaviour
         foreach(GameObject obj in _tableManager.List)
         {
             item = obj.GetComponent<csClothesListItem>();
-            if(myItem.Index == item.Index){
+            if(item == null || myItem.Index == item.Index){
                 continue;
             }else if(item != null){
                 if(item.IsSelected){
