@@ -60,7 +60,7 @@ public class csSceneBase : MonoBehaviour {
 		}
 		
 		// 무료 골드 팝업 띄우는 조건 체크
-		if(_gm.GameInfo.bOpenSaleCoin) {
+		if(_gm != null && _gm.GameInfo.bOpenSaleCoin) {
 			_gm.BuyCoin(string.Empty);
 		}
 	}
