@@ -23,6 +23,6 @@ public class csSendKaKao : MonoBehaviour
 	{
 		UTF8Encoding utf8 = new UTF8Encoding();
 		byte[] unicode = utf8.GetBytes(str);
-		return utf8.GetString(unicode);
+		return System.Uri.EscapeDataString(utf8.GetString(unicode));
 	}
 }
