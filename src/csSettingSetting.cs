@@ -32,6 +32,11 @@ public class csSettingSetting : csFullSCComponentBase {
 	private const string kPOPUP_LOGOUT 		= "O";
 	private const string kPOPUP_DESTROY_COMP= "C";
 
+	// Last requested values for the server-side toggles.
+	private bool _reqPush;
+	private bool _reqProfile;
+	private bool _reqMessage;
+
 	public	static GameObject getObjectFromPrefab(GameObject parent){
 		string kPrefabPath = C.getPrefabPath()+"Setting/Setting";	
 
@@ -307,6 +312,7 @@ public class csSettingSetting : csFullSCComponentBase {
 
 		// The server takes the flag as the string "0" or "1".
 		string[] param	= {"on_push", (on_push==false ? "0" : "1") };
+		_reqPush		= on_push;
 
 		GM.NetManager.SendPacket(param, csNetManager.Url_Type.MemberSetPush, gameObject, receivData ); 
 	}
@@ -315,6 +321,7 @@ public class csSettingSetting : csFullSCComponentBase {
 	private void sendSetProfile(bool on_profile){
 
 		string[] param	= {"on_profile", (on_profile==false ? "0" : "1") };
+		_reqProfile		= on_profile;
 
 		GM.NetManager.SendPacket(param, csNetManager.Url_Type.MemberSetOpenProfile, gameObject, receivData ); 
 	}
@@ -323,6 +330,7 @@ public class csSettingSetting : csFullSCComponentBase {
 	private void sendSetKatokMessage(bool on_katok_push){
 
 		string[] param	= {"on_katok_push", (on_katok_push==false ? "0" : "1") };
+		_reqMessage		= on_katok_push;
 
 		GM.NetManager.SendPacket(param, csNetManager.Url_Type.MemberSetKatokMessage, gameObject, receivData ); 
 	}
@@ -350,18 +358,16 @@ public class csSettingSetting : csFullSCComponentBase {
 			switch(type)
 			{
 				case csNetManager.Url_Type.MemberSetPush:
-					// A confirmed response toggles the stored flag instead of using the requested
-					// value, so UI and GameInfo stay right only while each request answers once
-					// and in order.
-					_sbPush.IsOn	= GM.GameInfo.UserInfo.OnPush		= !GM.GameInfo.UserInfo.OnPush;
+					// A confirmed response sets the stored flag to the last requested value.
+					_sbPush.IsOn	= GM.GameInfo.UserInfo.OnPush		= _reqPush;
 					
 				break;
 				case csNetManager.Url_Type.MemberSetOpenProfile:
-					_sbProfile.IsOn	= GM.GameInfo.UserInfo.OnProfile	= !GM.GameInfo.UserInfo.OnProfile;
+					_sbProfile.IsOn	= GM.GameInfo.UserInfo.OnProfile	= _reqProfile;
 					
 				break;
 				case csNetManager.Url_Type.MemberSetKatokMessage:
-					_sbMessage.IsOn	= GM.GameInfo.UserInfo.OnKatokMessage = !GM.GameInfo.UserInfo.OnKatokMessage;
+					_sbMessage.IsOn	= GM.GameInfo.UserInfo.OnKatokMessage = _reqMessage;
 					
 				break;
 				case csNetManager.Url_Type.MemberDestroy:
