@@ -79,6 +79,7 @@ public class csSoundManager : MonoBehaviour
 	public void playBGM(string fileName)
 	{
 		AudioClip clip = null;
+		_requestedBGM = fileName;
 		
 		// A bare "Sound/" names no track and means silence. It also clears the current name, so
 		// the next request always loads.
@@ -110,12 +111,13 @@ public class csSoundManager : MonoBehaviour
 	}
 	
 	bool isChangedBGM;
+	private string _requestedBGM;
 	// BGMの読み込み完了時にこのメソッドがcallbackされる.
 	private void evFinishedLoadAudio(string name, AudioClip clip)
 	{
-		// Only the first callback after a change plays. Repeated callbacks are ignored until
-		// playBGM sets the flag again.
-		if(isChangedBGM){
+		// Only the first callback for the latest requested track plays. Other callbacks are
+		// ignored until playBGM sets the flag again.
+		if(isChangedBGM && name == _requestedBGM){
 			isChangedBGM = false;
 			StopBGM();
 			
