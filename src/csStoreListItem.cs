@@ -220,7 +220,8 @@ public class csStoreListItem : csTableItemBase
         }
 
         // Applied last so the checkbox and frame reflect the flags after every refresh.
-        this.setRemoveMode(this.IsRemoveMode);
+        if (this.ObjList[(int)kObjectType.checkBox] != null)
+            this.ObjList[(int)kObjectType.checkBox].SetActive(this.IsRemoveMode && !this.IsSelected);
         this.setSelectImage();
     }
 
