@@ -29,7 +29,7 @@ public class csStoreTable : csStoreContentBase {
 	private bool isRequired = false;
 	private bool isRemoveMode = false;
 
-	private Dictionary<string,csSetAvatarInfo> _changedAvatarItems;
+	private Dictionary<string,csSetAvatarInfo> _changedAvatarItems = new Dictionary<string, csSetAvatarInfo>();
 
 	public delegate void ChangeAvatarPart(string kind, string itemid, Dictionary<string, csSetAvatarInfo> _dic);
 
