@@ -45,6 +45,7 @@ public class csStoryAnimation : MonoBehaviour
     [HideInInspector] public bool isAnimation = false;
     private bool isEndCall = false;
     private bool isEndAnimation = false;
+    private Coroutine receiveAniRoutine = null;
 
     private float _fMessageFrameOffsetY = 1.0f;
     private bool _isLabelFrameShow = true;
@@ -113,6 +114,7 @@ public class csStoryAnimation : MonoBehaviour
                    if (GetPositionAnimationPanel() < 0f)
                    {
                        MyDebug.Log(spriteCallingChar.spriteName);
+                       StopReceiveAni();
                        SetCallingCharImage(spriteCallingChar, (byte)(manager.u_char_no / 10));
                        SetCharName(labelCallingName, (byte)(manager.u_char_no / 10));
                        SetPositionAnimationPanel(0f);
@@ -123,6 +125,7 @@ public class csStoryAnimation : MonoBehaviour
                     story.objStoryCharR.SetActive(false);
                     story.objStoryCharL.SetActive(false);
                     story.setLabelFrame(true);
+                    StopReceiveAni();
                     objReceive.SetActive(false);
                     objCalling.SetActive(true);
                     story.SetPage();
@@ -424,12 +427,13 @@ public class csStoryAnimation : MonoBehaviour
     #region Receive Functions
     private void StartReceiveAni()
     {
+        StopReceiveAni();
         foreach (var sprite in spriteReceiveAni)
         {
             sprite.gameObject.SetActive(false);
         }
         // Starts the three-frame ringing loop.
-        StartCoroutine(WaitStart(0.3f, 0));
+        receiveAniRoutine = StartCoroutine(WaitStart(0.3f, 0));
     }
     /// <summary>
     /// Shows sprite at position, waits, then moves on; after index 2 all sprites are hidden and it
@@ -447,16 +451,17 @@ public class csStoryAnimation : MonoBehaviour
             {
                 sprite.gameObject.SetActive(false);
             }
-            StartCoroutine(WaitStart(0.3f, 0));
+            receiveAniRoutine = StartCoroutine(WaitStart(0.3f, 0));
         }
         else
         {
-            StartCoroutine(WaitStart(0.3f, position + 1));
+            receiveAniRoutine = StartCoroutine(WaitStart(0.3f, position + 1));
         }
     }
     private void StopReceiveAni()
     {
-
+        if (receiveAniRoutine != null) StopCoroutine(receiveAniRoutine);
+        receiveAniRoutine = null;
     }
     #endregion
 
