@@ -86,15 +86,15 @@ public class csStoryStageClear : csFullSCComponentBase
     {
         yield return new WaitForSeconds(1.0f);
 
-		// max falls back to 140 when zero but is not used below; the tween always divides by 140,
-		// so 30 to 42 animates 0.214 to 0.3.
+		// max falls back to 140 when zero; the tween divides by max,
+		// so with max 140, 30 to 42 animates 0.214 to 0.3.
 		float max = float.Parse(GM.GameInfo.UserInfo.ThrillMax);
 		if(max == 0)
         {
 			max = 140;
 		}
         // Tweens the slider over 0.5 s, calling UpdateProgress with each value.
-        iTweenManager.PlayWithHashTable((float)(_prev_thrill) / 140, (float)(_up_thrill) / 140, 0.5f, "UpdateProgress", "linear", gameObject);
+        iTweenManager.PlayWithHashTable((float)(_prev_thrill) / max, (float)(_up_thrill) / max, 0.5f, "UpdateProgress", "linear", gameObject);
     }
 
     void UpdateProgress(float v)
