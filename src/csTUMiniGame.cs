@@ -149,14 +149,20 @@ public class csTUMiniGame : csFullSCComponentBase
 	}
 
 	/// <summary>
-	/// Clicks are ignored until the typing effect reports done; the list end is not checked before
-	/// index grows.
+	/// Clicks are ignored until the typing effect reports done; a click after the last entry closes
+	/// the intro.
 	/// </summary>
 	private void OnClick()
 	{
 		// 코루틴이 실행중이면 클릭 무시
 		if (mTypeEffect.boolDon == false)
 		{
+			return;
+		}
+
+		if (index + 1 >= arrayDic.Count)
+		{
+			Destroy(gameObject);
 			return;
 		}
 
