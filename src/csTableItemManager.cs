@@ -655,7 +655,7 @@ public class csTableItemManager : MonoBehaviour {
 		
 		if ( rowIndex == ( _widthCount - 1 ) )
 		{
-			_lastAddPositionX += sizeX;
+			_lastAddPositionX -= sizeX;
 		}
 	}
 
