@@ -148,6 +148,10 @@ public class csTutorial : csFullSCComponentBase
 		}
 
 		// 다음 이미지 체크
+		if (arrayTexture.Count < 2)
+		{
+			return;
+		}
 		if (arrayTexture[1] == null)
 		{
 			Debug.Log("arrayTexture[1] == null");
