@@ -90,6 +90,9 @@ public class csTutorialAll : csPopupComponentBase {
 			_texture.gameObject.SetActive(true);
 			_texture.mainTexture = arrayTexture[0];
 		}
+		else if( arrayTexture.Count == current_count ) {
+			_texture.mainTexture = arrayTexture[current_count-1];
+		}
 	}
 
 
@@ -129,11 +132,13 @@ public class csTutorialAll : csPopupComponentBase {
 	
 	/// <summary>
 	/// The list index is one below the page number. Paging right before that page's texture has
-	/// loaded goes out of range.
+	/// loaded keeps the current image until the texture arrives.
 	/// </summary>
 	void setImages( int n )
 	{
-		_texture.mainTexture = arrayTexture[n-1];
+		if( n-1 < arrayTexture.Count ) {
+			_texture.mainTexture = arrayTexture[n-1];
+		}
 		_spriteTitle.spriteName = TUTO_TITLE + n.ToString("00");
 		_spriteTitle.MakePixelPerfect();
 	}
