@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Readers for parsed JSONObject data that return a default (empty string, -1 or 0) instead of
@@ -275,19 +276,18 @@ public class jsoUtil
     /// <returns>JSONObject가 ""  이면  -1리턴.</returns>
     public static double jsoDoubleRead(JSONObject jso, string resData, string filed1, int index, string filed2)
     {
-        // double and float parsing follows the current culture's number format, so the accepted
-        // decimal separator depends on the device.
+        // This reader parses with the invariant culture, so the decimal separator is always a dot.
         double retValue = -1;
         if (jso[resData] == null || jso[resData].GetField(filed1) == null || jso[resData].GetField(filed1)[index] == null || jso[resData].GetField(filed1)[index].GetField(filed2) == null)
         {
             Debug.Log("NOT FIELD = " + filed1);
             return -1;
         }
-        if (double.TryParse(jso[resData].GetField(filed1)[index].GetField(filed2).str, out retValue))
+        if (double.TryParse(jso[resData].GetField(filed1)[index].GetField(filed2).str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retValue))
         {
             return retValue;
         }
-        if (double.TryParse(jso[resData].GetField(filed1)[index].GetField(filed2).ToString(), out retValue))
+        if (double.TryParse(jso[resData].GetField(filed1)[index].GetField(filed2).ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retValue))
         {
             return retValue;
         }
@@ -411,11 +411,11 @@ public class jsoUtil
             Debug.Log("NOT FIELD = " + filed1);
             return -1;
         }
-        if (float.TryParse(jso[resData].GetField(filed1).str, out retValue))
+        if (float.TryParse(jso[resData].GetField(filed1).str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retValue))
         {
             return retValue;
         }
-        if (float.TryParse(jso[resData].GetField(filed1).ToString(), out retValue))
+        if (float.TryParse(jso[resData].GetField(filed1).ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retValue))
         {
             return retValue;
         }
