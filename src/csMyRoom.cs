@@ -371,10 +371,7 @@ public class csMyRoom : csSceneBase
 
 		// _avatarParts may be the same dictionary held in GM.GameInfo.UserInfo (see
 		// setDefaultUserData), so only the reference is dropped here.
-		if(_avatarParts != null)
-		{
-			_avatarParts = null;
-		}
+		_avatarParts = null;
 	}
 
 
