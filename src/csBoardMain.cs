@@ -93,16 +93,12 @@ public class csBoardMain : csFullSCComponentBase
             csBoardListBase bb = obj.GetComponent<csBoardListBase>();
             bb.evClickItem += delegate(csBoardInfo info)
             {
-                TOPBAR.evBack += new csTopBar.TopBarBack(OnBackContent);
-
                 SetBoardContent(info);
             };
             bb.evVisit += new csBoardListBase.OnClickButton(evVisit);
             bb.evSetNew += new csBoardListBase.OnSetNew(evSetNew);
             bb.evCompleteWrite += delegate(csBoardInfo info)
             {
-                TOPBAR.evBack += new csTopBar.TopBarBack(OnBackContent);
-
                 SetBoardContent(info);
             };
         }
