@@ -367,11 +367,6 @@ public class csMyRoom : csSceneBase
 	void OnDestroy()
 	{
 		GM.removeEvent("PN_refresh", this.gameObject, "resetPresnetNew");
-
-
-		// _avatarParts may be the same dictionary held in GM.GameInfo.UserInfo (see
-		// setDefaultUserData), so only the reference is dropped here.
-		_avatarParts = null;
 	}
 
 
