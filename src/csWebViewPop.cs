@@ -53,6 +53,7 @@ public class csWebViewPop : csTableItemBase
 			item.transform.parent	= GameObject.FindGameObjectWithTag("MainPanel").transform;
 			item.transform.localScale = new Vector3(1f, 1f, 1f);
 			csAssistFunc.LocalTransformSetZ(item.transform, -300);
+			item.GetComponent<csUniWebView>().Init( _strContent );
 		}
 		else {
 			GameObject item = csHelpManualDetail.getObjectFromPrefab( GameObject.FindGameObjectWithTag ("MainPanel")  );

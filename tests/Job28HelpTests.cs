@@ -69,10 +69,15 @@ public class Job28HelpTests
             game.RunUntil(s => game.Scene == "Help" && s.Has("HelpTop(Clone)"), 10f, "the help top");
 
             game.Do("tap HelpTop(Clone) OnFAQ");
-            Screen screen = game.RunUntil(s => FriendSteps.Labels(s, "label_title").Length == 3, 5f, "the questions");
+            Screen screen = game.RunUntil(s => FriendSteps.Labels(s, "label_title").Length == 4, 5f, "the questions");
             Assert.False(screen.Has("HelpTop(Clone)"));
             Assert.Equal(new[] { MiscSteps.HelpRow("t_faq", "1", "title"), MiscSteps.HelpRow("t_faq", "2", "title"),
-                MiscSteps.HelpRow("t_faq", "3", "title") }, FriendSteps.Labels(screen, "label_title"));
+                MiscSteps.HelpRow("t_faq", "3", "title"), MiscSteps.HelpRow("t_faq", "4", "title") }, FriendSteps.Labels(screen, "label_title"));
+            // an answer that is a web address opens it in the web view
+            game.Do("tap HelpManualListItem(Clone)#4");
+            game.Do("wait 0.5");
+            Assert.Equal(new[] { MiscSteps.HelpRow("t_faq", "4", "content") }, MiscSteps.Printed(game, "[webview] "));
+            game.Do("tap WebViewPop(Clone) OnClose");
             game.Do("tap HelpManualListItem(Clone)#3");
             screen = game.RunUntil(s => s.Has("HelpManualDetail(Clone)/_labelContent"), 5f, "the answer");
             Assert.Equal(MiscSteps.HelpRow("t_faq", "3", "detail_title"), screen.Label("HelpManualDetail(Clone)/_labelTitle"));
