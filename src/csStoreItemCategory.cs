@@ -17,6 +17,11 @@ public class csStoreItemCategory : MonoBehaviour
 
     void Start()
     {
+        foreach (csClothesKindListItem item in _items)
+        {
+            item.evTouch += evListItemTouch;
+        }
+
         // Requires a non-empty _items list.
         setSpriteStatus(_items[0]);
         _kind = _items[0].Kind;
