@@ -93,8 +93,7 @@ public class csDownloadManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Uses the version-checked cache under path. Width and height are fixed at 960x640, and
-	/// filename is passed as both name arguments.
+	/// Uses the version-checked cache under path. filename is passed as both name arguments.
 	/// </summary>
 	public void addDownloadStoryTexture(string url,
 		string path,
@@ -104,7 +103,7 @@ public class csDownloadManager : MonoBehaviour {
 		GameObject targetObj,string funcName){
 		csImageDownloader downloaderobj = createDownloaderObj();
 		downloaderobj.setDownloadVer(
-			url,path,filename,filename,version,960,640,downloadFinishedTexture);
+			url,path,filename,filename,version,width,height,targetObj,funcName,downloadFinishedTexture);
 		
 		_downloadList.Add(downloaderobj.gameObject);
 		

@@ -120,11 +120,14 @@ public class csImageDownloader : MonoBehaviour {
 	public void setDownloadVer(string downloadUrl,string path,string filename,string filenameWithoutExtension,
 	                           int ver,
 	                           int width,int height,
+	                           GameObject targetObj,string finishFuncName,
 	                           Func<GameObject,Texture2D,GameObject,string,bool> finishedFunc){
 		_isChacheWithVersion = true;
 		_downloadURL = downloadUrl;
 		_fileName = filenameWithoutExtension;
 		_iVersion = ver;
+		_targetObj = targetObj;
+		_finishFuncName = finishFuncName;
 		_finishedFunc = finishedFunc;
 		_filePath = ResourcesLoadFromLocal.pathForDocumentsFile(path + filename);
 		
